@@ -1,0 +1,20 @@
+using Assets.Project.Script.Fight;
+using GooglePlayGames.BasicApi.Multiplayer;
+
+namespace Assets.Project.Script.NetModel
+{
+    /// <summary>
+    /// Announces the chosen car by its constant id.
+    /// </summary>
+    public class SelCarInfoNetModel : NetModel
+    {
+        public SelCarInfoNetModel()
+        {
+            UseNetCodeEnum = NetCodeEnum.SelCarInfo;
+        }
+
+        public int SelCarConstId { get; set; }
+
+        public override sealed NetCodeEnum UseNetCodeEnum { get; set; }
+    }
+}

@@ -1,0 +1,17 @@
+using UnityEngine;
+
+/// <summary>
+/// Scene entry component with empty Start and Update.
+/// </summary>
+public class DataSceneStart : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+		
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		
+	}
+}
