@@ -1,6 +1,5 @@
 using Assets.Project.Script.MVVM.ViewModels;
 using Assets.Sources.Core.Infrastructure;
-using DrabeZo.TAB.Components;
 using uMVVM.Sources.Infrastructure;
 using UnityEngine;
 

@@ -6,7 +6,6 @@ using DG.Tweening;
 using uMVVM.Sources.Infrastructure;
 using UnityEngine;
 using Assets.Sources.Core.DataBinding;
-using DrabeZo.TAB.Components;
 using uMVVM.Sources.Core.View;
 using Assets.uMVVM.Sources.Core.View;
 

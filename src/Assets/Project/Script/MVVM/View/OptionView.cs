@@ -5,7 +5,6 @@ using Assets.uMVVM.Sources.Core.View;
 using Assets.Sources.Core.Infrastructure;
 using System;
 using Assets.Sources.Core.DataBinding;
-using DrabeZo.TAB.Components;
 using UnityStandardAssets.ImageEffects;
 
 namespace Assets.Project.Script.MVVM.View

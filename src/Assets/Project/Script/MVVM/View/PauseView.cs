@@ -1,5 +1,4 @@
 using Assets.Project.Script.MVVM.ViewModels;
-using Assets.sources.DOTween46.DOTween.Plugins;
 using DG.Tweening;
 using uMVVM.Sources.Infrastructure;
 using UnityEngine;

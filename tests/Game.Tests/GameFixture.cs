@@ -1,0 +1,64 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Game.Tests
+{
+    /// <summary>Fresh engine, singletons and data folder for each test; the menu scene on demand.</summary>
+    public static class GameFixture
+    {
+        public static string Fresh()
+        {
+            EngineLoop.Reset();
+            var dir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            Environment.SetEnvironmentVariable("GAME_DATA_PATH", dir);
+            ResetStatics();
+            return dir;
+        }
+
+        /// <summary>Forgets every singleton instance and the menu's first-enter flag, as a new process would.</summary>
+        public static void ResetStatics()
+        {
+            var game = typeof(GameSceneStart).Assembly;
+            foreach (var t in game.GetTypes().Where(t => !t.IsGenericTypeDefinition && !t.IsAbstract))
+                foreach (var open in new[] { "Assets.Sources.Core.Infrastructure.Singleton`1", "Assets.Sources.Core.Infrastructure.SingletonGetMono`1" })
+                {
+                    try
+                    {
+                        var closed = game.GetType(open).MakeGenericType(t);
+                        closed.GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static)?.SetValue(null, null);
+                    }
+                    catch (ArgumentException) { }
+                }
+            typeof(MenuSceneStart).GetField("firstEnter", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, true);
+        }
+
+        public static void StartMenu()
+        {
+            EngineLoop.LoadFirstScene();
+            EngineLoop.Run(1f);
+        }
+
+        /// <summary>Clicks the active button of that name, then lets half a second pass.</summary>
+        public static void Click(string name)
+        {
+            var go = Find(name);
+            Assert(go != null, "no active object " + name);
+            UnityEngine.EventSystems.PointerInput.Click(go);
+            EngineLoop.Run(0.5f);
+        }
+
+        public static GameObject Find(string name)
+        {
+            return UnityEngine.Object.FindObjectsOfType<Transform>().Select(t => t.gameObject)
+                .FirstOrDefault(g => g.name == name && g.activeInHierarchy);
+        }
+
+        static void Assert(bool ok, string message) { if (!ok) throw new InvalidOperationException(message); }
+    }
+}
