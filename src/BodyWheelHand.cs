@@ -67,7 +67,7 @@ public class BodyWheelHand : MonoBehaviour
     private float GetWheelMaxSize(Transform widget)
     {
         float size = 0;
-        MeshRenderer[] meshRenderers = widget.GetComponentsInChildren<MeshRenderer>();
+        MeshRenderer[] meshRenderers = widget.GetComponentsInChildren<MeshRenderer>(true);
         for (int i = 0; i < meshRenderers.Length; i++)
         {
             if (meshRenderers[i].bounds.size.z > size)

@@ -160,7 +160,7 @@ public class GameSceneStart : AbsSceneStart<GameSceneStart>
         StartCoroutine(WaitForGameStart());
     }
     
-    private void HR_PlayerHandler_OnNearMiss(HR_PlayerHandler player, int score, HR_PlayerHandler.Side side)
+    private void HR_PlayerHandler_OnNearMiss(HR_PlayerHandler player, int score, Side side)
     {
 
     }
@@ -205,6 +205,7 @@ public class GameSceneStart : AbsSceneStart<GameSceneStart>
             playStateView.StartCountDownAnim(() =>
             {
                 operaView.BindingContext.SetCanOperaState(true);
+                currCar.GetComponent<RCC_CarControllerV3>().canControl = true;
                 gameStarted = true;
                 SingletonGetMono<SoundManager>.Instance.PlayBackgroundSound("GameBackgroundSound");
             });

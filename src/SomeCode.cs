@@ -3,7 +3,6 @@ using Assets.Project.Script.MVVM.View;
 using Assets.Project.Script.MVVM.ViewModels;
 using Assets.Sources.Core.Infrastructure;
 using Assets.uMVVM.Sources.Core.View;
-using Assets.uMVVM.Sources.Plugins.UMVVM.DataBinding;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,12 +1,10 @@
 using System.Collections.Generic;
 using Assets.Project.Script.MVVM.ViewModels;
-using Assets.Sources.Core.Data;
 using Assets.Sources.Core.Infrastructure;
 using DG.Tweening;
 using uMVVM.Sources.Infrastructure;
 using UnityEngine;
 using Assets.Sources.Core.DataBinding;
-using uMVVM.Sources.Core.View;
 using Assets.uMVVM.Sources.Core.View;
 
 namespace Assets.Project.Script.MVVM.View

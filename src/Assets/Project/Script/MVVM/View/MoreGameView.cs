@@ -1,6 +1,5 @@
 using Assets.Project.Script.MVVM.ViewModels;
 using Assets.Sources.Core.Infrastructure;
-using uMVVM.Sources.Core.View;
 using uMVVM.Sources.Infrastructure;
 using UnityEngine;
 using Assets.uMVVM.Sources.Core.View;

@@ -4,9 +4,7 @@ using uMVVM.Sources.Infrastructure;
 using UnityEngine;
 using UnityEngine.Advertisements;
 using Assets.Sources.Core.Infrastructure;
-using Assets.Sources.Core.PlatformManager;
 using Assets.uMVVM.Sources.Core.View;
-using Assets.uMVVM.Sources.Core.Managers;
 
 namespace Assets.Project.Script.MVVM.View
 {

@@ -54,11 +54,11 @@ namespace Assets.Project.Script.MVVM.View
             // Clears the text and finishes any running tween first, so a new message never
             // overlaps the old one being typed.
             txtInfo.text = string.Empty;
-            _info = message;
             if (txtAnim != null)
             {
                 txtAnim.Complete();
             }
+            _info = message;
             if (!string.IsNullOrEmpty(_info))
             {
                 // SetUpdate(true) lets the tween run on unscaled time, so it still plays while the

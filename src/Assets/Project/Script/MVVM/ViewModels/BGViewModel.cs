@@ -1,4 +1,3 @@
-using Assets.Project.Script.MVVM.Model;
 using Assets.Sources.Core.Infrastructure;
 using uMVVM.Sources.Infrastructure;
 

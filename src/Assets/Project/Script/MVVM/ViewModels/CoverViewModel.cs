@@ -1,5 +1,4 @@
 using Assets.Project.Script.Fight;
-using Assets.Project.Script.MVVM.Model;
 using Assets.Sources.Core.Infrastructure;
 using UnityEngine;
 using uMVVM.Sources.Infrastructure;

@@ -1,4 +1,3 @@
-using Assets.Project.Script.MVVM.Model;
 using uMVVM.Sources.Infrastructure;
 
 namespace Assets.Project.Script.MVVM.ViewModels

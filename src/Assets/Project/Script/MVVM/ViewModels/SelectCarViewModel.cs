@@ -1,5 +1,3 @@
-using Assets.Project.Script.AI;
-using Assets.Project.Script.Car;
 using Assets.Project.Script.Fight;
 using Assets.Project.Script.UtilScript;
 using Assets.Sources.Core.DataBinding;

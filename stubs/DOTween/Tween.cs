@@ -1,0 +1,253 @@
+// Stand-in for DOTween (DG.Tweening): tweens that play on the stand-in engine's frame loop (EngineLoop.Tick),
+// following DOTween's documented rules: autoplay on creation, delay before startup, start values read at startup,
+// OnComplete on reaching the end going forward, autokill after completion, kill when the target is destroyed.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace DG.Tweening
+{
+    public delegate void TweenCallback();
+    public delegate T DOGetter<out T>();
+    public delegate void DOSetter<in T>(T pNewValue);
+
+    public enum RotateMode { Fast, FastBeyond360, WorldAxisAdd, LocalAxisAdd }
+
+    public abstract class Tween
+    {
+        public object target;
+        internal float duration, delay, elapsedDelay, position;
+        internal Ease easeType = DOTween.defaultEaseType;
+        internal bool autoKill = DOTween.defaultAutoKill, isIndependentUpdate, isRelative, isBackwards, isComplete;
+        internal bool active = true, isPlaying = true, startupDone, delayComplete = true;
+        internal TweenCallback onUpdate, onComplete, onRewind;
+
+        // Reads the start value from the target (and adds it to a relative end value).
+        protected abstract void Startup();
+        // Sets the target to the value at eased progress k.
+        protected abstract void Apply(float k);
+
+        internal bool TargetLost { get { return target is UnityEngine.Object o && o == null; } }
+
+        internal void Update(float dt)
+        {
+            if (!delayComplete)
+            {
+                elapsedDelay += dt;
+                if (elapsedDelay < delay) return;
+                dt = elapsedDelay - delay;
+                elapsedDelay = delay;
+                delayComplete = true;
+            }
+            Goto(position + (isBackwards ? -dt : dt), true);
+        }
+
+        // Moves to a position (clamped to 0..duration), applying the value and firing the callbacks it reaches.
+        internal void Goto(float to, bool fromUpdate)
+        {
+            if (!startupDone) { startupDone = true; Startup(); }
+            bool wasComplete = isComplete;
+            position = Math.Max(0f, Math.Min(duration, to));
+            isComplete = position >= duration;
+            Apply(duration > 0 ? EaseManager.Evaluate(easeType, position / duration) : 1f);
+            if (fromUpdate) onUpdate?.Invoke();
+            if (isComplete && !wasComplete)
+            {
+                isPlaying = false;
+                onComplete?.Invoke();
+                if (autoKill) Despawn();
+            }
+            else if (fromUpdate && isBackwards && position <= 0)
+            {
+                isPlaying = false;
+                onRewind?.Invoke();
+            }
+        }
+
+        internal void DoPlay()
+        {
+            if (active && !isPlaying && ((!isBackwards && !isComplete) || (isBackwards && position > 0))) isPlaying = true;
+        }
+
+        // Goes back to the start and pauses; the delay plays again when includeDelay is true.
+        internal void DoRewind(bool includeDelay)
+        {
+            if (!active) return;
+            isPlaying = false;
+            if (delay > 0)
+            {
+                elapsedDelay = includeDelay ? 0 : delay;
+                delayComplete = !includeDelay;
+            }
+            bool moved = position > 0;
+            if (moved || !startupDone) Goto(0, false);
+            if (moved) onRewind?.Invoke();
+        }
+
+        internal void DoComplete()
+        {
+            if (!active || isComplete) return;
+            delayComplete = true;
+            elapsedDelay = delay;
+            Goto(duration, false);
+            isPlaying = false;
+        }
+
+        internal void DoKill(bool complete)
+        {
+            if (!active) return;
+            if (complete) { DoComplete(); if (!active) return; }
+            Despawn();
+        }
+
+        private void Despawn()
+        {
+            if (!active) return;
+            active = false;
+            isPlaying = false;
+            DOTween.tweens.Remove(this);
+        }
+    }
+
+    public abstract class Tweener : Tween
+    {
+        protected abstract void SetStart(object value);
+        protected abstract void SetEnd(object value);
+        protected abstract void SnapStart();
+
+        // Changes the end value and rewinds the tween without pausing it.
+        public Tweener ChangeEndValue(object newEndValue, bool snapStartValue) { return ChangeEndValue(newEndValue, -1, snapStartValue); }
+
+        public Tweener ChangeEndValue(object newEndValue, float newDuration = -1, bool snapStartValue = false)
+        {
+            if (!Prepare(newDuration)) return this;
+            if (snapStartValue) SnapStart();
+            SetEnd(newEndValue);
+            return Rewound();
+        }
+
+        public Tweener ChangeStartValue(object newStartValue, float newDuration = -1)
+        {
+            if (!Prepare(newDuration)) return this;
+            SetStart(newStartValue);
+            return Rewound();
+        }
+
+        public Tweener ChangeValues(object newStartValue, object newEndValue, float newDuration = -1)
+        {
+            if (!Prepare(newDuration)) return this;
+            SetStart(newStartValue);
+            SetEnd(newEndValue);
+            return Rewound();
+        }
+
+        private bool Prepare(float newDuration)
+        {
+            if (!active) return false;
+            if (newDuration > 0) duration = newDuration;
+            if (!startupDone) { startupDone = true; Startup(); }
+            return true;
+        }
+
+        private Tweener Rewound()
+        {
+            isComplete = false;
+            Goto(0, false);
+            return this;
+        }
+    }
+
+    /// <summary>A tweener over one value of type T, read and written through a getter and a setter.</summary>
+    public sealed class TweenerCore<T> : Tweener
+    {
+        private readonly DOGetter<T> getter;
+        private readonly DOSetter<T> setter;
+        private readonly Func<T, T, float, T> lerp;
+        private readonly Func<T, T, T> add;
+        public T startValue, endValue;
+
+        internal TweenerCore(object target, DOGetter<T> getter, DOSetter<T> setter, T endValue, float duration, Func<T, T, float, T> lerp, Func<T, T, T> add)
+        {
+            this.target = target; this.getter = getter; this.setter = setter; this.endValue = endValue;
+            this.duration = Math.Max(0f, duration); this.lerp = lerp; this.add = add;
+            DOTween.Add(this);
+        }
+
+        protected override void Startup()
+        {
+            startValue = getter();
+            if (isRelative) endValue = add(startValue, endValue);
+        }
+
+        protected override void Apply(float k) { setter(lerp(startValue, endValue, k)); }
+        protected override void SetStart(object value) { startValue = Cast(value); }
+        protected override void SetEnd(object value) { endValue = Cast(value); }
+        protected override void SnapStart() { startValue = getter(); }
+
+        private static T Cast(object value)
+        {
+            if (value is T t) return t;
+            throw new ArgumentException("DOTween: value of type " + (value == null ? "null" : value.GetType().Name) + " given to a tween of " + typeof(T).Name);
+        }
+    }
+
+    /// <summary>The tween manager: advances every playing tween once a frame.</summary>
+    public static class DOTween
+    {
+        public static Ease defaultEaseType = Ease.OutQuad;
+        public static bool defaultAutoKill = true;
+        public static float timeScale = 1f;
+        internal static readonly List<Tween> tweens = new List<Tween>();
+        private static int lastFrame;
+
+        // The frame count going back means the engine was reset: tweens of the old run are killed.
+        private static void CheckReset()
+        {
+            if (EngineLoop.FrameCount < lastFrame) KillAll();
+            lastFrame = EngineLoop.FrameCount;
+        }
+
+        internal static void Add(Tween t)
+        {
+            CheckReset();
+            tweens.Add(t);
+            // Re-hooked on every new tween, so the handler is there exactly once even after the loop was reset.
+            EngineLoop.Tick -= Update;
+            EngineLoop.Tick += Update;
+        }
+
+        private static void Update()
+        {
+            CheckReset();
+            float scaled = Time.deltaTime * timeScale, unscaled = Time.unscaledDeltaTime * timeScale;
+            foreach (var t in tweens.ToArray())
+            {
+                if (!t.active) continue;
+                if (t.TargetLost) { t.DoKill(false); continue; }
+                if (t.isPlaying) t.Update(t.isIndependentUpdate ? unscaled : scaled);
+            }
+        }
+
+        // Kills the tweens of a target; returns how many.
+        public static int Kill(object targetOrId, bool complete = false)
+        {
+            int n = 0;
+            foreach (var t in tweens.ToArray()) if (Equals(t.target, targetOrId)) { t.DoKill(complete); n++; }
+            return n;
+        }
+
+        public static int KillAll(bool complete = false)
+        {
+            var all = tweens.ToArray();
+            foreach (var t in all) t.DoKill(complete);
+            return all.Length;
+        }
+    }
+
+    internal static class Lerp
+    {
+        // Unclamped, so eases that overshoot (OutBack) overshoot the value too.
+        internal static float Float(float a, float b, float k) { return a + (b - a) * k; }
+        internal static Vector3 Vector(Vector3 a, Vector3 b, float k) { return a + (b - a) * k; }
+    }
+}

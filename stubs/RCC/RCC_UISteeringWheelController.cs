@@ -1,0 +1,45 @@
+// Stand-in for the car-controller asset's on-screen steering wheel: dragging sideways from where
+// the pointer went down turns the wheel (one degree a pixel, up to maximumSteeringAngle either way);
+// input is the turn as -1..1. Released, the wheel turns back to centre at resetSpeed degrees a second.
+using UnityEngine;
+using UnityEngine.EventSystems;
+
+public class RCC_UISteeringWheelController : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, IDragHandler
+{
+    public float input;
+    public float maximumSteeringAngle = 270f;
+    public float resetSpeed = 500f;
+
+    private float angle;
+    private float pressX;
+    private bool pressing;
+
+    public void OnPointerDown(PointerEventData eventData)
+    {
+        pressing = true;
+        pressX = eventData.position.x;
+    }
+
+    public void OnDrag(PointerEventData eventData)
+    {
+        angle = Mathf.Clamp(eventData.position.x - pressX, -maximumSteeringAngle, maximumSteeringAngle);
+    }
+
+    public void OnPointerUp(PointerEventData eventData)
+    {
+        pressing = false;
+    }
+
+    private void Update()
+    {
+        if (!pressing) angle = Mathf.MoveTowards(angle, 0f, resetSpeed * Time.deltaTime);
+        input = angle / maximumSteeringAngle;
+        transform.localRotation = Quaternion.Euler(0f, 0f, -angle);
+    }
+
+    private void OnDisable()
+    {
+        pressing = false;
+        angle = input = 0f;
+    }
+}

@@ -1,0 +1,210 @@
+using System.Linq;
+using Assets.Project.Script.MVVM.View;
+using Assets.Sources.Core.Infrastructure;
+using Assets.uMVVM.Sources.Core.View;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>The start: GlobalStart, the scenes and the car prefabs, through the single-player game on the frame loop.</summary>
+    public class StartTests
+    {
+        /// <summary>The n-th (from 1) active object of that name, leaving out the item templates in CacheUIItem.</summary>
+        static GameObject Nth(string name, int n)
+        {
+            return Object.FindObjectsOfType<Transform>()
+                .Where(t => t.name == name && !t.GetComponentsInParent<Transform>().Any(p => p.name == "CacheUIItem"))
+                .Skip(n - 1).First().gameObject;
+        }
+
+        static void Click(string name, int n = 1)
+        {
+            PointerInput.Click(Nth(name, n));
+            EngineLoop.Run(0.5f);
+        }
+
+        static HR_PlayerHandler Player()
+        {
+            return Object.FindObjectsOfType<HR_PlayerHandler>().Single(p => p.enabled);
+        }
+
+        /// <summary>From a fresh menu: Play, Next, the mode (bought when free or affordable), the first scene, then the countdown.</summary>
+        static void Race(int mode = 1)
+        {
+            GameFixture.Fresh();
+            GameFixture.StartMenu();
+            GameFixture.Click("btn_Play");
+            GameFixture.Click("btn_Next");
+            Click("btn_Mode", mode);
+            Click("btn_Scene");
+            EngineLoop.Run(8f);
+        }
+
+        [Fact]
+        public void Menu_StartsWithSavedDataTheCoverAndAHiddenPreviewCar()
+        {
+            GameFixture.Fresh();
+            GameFixture.StartMenu();
+
+            Assert.NotNull(GlobalStart.Instance.UI.Find("CacheUIItem/SceneItemView"));
+            Assert.NotNull(DataManager.Instance.userModel.Data.GetSelConstCarModel());
+            Assert.NotNull(ViewManager.Instance.GetView<CoverView>());
+            var car = Object.FindObjectOfType<SpawnerCar>().currCarObj;
+            Assert.False(car.activeSelf);
+            Assert.False(car.GetComponent<HR_PlayerHandler>().enabled);
+        }
+
+        [Fact]
+        public void CarScreen_ShowsThePreviewCar_AndAWheelSwapResizesItsWheels()
+        {
+            GameFixture.Fresh();
+            GameFixture.StartMenu();
+            GameFixture.Click("btn_Play");
+            var car = Object.FindObjectOfType<SpawnerCar>().currCarObj;
+            Assert.True(car.activeSelf);
+            Assert.False(car.GetComponent<RCC_CarControllerV3>().canControl);
+
+            GameFixture.Click("btn_Wheels");
+            Click("btn_Wheel", 2);   // Classic: bought and fitted
+
+            var controller = car.GetComponent<RCC_CarControllerV3>();
+            Assert.Equal(0.31f, controller.FrontLeftWheelCollider.wheelCollider.radius, 3);
+            Assert.Equal(0.31f, controller.RearRightWheelCollider.wheelCollider.radius, 3);
+        }
+
+        [Fact]
+        public void Siren_BoughtOnTheCarScreen_LightsUpThePreviewCar()
+        {
+            GameFixture.Fresh();
+            GameFixture.StartMenu();
+            GameFixture.Click("btn_Play");
+
+            GameFixture.Click("btn_UseSiren");
+
+            var car = Object.FindObjectOfType<SpawnerCar>().currCarObj;
+            Assert.NotNull(car.transform.Find("Chassis/Front Siren Lights"));
+            Assert.True(car.transform.Find("Chassis/Rear Siren Lights").gameObject.activeSelf);
+        }
+
+        [Fact]
+        public void SceneChoice_LoadsTheMapThroughTheLoadingScreen()
+        {
+            GameFixture.Fresh();
+            GameFixture.StartMenu();
+            GameFixture.Click("btn_Play");
+            GameFixture.Click("btn_Next");
+            Click("btn_Mode");
+            Click("btn_Scene");
+            Assert.Equal("Spring", GlobalStart.Instance.NextLoadScene);
+
+            EngineLoop.Run(2f);
+
+            Assert.Equal("Spring", SceneManager.GetActiveScene().name);
+            Assert.Null(ViewManager.Instance.GetView<LoadingProgressView>());
+            Assert.NotNull(ViewManager.Instance.GetView<PlayStateView>());
+            Assert.NotNull(ViewManager.Instance.GetView<OperaView>());
+            Assert.Equal(Player().GetComponent<RCC_CarControllerV3>(), Object.FindObjectOfType<RCC_Camera>().playerCar);
+        }
+
+        [Fact]
+        public void Countdown_HandsTheCarToThePlayerAfterGo()
+        {
+            Race();
+            var car = Player().GetComponent<RCC_CarControllerV3>();
+            Assert.Null(GameFixture.Find("img_OperaMask"));
+            Assert.True(car.canControl);
+        }
+
+        [Fact]
+        public void Gas_SpeedsTheCarUp_AndTheHudFollows()
+        {
+            Race();
+            PointerInput.Down(GameFixture.Find("obj_Gas"));
+            EngineLoop.Run(6f);
+
+            Assert.True(Player().speed > 100f);
+            Assert.True(int.Parse(GameFixture.Find("txt_Speed").GetComponent<Text>().text.Split(' ')[0]) > 100);
+            Assert.NotNull(GameFixture.Find("txt_HightSpeed"));
+        }
+
+        [Fact]
+        public void TimeMode_ShowsTimeLeft_AndTheClockRunsOnThePlayersCar()
+        {
+            Race(3);   // Time Attack, bought from the starting money
+            Assert.Equal(HR_PlayerHandler.Mode.Time, Player().mode);
+            Assert.NotNull(GameFixture.Find("img_TimeLeft"));
+            Assert.True(Player().timeLeft < 100f);
+        }
+
+        [Fact]
+        public void Pause_FreezesTheGame_AndResumeGoesOn()
+        {
+            Race();
+            GameFixture.Click("btn_Pause");
+            Assert.Equal(0f, Time.timeScale);
+            Assert.True(AudioListener.pause);
+            float distance = Player().distance;
+            EngineLoop.Run(1f);
+            Assert.Equal(distance, Player().distance);
+
+            GameFixture.Click("btn_Resume");
+            Assert.Equal(1f, Time.timeScale);
+            Assert.Null(ViewManager.Instance.GetView<PauseView>());
+        }
+
+        [Fact]
+        public void Crash_ShowsTheLoseScreen_CreditsTheRun_SavesTheBest_AndAsksForARatingOnce()
+        {
+            Race();
+            int money = DataManager.Instance.userModel.Data.Money;
+            Player().Crash();
+            EngineLoop.Run(3f);
+
+            var lose = ViewManager.Instance.GetView<LoseView>();
+            Assert.NotNull(lose);
+            Assert.True(lose.BindingContext.TotalMoney.Value > 0);
+            Assert.Equal(money + lose.BindingContext.TotalMoney.Value, DataManager.Instance.userModel.Data.Money);
+            Assert.Equal(lose.BindingContext.TotalScore.Value, DataManager.Instance.selHaveSceneModel.BestScore);
+            Assert.NotNull(ViewManager.Instance.GetView<RateMeView>());
+            Assert.Equal(0f, Time.timeScale);
+
+            GameFixture.Click("btn_No");
+            GameFixture.Click("btn_PlayAgain");
+            EngineLoop.Run(8f);
+            Player().Crash();
+            EngineLoop.Run(3f);
+            Assert.NotNull(ViewManager.Instance.GetView<LoseView>());
+            Assert.Null(ViewManager.Instance.GetView<RateMeView>());
+        }
+
+        [Fact]
+        public void PlayAgain_RestartsTheMap_AndMainMenuReturnsToTheCarScreen()
+        {
+            Race();
+            var firstRun = Player();
+            firstRun.Crash();
+            EngineLoop.Run(3f);
+            GameFixture.Click("btn_No");
+
+            GameFixture.Click("btn_PlayAgain");
+            EngineLoop.Run(3f);
+            Assert.False(firstRun);
+            Assert.Equal("Spring", SceneManager.GetActiveScene().name);
+            Assert.Equal(1f, Time.timeScale);
+            Assert.Null(ViewManager.Instance.GetView<LoseView>());
+
+            var global = GlobalStart.Instance;
+            GameFixture.Click("btn_Pause");
+            GameFixture.Click("btn_MainMenu");
+            EngineLoop.Run(3f);
+            Assert.Equal(0, SceneManager.GetActiveScene().buildIndex);
+            Assert.Same(global, Object.FindObjectsOfType<GlobalStart>().Single());
+            Assert.NotNull(ViewManager.Instance.GetView<SelectCarView>());
+            Assert.True(Object.FindObjectOfType<SpawnerCar>().currCarObj.activeSelf);
+        }
+    }
+}
