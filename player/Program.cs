@@ -22,25 +22,40 @@ static class Program
         Console.OutputEncoding = Encoding.UTF8;
         bool echo = Console.IsInputRedirected;
         EngineLoop.LoadFirstScene();
-        EngineLoop.Run(1f);
+        Run(1f);
         string line;
         while (!Application.quitRequested && (line = Console.ReadLine()) != null)
         {
-            line = line.Trim();
-            if (line.Length == 0 || line.StartsWith("#")) continue;
+            int comment = line.IndexOf(" #");
+            line = (line.StartsWith("#") ? "" : comment >= 0 ? line.Substring(0, comment) : line).Trim();
+            if (line.Length == 0) continue;
             if (echo) Console.WriteLine("> " + line);
             string[] w = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
             if (w[0] == "quit") break;
             try
             {
-                if (Do(w)) EngineLoop.Run(Settle);
+                if (Do(w)) Run(Settle);
             }
-            catch (Exception e)
-            {
-                Console.WriteLine("error: " + (e.InnerException ?? e).Message);
-            }
+            catch (Exception e) { Print(e); }
         }
         return 0;
+    }
+
+    /// <summary>Runs frames of 0.02 s; like the Unity player, an exception escaping a frame is printed and the game goes on.</summary>
+    static void Run(float seconds)
+    {
+        for (int i = Math.Max(1, (int)Math.Round(seconds / 0.02f)); i > 0 && !Application.quitRequested; i--)
+        {
+            try { EngineLoop.Step(0.02f); }
+            catch (Exception e) { Print(e); }
+        }
+    }
+
+    static void Print(Exception e)
+    {
+        e = e.InnerException ?? e;
+        string at = (e.StackTrace ?? "").Split('\n')[0].Trim();
+        Console.WriteLine($"{e.GetType().Name}: {e.Message} {at}");
     }
 
     /// <summary>Runs one command; false when it did nothing (the game's time then stands still).</summary>
@@ -57,7 +72,7 @@ static class Program
             case "slide": return With<Slider>(name, s => s.value = float.Parse(arg, CultureInfo.InvariantCulture));
             case "pick": return With<Dropdown>(name, d => d.value = int.Parse(arg));
             case "wait":
-                EngineLoop.Run(float.Parse(name, CultureInfo.InvariantCulture));
+                Run(float.Parse(name, CultureInfo.InvariantCulture));
                 return false;
             case "collide":
                 var player = UnityEngine.Object.FindObjectsOfType<HR_PlayerHandler>().FirstOrDefault(p => p.enabled);
@@ -108,7 +123,7 @@ static class Program
     }
 
     /// <summary>
-    /// An active object by name: first in the shown views (topmost first), then anywhere in the scene.
+    /// An active object by name: first in the shown views (topmost first), then among the scene's own objects (not the views' item templates).
     /// `NAME#N` takes the N-th match in that order (e.g. the second of a list's items).
     /// </summary>
     static GameObject Find(string name)
@@ -116,7 +131,7 @@ static class Program
         int n = 1, hash = name.LastIndexOf('#');
         if (hash > 0 && int.TryParse(name.Substring(hash + 1), out n)) name = name.Substring(0, hash);
         var hits = ShownViews(true).SelectMany(v => Active(v.view))
-            .Concat(UnityEngine.Object.FindObjectsOfType<Transform>())
+            .Concat(UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.root.name != "GlobalStart"))
             .Where(t => t.name == name).Distinct().Skip(Math.Max(0, n - 1));
         var hit = hits.FirstOrDefault();
         return hit == null ? null : hit.gameObject;

@@ -205,7 +205,7 @@ public class GameSceneStart : AbsSceneStart<GameSceneStart>
             playStateView.StartCountDownAnim(() =>
             {
                 operaView.BindingContext.SetCanOperaState(true);
-                currCar.GetComponent<RCC_CarControllerV3>().canControl = true;
+                if (currCar) currCar.GetComponent<RCC_CarControllerV3>().canControl = true;
                 gameStarted = true;
                 SingletonGetMono<SoundManager>.Instance.PlayBackgroundSound("GameBackgroundSound");
             });

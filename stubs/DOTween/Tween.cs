@@ -224,7 +224,9 @@ namespace DG.Tweening
             {
                 if (!t.active) continue;
                 if (t.TargetLost) { t.DoKill(false); continue; }
-                if (t.isPlaying) t.Update(t.isIndependentUpdate ? unscaled : scaled);
+                // A throwing callback is logged, as DOTween does, and the other tweens go on.
+                try { if (t.isPlaying) t.Update(t.isIndependentUpdate ? unscaled : scaled); }
+                catch (Exception e) { Debug.LogException(e); }
             }
         }
 

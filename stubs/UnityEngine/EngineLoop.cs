@@ -98,7 +98,12 @@ namespace UnityEngine
             RunInvokes();
             RunCoroutines(Phase.Update);
             s_Phase = Phase.None;
-            Tick?.Invoke();
+            if (Tick != null)
+                foreach (Action tick in Tick.GetInvocationList())
+                {
+                    // As in Unity, a throwing callback is logged and the frame goes on.
+                    try { tick(); } catch (Exception e) { Debug.LogException(e); }
+                }
             Broadcast("LateUpdate");
             s_Phase = Phase.EndOfFrame;
             RunCoroutines(Phase.EndOfFrame);

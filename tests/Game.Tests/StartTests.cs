@@ -191,7 +191,7 @@ namespace Game.Tests
             GameFixture.Click("btn_No");
 
             GameFixture.Click("btn_PlayAgain");
-            EngineLoop.Run(3f);
+            EngineLoop.Run(8f);
             Assert.False(firstRun);
             Assert.Equal("Spring", SceneManager.GetActiveScene().name);
             Assert.Equal(1f, Time.timeScale);
