@@ -40,6 +40,8 @@ public class GlobalStart : SingletonGetMono<GlobalStart>
 
         // 第一次访问 DataManager 时读入存档
         var dataManager = DataManager.Instance;
+        // 广告与游戏服务（房间、邀请）从启动起就在
+        var managerAds = ManagerAds.Instance;
     }
 
     /// <summary>

@@ -2,7 +2,6 @@ using Assets.Project.Script.Fight;
 using Assets.Project.Script.MVVM.View;
 using Assets.Project.Script.MVVM.ViewModels;
 using Assets.Sources.Core.Infrastructure;
-using Assets.uMVVM.Sources.Core.View;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,4 +1,3 @@
-using Assets.Sources.Core.Infrastructure;
 
 public class SoundModel
 {

@@ -56,7 +56,15 @@ namespace Game.Tests
         public static GameObject Find(string name)
         {
             return UnityEngine.Object.FindObjectsOfType<Transform>().Select(t => t.gameObject)
-                .FirstOrDefault(g => g.name == name && g.activeInHierarchy);
+                .Where(g => g.name == name && g.activeInHierarchy)
+                .OrderBy(g => IsUnder(g.transform, "CacheUIItem") ? 1 : 0)
+                .FirstOrDefault();
+        }
+
+        static bool IsUnder(Transform t, string name)
+        {
+            for (; t != null; t = t.parent) if (t.name == name) return true;
+            return false;
         }
 
         static void Assert(bool ok, string message) { if (!ok) throw new InvalidOperationException(message); }

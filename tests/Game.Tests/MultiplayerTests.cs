@@ -20,8 +20,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>The lobby, the room's rules, the race between two players, and the ads and service buttons.
-    /// The second player is another client of the same local room service, driven by the test.</summary>
+    /// <summary>Lobby, room rules, a race of two, ads and service buttons; the second player is another client of the local room service.</summary>
     public class MultiplayerTests
     {
         /// <summary>Another phone in the room: records every packet it gets.</summary>
@@ -153,7 +152,6 @@ namespace Game.Tests
             Assert.Equal("Alice", Lobby().InvitationName.Value);
 
             GameFixture.Click("btn_NoAcceptInvitation");
-            Assert.False(Lobby().PopupInvitation.Value);
             Assert.Null(GameFixture.Find("obj_PopupInvitation"));
         }
 

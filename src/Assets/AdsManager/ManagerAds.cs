@@ -57,11 +57,12 @@ public class ManagerAds : MonoBehaviour
     }
 
     /// <summary>
-    /// Going away leaves the room; its left-room callback then no longer reaches the game.
+    /// Going away leaves the room and drops the invitation delegate; the left-room callback then no longer reaches the game.
     /// </summary>
     private void OnDestroy()
     {
         destroyed = true;
+        PlayGamesPlatform.Instance.RegisterInvitationDelegate(null);
         PlayGamesPlatform.Instance.RealTime.LeaveRoom();
     }
 

@@ -1,5 +1,4 @@
 using System;
-using UnityEngine;
 using GooglePlayGames.BasicApi.Multiplayer;
 using GooglePlayGames;
 using Assets.Sources.Core.Infrastructure;

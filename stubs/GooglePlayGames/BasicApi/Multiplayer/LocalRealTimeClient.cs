@@ -95,7 +95,7 @@ namespace GooglePlayGames.BasicApi.Multiplayer
         public void SendMessage(bool reliable, string participantId, byte[] data)
         {
             if (!connected) return;
-            Wire.Send(tcp.GetStream(), writeLock, w => { w.Write(Wire.Send_); w.Write(reliable); w.Write(participantId ?? ""); w.Write(data.Length); w.Write(data); });
+            Wire.Send(tcp.GetStream(), writeLock, w => { w.Write(Wire.SendTo); w.Write(reliable); w.Write(participantId ?? ""); w.Write(data.Length); w.Write(data); });
         }
 
         public void SendMessageToAll(bool reliable, byte[] data) { SendMessage(reliable, "", data); }

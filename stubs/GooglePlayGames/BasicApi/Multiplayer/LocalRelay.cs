@@ -16,7 +16,7 @@ namespace GooglePlayGames.BasicApi.Multiplayer
 {
     internal static class Wire
     {
-        public const byte Join = 1, Send_ = 2, Hello = 10, Progress = 11, Connected = 12, Failed = 13, Left = 14, Message = 15;
+        public const byte Join = 1, SendTo = 2, Hello = 10, Progress = 11, Connected = 12, Failed = 13, Left = 14, Message = 15;
 
         public static bool Send(Stream s, object writeLock, Action<BinaryWriter> body)
         {
@@ -97,7 +97,7 @@ namespace GooglePlayGames.BasicApi.Multiplayer
                     switch (r.ReadByte())
                     {
                         case Wire.Join: OnJoin(m, r.ReadString(), r.ReadString(), r.ReadInt32()); break;
-                        case Wire.Send_: OnSend(m, r.ReadBoolean(), r.ReadString(), r.ReadBytes(r.ReadInt32())); break;
+                        case Wire.SendTo: OnSend(m, r.ReadBoolean(), r.ReadString(), r.ReadBytes(r.ReadInt32())); break;
                     }
                 }
             }

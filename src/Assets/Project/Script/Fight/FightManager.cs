@@ -6,7 +6,6 @@ using Assets.Project.Script.MVVM.ViewModels;
 using Assets.Project.Script.NetModel;
 using Assets.Sources.Core.Infrastructure;
 using Assets.uMVVM.Sources.Core.View;
-using UnityEngine;
 
 namespace Assets.Project.Script.Fight
 {

@@ -1,5 +1,3 @@
-using Assets.Project.Script.Fight;
-using GooglePlayGames.BasicApi.Multiplayer;
 
 namespace Assets.Project.Script.NetModel
 {
