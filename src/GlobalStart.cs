@@ -17,14 +17,6 @@ public class GlobalStart : SingletonGetMono<GlobalStart>
     public string NextLoadScene { get; private set; }
     #endregion
 
-    /// <summary>
-    /// 界面根节点，ViewManager 把各界面放在它的层下面。
-    /// </summary>
-    public Transform UI
-    {
-        get { return transform.Find("UI"); }
-    }
-
     protected override void Awake()
     {
         // 再次进入主菜单场景时场景又带来一个 GlobalStart：留下先来的那个，新来的关掉并销毁自己，

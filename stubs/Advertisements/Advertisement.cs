@@ -17,36 +17,24 @@ namespace UnityEngine.Advertisements
         private struct Pending { public int frame; public ShowResult result; public ShowOptions options; }
         private static readonly List<Pending> pending = new List<Pending>();
         private static int lastFrame;
-
-        public static bool isInitialized { get; private set; }
-        public static bool isShowing { get; private set; }
+        private static bool isInitialized, isShowing;
 
         /// <summary>Stand-in only: the result the next ad shown ends with (used once); null means Finished.</summary>
         public static ShowResult? NextResult;
 
-        public static void Initialize(string gameId) { Initialize(gameId, false); }
-
-        public static void Initialize(string gameId, bool testMode)
+        public static void Initialize(string gameId)
         {
             isInitialized = !string.IsNullOrEmpty(gameId);
-            if (isInitialized) Debug.Log("[Ads] initialized " + gameId + (testMode ? " (test mode)" : ""));
+            if (isInitialized) Debug.Log("[Ads] initialized " + gameId);
             else Debug.LogError("[Ads] Initialize needs a game id");
         }
 
-        public static bool IsReady() { return IsReady(null); }
-
         // Every placement is ready once initialized, while no other ad is showing.
-        public static bool IsReady(string placementId) { return isInitialized && !isShowing; }
-
-        public static void Show() { Show(null, null); }
-        public static void Show(string placementId) { Show(placementId, null); }
-        public static void Show(ShowOptions showOptions) { Show(null, showOptions); }
-
         public static void Show(string placementId, ShowOptions showOptions)
         {
             CheckReset();
             ShowResult result = ShowResult.Failed;
-            if (!IsReady(placementId))
+            if (!isInitialized || isShowing)
                 Debug.LogWarning("[Ads] placement " + (placementId ?? "default") + " is not ready");
             else
             {

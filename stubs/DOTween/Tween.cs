@@ -8,19 +8,17 @@ using UnityEngine;
 namespace DG.Tweening
 {
     public delegate void TweenCallback();
-    public delegate T DOGetter<out T>();
-    public delegate void DOSetter<in T>(T pNewValue);
 
-    public enum RotateMode { Fast, FastBeyond360, WorldAxisAdd, LocalAxisAdd }
+    public enum RotateMode { Fast }
 
     public abstract class Tween
     {
-        public object target;
+        internal object target;
         internal float duration, delay, elapsedDelay, position;
-        internal Ease easeType = DOTween.defaultEaseType;
-        internal bool autoKill = DOTween.defaultAutoKill, isIndependentUpdate, isRelative, isBackwards, isComplete;
+        internal Ease easeType = Ease.OutQuad;
+        internal bool autoKill = true, isIndependentUpdate, isRelative, isBackwards, isComplete;
         internal bool active = true, isPlaying = true, startupDone, delayComplete = true;
-        internal TweenCallback onUpdate, onComplete, onRewind;
+        internal TweenCallback onComplete;
 
         // Reads the start value from the target (and adds it to a relative end value).
         protected abstract void Startup();
@@ -42,7 +40,7 @@ namespace DG.Tweening
             Goto(position + (isBackwards ? -dt : dt), true);
         }
 
-        // Moves to a position (clamped to 0..duration), applying the value and firing the callbacks it reaches.
+        // Moves to a position (clamped to 0..duration), applying the value and firing OnComplete when it reaches the end.
         internal void Goto(float to, bool fromUpdate)
         {
             if (!startupDone) { startupDone = true; Startup(); }
@@ -50,18 +48,13 @@ namespace DG.Tweening
             position = Math.Max(0f, Math.Min(duration, to));
             isComplete = position >= duration;
             Apply(duration > 0 ? EaseManager.Evaluate(easeType, position / duration) : 1f);
-            if (fromUpdate) onUpdate?.Invoke();
             if (isComplete && !wasComplete)
             {
                 isPlaying = false;
                 onComplete?.Invoke();
-                if (autoKill) Despawn();
+                if (autoKill) Kill();
             }
-            else if (fromUpdate && isBackwards && position <= 0)
-            {
-                isPlaying = false;
-                onRewind?.Invoke();
-            }
+            else if (fromUpdate && isBackwards && position <= 0) isPlaying = false;
         }
 
         internal void DoPlay()
@@ -79,9 +72,7 @@ namespace DG.Tweening
                 elapsedDelay = includeDelay ? 0 : delay;
                 delayComplete = !includeDelay;
             }
-            bool moved = position > 0;
-            if (moved || !startupDone) Goto(0, false);
-            if (moved) onRewind?.Invoke();
+            if (position > 0 || !startupDone) Goto(0, false);
         }
 
         internal void DoComplete()
@@ -93,14 +84,7 @@ namespace DG.Tweening
             isPlaying = false;
         }
 
-        internal void DoKill(bool complete)
-        {
-            if (!active) return;
-            if (complete) { DoComplete(); if (!active) return; }
-            Despawn();
-        }
-
-        private void Despawn()
+        internal void Kill()
         {
             if (!active) return;
             active = false;
@@ -113,27 +97,16 @@ namespace DG.Tweening
     {
         protected abstract void SetStart(object value);
         protected abstract void SetEnd(object value);
-        protected abstract void SnapStart();
 
-        // Changes the end value and rewinds the tween without pausing it.
-        public Tweener ChangeEndValue(object newEndValue, bool snapStartValue) { return ChangeEndValue(newEndValue, -1, snapStartValue); }
-
-        public Tweener ChangeEndValue(object newEndValue, float newDuration = -1, bool snapStartValue = false)
+        // Changes the end value (or both values, and the duration when given) and rewinds the tween without pausing it.
+        public Tweener ChangeEndValue(object newEndValue)
         {
-            if (!Prepare(newDuration)) return this;
-            if (snapStartValue) SnapStart();
+            if (!Prepare(-1)) return this;
             SetEnd(newEndValue);
             return Rewound();
         }
 
-        public Tweener ChangeStartValue(object newStartValue, float newDuration = -1)
-        {
-            if (!Prepare(newDuration)) return this;
-            SetStart(newStartValue);
-            return Rewound();
-        }
-
-        public Tweener ChangeValues(object newStartValue, object newEndValue, float newDuration = -1)
+        public Tweener ChangeValues(object newStartValue, object newEndValue, float newDuration)
         {
             if (!Prepare(newDuration)) return this;
             SetStart(newStartValue);
@@ -160,13 +133,13 @@ namespace DG.Tweening
     /// <summary>A tweener over one value of type T, read and written through a getter and a setter.</summary>
     public sealed class TweenerCore<T> : Tweener
     {
-        private readonly DOGetter<T> getter;
-        private readonly DOSetter<T> setter;
+        private readonly Func<T> getter;
+        private readonly Action<T> setter;
         private readonly Func<T, T, float, T> lerp;
         private readonly Func<T, T, T> add;
-        public T startValue, endValue;
+        private T startValue, endValue;
 
-        internal TweenerCore(object target, DOGetter<T> getter, DOSetter<T> setter, T endValue, float duration, Func<T, T, float, T> lerp, Func<T, T, T> add)
+        internal TweenerCore(object target, Func<T> getter, Action<T> setter, T endValue, float duration, Func<T, T, float, T> lerp, Func<T, T, T> add)
         {
             this.target = target; this.getter = getter; this.setter = setter; this.endValue = endValue;
             this.duration = Math.Max(0f, duration); this.lerp = lerp; this.add = add;
@@ -182,7 +155,6 @@ namespace DG.Tweening
         protected override void Apply(float k) { setter(lerp(startValue, endValue, k)); }
         protected override void SetStart(object value) { startValue = Cast(value); }
         protected override void SetEnd(object value) { endValue = Cast(value); }
-        protected override void SnapStart() { startValue = getter(); }
 
         private static T Cast(object value)
         {
@@ -194,16 +166,13 @@ namespace DG.Tweening
     /// <summary>The tween manager: advances every playing tween once a frame.</summary>
     public static class DOTween
     {
-        public static Ease defaultEaseType = Ease.OutQuad;
-        public static bool defaultAutoKill = true;
-        public static float timeScale = 1f;
         internal static readonly List<Tween> tweens = new List<Tween>();
         private static int lastFrame;
 
         // The frame count going back means the engine was reset: tweens of the old run are killed.
         private static void CheckReset()
         {
-            if (EngineLoop.FrameCount < lastFrame) KillAll();
+            if (EngineLoop.FrameCount < lastFrame) foreach (var t in tweens.ToArray()) t.Kill();
             lastFrame = EngineLoop.FrameCount;
         }
 
@@ -219,37 +188,15 @@ namespace DG.Tweening
         private static void Update()
         {
             CheckReset();
-            float scaled = Time.deltaTime * timeScale, unscaled = Time.unscaledDeltaTime * timeScale;
+            float scaled = Time.deltaTime, unscaled = Time.unscaledDeltaTime;
             foreach (var t in tweens.ToArray())
             {
                 if (!t.active) continue;
-                if (t.TargetLost) { t.DoKill(false); continue; }
+                if (t.TargetLost) { t.Kill(); continue; }
                 // A throwing callback is logged, as DOTween does, and the other tweens go on.
                 try { if (t.isPlaying) t.Update(t.isIndependentUpdate ? unscaled : scaled); }
                 catch (Exception e) { Debug.LogException(e); }
             }
         }
-
-        // Kills the tweens of a target; returns how many.
-        public static int Kill(object targetOrId, bool complete = false)
-        {
-            int n = 0;
-            foreach (var t in tweens.ToArray()) if (Equals(t.target, targetOrId)) { t.DoKill(complete); n++; }
-            return n;
-        }
-
-        public static int KillAll(bool complete = false)
-        {
-            var all = tweens.ToArray();
-            foreach (var t in all) t.DoKill(complete);
-            return all.Length;
-        }
-    }
-
-    internal static class Lerp
-    {
-        // Unclamped, so eases that overshoot (OutBack) overshoot the value too.
-        internal static float Float(float a, float b, float k) { return a + (b - a) * k; }
-        internal static Vector3 Vector(Vector3 a, Vector3 b, float k) { return a + (b - a) * k; }
     }
 }

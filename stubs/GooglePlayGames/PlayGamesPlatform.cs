@@ -16,7 +16,7 @@ namespace GooglePlayGames
         private InvitationReceivedDelegate invitationDelegate;
         private readonly System.Collections.Generic.List<Invitation> undelivered = new System.Collections.Generic.List<Invitation>();
 
-        public PlayGamesPlatform()
+        private PlayGamesPlatform()
         {
             var name = Environment.GetEnvironmentVariable("GAME_PLAYER_NAME");
             RealTime = new LocalRealTimeClient(string.IsNullOrEmpty(name) ? "Player" + Environment.ProcessId : name);

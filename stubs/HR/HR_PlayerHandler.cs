@@ -44,9 +44,9 @@ public class HR_PlayerHandler : MonoBehaviour
     public float bombHealth = 100f;
     public float timeLeft = 100f;
 
-    public float nearMissDistance = 2f;
-    public float comboTime = 2f;
-    public float bombDrain = 10f;
+    private const float nearMissDistance = 2f;
+    private const float comboTime = 2f;
+    private const float bombDrain = 10f;
 
     private RCC_CarControllerV3 carController;
     private bool crashed;

@@ -5,13 +5,10 @@ using UnityEngine;
 
 public class RCC_Camera : MonoBehaviour
 {
-    public enum CameraMode { TPS, FPS, TOP }
+    private enum CameraMode { TPS, FPS, TOP }
 
     public RCC_CarControllerV3 playerCar;
-    public CameraMode cameraMode = CameraMode.TPS;
-    public float TPSDistance = 6f;
-    public float TPSHeight = 2f;
-    public float TOPHeight = 25f;
+    private CameraMode cameraMode = CameraMode.TPS;
 
     public void ChangeCamera()
     {
@@ -26,7 +23,7 @@ public class RCC_Camera : MonoBehaviour
         switch (cameraMode)
         {
             case CameraMode.TPS:
-                transform.position = car.position - car.forward * TPSDistance + Vector3.up * TPSHeight;
+                transform.position = car.position - car.forward * 6f + Vector3.up * 2f;
                 transform.rotation = Quaternion.LookRotation(car.position + Vector3.up - transform.position);
                 break;
             case CameraMode.FPS:
@@ -34,7 +31,7 @@ public class RCC_Camera : MonoBehaviour
                 transform.rotation = car.rotation;
                 break;
             case CameraMode.TOP:
-                transform.position = car.position + Vector3.up * TOPHeight;
+                transform.position = car.position + Vector3.up * 25f;
                 transform.rotation = Quaternion.LookRotation(Vector3.down, car.forward);
                 break;
         }

@@ -4,19 +4,18 @@
 // adds acceleration and lifts the cap by nosSpeedBonus, brakes slow it, top speed is maxspeed;
 // without control or gas it coasts down. Steering turns it about its up axis. Each FixedUpdate it
 // reads the Rigidbody's forward velocity (so a launch velocity set from outside counts), moves the
-// transform and writes the velocity back.
+// transform and writes the velocity back. Its lights (RCC_Light children) follow highBeamHeadLightsOn and
+// brakeInput; its horn, an AudioSource made in Awake, plays while hornOn.
 using UnityEngine;
 
 public class RCC_CarControllerV3 : MonoBehaviour
 {
     public bool canControl = true;
-    public bool engineRunning = true;
     public bool AIController;
     public bool isSleeping;
 
     public bool useNOS;
     public bool useTurbo;
-    public bool lowBeamHeadLightsOn;
     public bool highBeamHeadLightsOn;
     public bool hornOn;
 
@@ -32,14 +31,14 @@ public class RCC_CarControllerV3 : MonoBehaviour
     /// <summary>Current forward speed, km/h.</summary>
     public float speed;
     /// <summary>km/h gained per second at full gas from standstill.</summary>
-    public float acceleration = 25f;
+    private const float acceleration = 25f;
     /// <summary>km/h lost per second at full brake.</summary>
-    public float brakeForce = 60f;
+    private const float brakeForce = 60f;
     /// <summary>km/h lost per second while coasting.</summary>
-    public float coastDrag = 4f;
-    public float nosSpeedBonus = 30f;
+    private const float coastDrag = 4f;
+    private const float nosSpeedBonus = 30f;
     /// <summary>Degrees per second of turn at full steer (reached from 30 km/h).</summary>
-    public float steerRate = 40f;
+    private const float steerRate = 40f;
 
     public GameObject chassis;
 
@@ -62,10 +61,20 @@ public class RCC_CarControllerV3 : MonoBehaviour
     }
 
     private Rigidbody rigid;
+    private AudioSource hornSource;
 
     private void Awake()
     {
         rigid = GetComponent<Rigidbody>();
+        hornSource = gameObject.AddComponent<AudioSource>();
+        hornSource.clip = Resources.Load<AudioClip>("Sound/Horn");
+        hornSource.loop = true;
+    }
+
+    private void Update()
+    {
+        if (hornOn && !hornSource.isPlaying) hornSource.Play();
+        else if (!hornOn && hornSource.isPlaying) hornSource.Stop();
     }
 
     private void FixedUpdate()
@@ -74,7 +83,7 @@ public class RCC_CarControllerV3 : MonoBehaviour
         float v = rigid ? Vector3.Dot(rigid.velocity, transform.forward) * 3.6f : speed;
         float gas = Mathf.Clamp01(gasInput);
 
-        if (canControl && engineRunning)
+        if (canControl)
         {
             bool nos = useNOS && boostInput > 1f;
             float top = maxspeed + (nos ? nosSpeedBonus : 0f);

@@ -8,7 +8,4 @@ public class RCC_Settings
 
     public MobileController mobileController = MobileController.TouchScreen;
     public float gyroSensitivity = 2.5f;
-    /// <summary>How fast a held UI button's input rises to 1, and falls back to 0 once released (per second).</summary>
-    public float UIButtonSensitivity = 3f;
-    public float UIButtonGravity = 5f;
 }

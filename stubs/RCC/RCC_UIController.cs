@@ -1,6 +1,6 @@
 // Stand-in for the car-controller asset's on-screen pedal/button: pointer down starts pressing,
-// pointer up stops it; input rises toward 1 while pressed and falls back to 0 once released, at the
-// rates in RCC_Settings.
+// pointer up stops it; input rises toward 1 while pressed (3 a second) and falls back to 0 once
+// released (5 a second).
 using UnityEngine;
 using UnityEngine.EventSystems;
 
@@ -21,10 +21,7 @@ public class RCC_UIController : MonoBehaviour, IPointerDownHandler, IPointerUpHa
 
     private void Update()
     {
-        RCC_Settings settings = RCC_Settings.Instance;
-        input = pressing
-            ? Mathf.Clamp01(input + Time.deltaTime * settings.UIButtonSensitivity)
-            : Mathf.Clamp01(input - Time.deltaTime * settings.UIButtonGravity);
+        input = Mathf.Clamp01(input + Time.deltaTime * (pressing ? 3f : -5f));
     }
 
     private void OnDisable()

@@ -1,14 +1,13 @@
 // Stand-in for the car-controller asset's on-screen steering wheel: dragging sideways from where
-// the pointer went down turns the wheel (one degree a pixel, up to maximumSteeringAngle either way);
-// input is the turn as -1..1. Released, the wheel turns back to centre at resetSpeed degrees a second.
+// the pointer went down turns the wheel (one degree a pixel, up to 270 degrees either way);
+// input is the turn as -1..1. Released, the wheel turns back to centre at 500 degrees a second.
 using UnityEngine;
 using UnityEngine.EventSystems;
 
 public class RCC_UISteeringWheelController : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, IDragHandler
 {
     public float input;
-    public float maximumSteeringAngle = 270f;
-    public float resetSpeed = 500f;
+    private const float maximumSteeringAngle = 270f;
 
     private float angle;
     private float pressX;
@@ -32,7 +31,7 @@ public class RCC_UISteeringWheelController : MonoBehaviour, IPointerDownHandler,
 
     private void Update()
     {
-        if (!pressing) angle = Mathf.MoveTowards(angle, 0f, resetSpeed * Time.deltaTime);
+        if (!pressing) angle = Mathf.MoveTowards(angle, 0f, 500f * Time.deltaTime);
         input = angle / maximumSteeringAngle;
         transform.localRotation = Quaternion.Euler(0f, 0f, -angle);
     }

@@ -1,4 +1,4 @@
-// Stand-in for Unity's engine: coroutines and yield instructions (yield null, WaitForSeconds, WaitForEndOfFrame, nested IEnumerator, Coroutine, AsyncOperation, CustomYieldInstruction).
+// Stand-in for Unity's engine: coroutines and yield instructions (yield null, WaitForSeconds, WaitForEndOfFrame, WaitForFixedUpdate, nested IEnumerator, Coroutine, AsyncOperation).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -10,46 +10,14 @@ namespace UnityEngine
     public sealed class WaitForEndOfFrame : YieldInstruction { }
     public sealed class WaitForFixedUpdate : YieldInstruction { }
 
-    public abstract class CustomYieldInstruction : IEnumerator
-    {
-        public abstract bool keepWaiting { get; }
-        public object Current => null;
-        public bool MoveNext() => keepWaiting;
-        public virtual void Reset() { }
-    }
-    public class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        float m_Until = -1;
-        public float waitTime { get; set; }
-        public WaitForSecondsRealtime(float time) { waitTime = time; }
-        public override bool keepWaiting
-        {
-            get
-            {
-                if (m_Until < 0) m_Until = Time.realtimeSinceStartup + waitTime;
-                bool wait = Time.realtimeSinceStartup + 1e-5f < m_Until;
-                if (!wait) m_Until = -1;
-                return wait;
-            }
-        }
-    }
-    public sealed class WaitUntil : CustomYieldInstruction { readonly Func<bool> m_P; public WaitUntil(Func<bool> predicate) { m_P = predicate; } public override bool keepWaiting => !m_P(); }
-    public sealed class WaitWhile : CustomYieldInstruction { readonly Func<bool> m_P; public WaitWhile(Func<bool> predicate) { m_P = predicate; } public override bool keepWaiting => m_P(); }
-
     public class AsyncOperation : YieldInstruction
     {
         internal bool m_AllowActivation = true;
         public bool isDone { get; internal set; }
         public float progress { get; internal set; }
-        public int priority { get; set; }
         public bool allowSceneActivation { get => m_AllowActivation; set => m_AllowActivation = value; }
         public event Action<AsyncOperation> completed;
         internal void Complete() { progress = 1f; isDone = true; completed?.Invoke(this); }
-    }
-    public class ResourceRequest : AsyncOperation
-    {
-        internal Object m_Asset;
-        public Object asset => m_Asset;
     }
 
     public sealed class Coroutine : YieldInstruction
@@ -57,7 +25,6 @@ namespace UnityEngine
         enum Wait { NextFrame, Seconds, EndOfFrame, Fixed, Other, Async }
         internal readonly MonoBehaviour m_Owner;
         internal readonly IEnumerator m_Routine;
-        internal string m_MethodName;
         internal bool m_Done;
         readonly Stack<IEnumerator> m_Stack = new Stack<IEnumerator>();
         Wait m_Wait;

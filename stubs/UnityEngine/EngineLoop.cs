@@ -10,7 +10,6 @@ namespace UnityEngine
     public static class EngineLoop
     {
         internal enum Phase { None, Fixed, Update, EndOfFrame }
-        internal sealed class Invocation { public string method; public float due, rate; }
 
         static readonly List<GameObject> s_Objects = new List<GameObject>();
         static readonly List<MonoBehaviour> s_Behaviours = new List<MonoBehaviour>();
@@ -51,8 +50,6 @@ namespace UnityEngine
             s_FixedAccumulator = 0; s_Phase = Phase.None; FrameCount = 0; GameObject.s_Dormant = 0;
             Time.ResetClock();
             AudioListener.pause = false;
-            AudioListener.volume = 1f;
-            Input.ResetAxes();
             Application.ResetState();
             Resources.ClearCache();
             SceneManager.ResetState();
@@ -95,7 +92,6 @@ namespace UnityEngine
             StartPass();
             s_Phase = Phase.Update;
             Broadcast("Update");
-            RunInvokes();
             RunCoroutines(Phase.Update);
             s_Phase = Phase.None;
             if (Tick != null)
@@ -135,20 +131,6 @@ namespace UnityEngine
         {
             foreach (var mb in s_Behaviours.ToArray())
                 if (mb.m_Started && mb.m_EnableCalled && !mb.m_Destroyed && mb.HasMessage(message)) mb.Send(message);
-        }
-
-        static void RunInvokes()
-        {
-            foreach (var mb in s_Behaviours.ToArray())
-            {
-                if (mb.m_Invokes.Count == 0 || mb.m_Destroyed) continue;
-                foreach (var inv in mb.m_Invokes.ToArray())
-                {
-                    if (Time.time + 1e-5f < inv.due || !mb.m_Invokes.Contains(inv)) continue;
-                    if (inv.rate > 0) inv.due += inv.rate; else mb.m_Invokes.Remove(inv);
-                    if (mb.gameObject.activeInHierarchy) mb.SendArg(inv.method, null);
-                }
-            }
         }
 
         static void RunCoroutines(Phase phase)

@@ -9,10 +9,8 @@ namespace UnityEngine
     public class TextAsset : Object
     {
         readonly string m_Text;
-        public TextAsset() : this("") { }
         public TextAsset(string text) { m_Text = text ?? ""; }
         public string text => m_Text;
-        public byte[] bytes => System.Text.Encoding.UTF8.GetBytes(m_Text);
         public override string ToString() => m_Text;
     }
 
@@ -43,13 +41,6 @@ namespace UnityEngine
             if (asset != null) s_Cache[(path, type)] = asset;
             return asset;
         }
-        public static T[] LoadAll<T>(string path) where T : Object { var a = Load<T>(path); return a != null ? new[] { a } : new T[0]; }
-        public static Object[] LoadAll(string path) { var a = Load(path); return a != null ? new[] { a } : new Object[0]; }
-        public static ResourceRequest LoadAsync(string path) => LoadAsync(path, typeof(Object));
-        public static ResourceRequest LoadAsync<T>(string path) where T : Object => LoadAsync(path, typeof(T));
-        public static ResourceRequest LoadAsync(string path, Type type) { var r = new ResourceRequest { m_Asset = Load(path, type) }; r.Complete(); return r; }
-        public static void UnloadAsset(Object assetToUnload) { }
-        public static AsyncOperation UnloadUnusedAssets() { var op = new AsyncOperation(); op.Complete(); return op; }
 
         static Object Make(string path, Type type)
         {

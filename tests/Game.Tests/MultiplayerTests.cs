@@ -112,6 +112,34 @@ namespace Game.Tests
             bob.Send(new RoomInfoNetModel { SceneEnum = SceneEnum.Winter, ModeEnum = ModeEnum.TwoWay });
             Until(() => Lobby().SelSceneDropDown.Value == SceneEnum.Winter);
             Assert.Equal(ModeEnum.TwoWay, Fight.CurrRoomInfoNetModel.ModeEnum);
+
+            // the guest's own change reaches the homeowner, and what it received was not echoed
+            GameFixture.Find("ddn_Mode").GetComponent<Dropdown>().value = (int)ModeEnum.Bomb;
+            Until(() => bob.Has(NetCodeEnum.UpdateRoomInfo) && bob.Last<RoomInfoNetModel>(NetCodeEnum.UpdateRoomInfo).ModeEnum == ModeEnum.Bomb);
+            Assert.Equal(SceneEnum.Winter, bob.Last<RoomInfoNetModel>(NetCodeEnum.UpdateRoomInfo).SceneEnum);
+            Assert.Single(bob.Got, p => p.UseNetCodeEnum == NetCodeEnum.UpdateRoomInfo);
+        }
+
+        [Fact]
+        public void Ready_GivesAFreeRoomMode_AndRefusesAnUnownedOne()
+        {
+            Menu();
+            var bob = new Peer("Bob");
+            GameFixture.Click("btn_Multiplayer");
+            GameFixture.Click("btn_StartMatch");
+            Until(() => bob.Has(NetCodeEnum.SelCarInfo));
+            GameFixture.Click("btn_Ready");
+            Until(() => bob.Has(NetCodeEnum.ClientReady));
+            Assert.NotNull(DataManager.Instance.constModeModel.DataList[0].GetSelHaveModeModel());
+            Assert.Single(DataManager.Instance.haveSceneModel.DataList);
+
+            GameFixture.Click("btn_Ready");
+            bob.Send(new RoomInfoNetModel { ModeEnum = ModeEnum.TwoWay });
+            Until(() => Fight.CurrRoomInfoNetModel.ModeEnum == ModeEnum.TwoWay);
+            GameFixture.Click("btn_Ready");
+            Assert.False(Fight.OwnReadyState);
+            Assert.NotNull(ViewManager.Instance.GetView<TipMessageView>());
+            Assert.Equal("Ready", GameFixture.Find("txt_Ready").GetComponent<Text>().text);
         }
 
         [Fact]

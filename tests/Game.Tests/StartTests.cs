@@ -50,7 +50,7 @@ namespace Game.Tests
             GameFixture.Fresh();
             GameFixture.StartMenu();
 
-            Assert.NotNull(GlobalStart.Instance.UI.Find("CacheUIItem/SceneItemView"));
+            Assert.NotNull(GlobalStart.Instance.transform.Find("UI/CacheUIItem/SceneItemView"));
             Assert.NotNull(DataManager.Instance.userModel.Data.GetSelConstCarModel());
             Assert.NotNull(ViewManager.Instance.GetView<CoverView>());
             var car = Object.FindObjectOfType<SpawnerCar>().currCarObj;
@@ -129,6 +129,29 @@ namespace Game.Tests
             Assert.True(Player().speed > 100f);
             Assert.True(int.Parse(GameFixture.Find("txt_Speed").GetComponent<Text>().text.Split(' ')[0]) > 100);
             Assert.NotNull(GameFixture.Find("txt_HightSpeed"));
+        }
+
+        [Fact]
+        public void HeadlightsAndHorn_FollowTheirButtons_AndCameraChangeMovesTheView()
+        {
+            Race();
+            var car = Player().GetComponent<RCC_CarControllerV3>();
+            PointerInput.Down(GameFixture.Find("obj_Headlights"));
+            PointerInput.Down(GameFixture.Find("obj_Horn"));
+            EngineLoop.Run(0.5f);
+            Assert.True(car.transform.Find("Chassis/HeadLightL").GetComponent<Light>().enabled);
+            Assert.True(car.GetComponent<AudioSource>().isPlaying);
+
+            PointerInput.Up(GameFixture.Find("obj_Headlights"));
+            PointerInput.Up(GameFixture.Find("obj_Horn"));
+            EngineLoop.Run(0.5f);
+            Assert.False(car.transform.Find("Chassis/HeadLightR").GetComponent<Light>().enabled);
+            Assert.False(car.GetComponent<AudioSource>().isPlaying);
+
+            var camera = Object.FindObjectOfType<RCC_Camera>().transform;
+            float behind = Vector3.Distance(camera.position, car.transform.position);
+            GameFixture.Click("btn_ChangeCamera");   // third person → driver's seat
+            Assert.True(Vector3.Distance(camera.position, car.transform.position) < behind - 3f);
         }
 
         [Fact]

@@ -68,6 +68,13 @@ namespace Game.Tests
             Assert.NotEqual("Color purchase success", text.text);
             EngineLoop.Run(0.5f);
             Assert.Equal("Color purchase success", text.text);
+
+            // A message that comes while the last one is still typed replaces it.
+            ViewManager.Instance.ShowTipMessage("First");
+            EngineLoop.Run(0.3f);
+            ViewManager.Instance.ShowTipMessage("Second");
+            EngineLoop.Run(1f);
+            Assert.Equal("Second", text.text);
         }
 
         [Fact]

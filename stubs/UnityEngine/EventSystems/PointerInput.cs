@@ -8,15 +8,14 @@ namespace UnityEngine.EventSystems
 {
     public static class PointerInput
     {
-        public static GameObject Down(GameObject target) { return Send<IPointerDownHandler>(target, (h, e) => h.OnPointerDown(e)); }
-        public static GameObject Up(GameObject target) { return Send<IPointerUpHandler>(target, (h, e) => h.OnPointerUp(e)); }
-        public static GameObject Click(GameObject target) { return Send<IPointerClickHandler>(target, (h, e) => h.OnPointerClick(e)); }
+        public static void Down(GameObject target) { Send<IPointerDownHandler>(target, (h, e) => h.OnPointerDown(e)); }
+        public static void Up(GameObject target) { Send<IPointerUpHandler>(target, (h, e) => h.OnPointerUp(e)); }
+        public static void Click(GameObject target) { Send<IPointerClickHandler>(target, (h, e) => h.OnPointerClick(e)); }
 
-        // Returns the object that handled the event, or null when none did.
-        private static GameObject Send<T>(GameObject target, Action<T, PointerEventData> run) where T : class
+        private static void Send<T>(GameObject target, Action<T, PointerEventData> run) where T : class
         {
-            if (target == null) return null;
-            var data = new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left, pointerPress = target, pointerEnter = target, clickCount = 1 };
+            if (target == null) return;
+            var data = new PointerEventData();
             for (Transform t = target.transform; t != null; t = t.parent)
             {
                 var handlers = new List<T>();
@@ -27,9 +26,8 @@ namespace UnityEngine.EventSystems
                 }
                 if (handlers.Count == 0) continue;
                 foreach (var h in handlers) run(h, data);
-                return t.gameObject;
+                return;
             }
-            return null;
         }
     }
 }

@@ -7,7 +7,6 @@ namespace UnityEngine.Events
     public delegate void UnityAction();
     public delegate void UnityAction<T0>(T0 arg0);
     public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
-    public delegate void UnityAction<T0, T1, T2>(T0 arg0, T1 arg1, T2 arg2);
 
     [Serializable]
     public abstract class UnityEventBase
@@ -16,12 +15,7 @@ namespace UnityEngine.Events
 
         protected void AddCall(Delegate call) { if (call != null) m_Calls.Add(call); }
 
-        // Unity removes every runtime listener equal to the given one.
-        protected void RemoveCall(Delegate call) { m_Calls.RemoveAll(c => c.Equals(call)); }
-
         public void RemoveAllListeners() { m_Calls.Clear(); }
-
-        public int GetRuntimeListenerCount() { return m_Calls.Count; }
 
         // A copy is walked, so listeners added or removed during an Invoke take effect next time.
         protected void InvokeCalls(Action<Delegate> run) { foreach (var c in m_Calls.ToArray()) run(c); }
@@ -31,7 +25,6 @@ namespace UnityEngine.Events
     public class UnityEvent : UnityEventBase
     {
         public void AddListener(UnityAction call) { AddCall(call); }
-        public void RemoveListener(UnityAction call) { RemoveCall(call); }
         public void Invoke() { InvokeCalls(c => ((UnityAction)c)()); }
     }
 
@@ -39,15 +32,6 @@ namespace UnityEngine.Events
     public class UnityEvent<T0> : UnityEventBase
     {
         public void AddListener(UnityAction<T0> call) { AddCall(call); }
-        public void RemoveListener(UnityAction<T0> call) { RemoveCall(call); }
         public void Invoke(T0 arg0) { InvokeCalls(c => ((UnityAction<T0>)c)(arg0)); }
-    }
-
-    [Serializable]
-    public class UnityEvent<T0, T1> : UnityEventBase
-    {
-        public void AddListener(UnityAction<T0, T1> call) { AddCall(call); }
-        public void RemoveListener(UnityAction<T0, T1> call) { RemoveCall(call); }
-        public void Invoke(T0 arg0, T1 arg1) { InvokeCalls(c => ((UnityAction<T0, T1>)c)(arg0, arg1)); }
     }
 }

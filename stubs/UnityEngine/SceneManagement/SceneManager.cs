@@ -7,7 +7,7 @@ using UnityEngine.Events;
 
 namespace UnityEngine.SceneManagement
 {
-    public enum LoadSceneMode { Single, Additive }
+    public enum LoadSceneMode { Single }
 
     public struct Scene : IEquatable<Scene>
     {
@@ -16,20 +16,10 @@ namespace UnityEngine.SceneManagement
         internal Scene(string name, int buildIndex) { m_Name = name; m_BuildIndex = buildIndex; }
         public string name => m_Name;
         public int buildIndex => m_BuildIndex;
-        public bool isLoaded => m_Name != null;
         public bool IsValid() => m_Name != null;
-        public string path => m_Name == null ? "" : "Scenes/" + m_Name + ".txt";
-        public int rootCount => GetRootGameObjects().Length;
-        public GameObject[] GetRootGameObjects()
-        {
-            var self = this;
-            return EngineLoop.Roots().Where(g => g.scene == self).ToArray();
-        }
         public bool Equals(Scene o) => m_Name == o.m_Name && m_BuildIndex == o.m_BuildIndex;
         public override bool Equals(object o) => o is Scene s && Equals(s);
         public override int GetHashCode() => (m_Name ?? "").GetHashCode() ^ m_BuildIndex;
-        public static bool operator ==(Scene a, Scene b) => a.Equals(b);
-        public static bool operator !=(Scene a, Scene b) => !a.Equals(b);
     }
 
     public static class SceneManager
@@ -42,14 +32,7 @@ namespace UnityEngine.SceneManagement
         public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
         public static event UnityAction<Scene> sceneUnloaded;
         public static event UnityAction<Scene, Scene> activeSceneChanged;
-
-        public static int sceneCount => s_Active.IsValid() ? 1 : 0;
-        public static int sceneCountInBuildSettings => BuildList().Count;
         public static Scene GetActiveScene() => s_Active;
-        public static Scene GetSceneAt(int index) => s_Active;
-        public static Scene GetSceneByName(string name) => s_Active.name == name ? s_Active : default;
-        public static Scene GetSceneByBuildIndex(int index) => s_Active.buildIndex == index ? s_Active : default;
-        public static bool SetActiveScene(Scene scene) => scene == s_Active;
 
         /// <summary>Scene names in build order, from BuildSettings.txt.</summary>
         static List<string> BuildList()
@@ -73,9 +56,6 @@ namespace UnityEngine.SceneManagement
 
         // Unity loads the scene at the start of the next frame.
         public static void LoadScene(int sceneBuildIndex) { Check(sceneBuildIndex); s_PendingIndex = sceneBuildIndex; s_PendingOp = null; }
-        public static void LoadScene(string sceneName) => LoadScene(IndexOf(sceneName));
-        public static void LoadScene(int sceneBuildIndex, LoadSceneMode mode) => LoadScene(sceneBuildIndex);
-        public static void LoadScene(string sceneName, LoadSceneMode mode) => LoadScene(sceneName);
 
         /// <summary>Loads over a few frames: progress climbs to 0.9 and holds there while allowSceneActivation is false, then the scene swaps and isDone turns true.</summary>
         public static AsyncOperation LoadSceneAsync(int sceneBuildIndex)
@@ -115,7 +95,6 @@ namespace UnityEngine.SceneManagement
             if (old.IsValid()) sceneUnloaded?.Invoke(old);
             s_Active = new Scene(name, index);
             activeSceneChanged?.Invoke(old, s_Active);
-            Time.LevelLoaded();
             string file = Path.Combine(EngineLoop.ScenesFolder, name + ".txt");
             if (!File.Exists(file)) throw new FileNotFoundException("Scene layout missing", file);
             LayoutReader.Parse(File.ReadAllText(file), false);

@@ -1,5 +1,4 @@
 // Stand-in for Unity's UnityEngine.UI.Selectable and Button: interactable state (also switched off by a parent CanvasGroup) and click.
-using System;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 
@@ -20,51 +19,29 @@ namespace UnityEngine.UI
             set { m_TargetGraphic = value; }
         }
 
-        public Image image { get { return targetGraphic as Image; } set { m_TargetGraphic = value; } }
+        public Image image { get { return targetGraphic as Image; } }
 
-        protected override void Awake()
-        {
-            if (m_TargetGraphic == null) m_TargetGraphic = GetComponent<Graphic>();
-        }
-
-        // Interactable unless switched off here or by an enabled CanvasGroup on this object or a parent
-        // (up to one that ignores parent groups).
+        // Interactable unless switched off here or by an enabled CanvasGroup on this object or a parent.
         public virtual bool IsInteractable()
         {
             if (!m_Interactable) return false;
             for (Transform t = transform; t != null; t = t.parent)
-            {
-                bool stop = false;
                 foreach (var g in t.GetComponents<CanvasGroup>())
-                {
                     if (g.enabled && !g.interactable) return false;
-                    if (g.ignoreParentGroups) stop = true;
-                }
-                if (stop) break;
-            }
             return true;
         }
     }
 
     public class Button : Selectable, IPointerClickHandler
     {
-        [Serializable]
-        public class ButtonClickedEvent : UnityEvent { }
+        [SerializeField] private UnityEvent m_OnClick = new UnityEvent();
 
-        [SerializeField] private ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
-
-        public ButtonClickedEvent onClick { get { return m_OnClick; } set { m_OnClick = value; } }
-
-        private void Press()
-        {
-            if (!IsActive() || !IsInteractable()) return;
-            m_OnClick.Invoke();
-        }
+        public UnityEvent onClick { get { return m_OnClick; } }
 
         public virtual void OnPointerClick(PointerEventData eventData)
         {
-            if (eventData.button != PointerEventData.InputButton.Left) return;
-            Press();
+            if (!IsActive() || !IsInteractable()) return;
+            m_OnClick.Invoke();
         }
     }
 }

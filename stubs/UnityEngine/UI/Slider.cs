@@ -1,53 +1,29 @@
-// Stand-in for Unity's UnityEngine.UI.Slider: a value kept within minValue..maxValue (whole numbers if asked) that reports changes.
-using System;
+// Stand-in for Unity's UnityEngine.UI.Slider: a value kept within minValue..maxValue that reports changes.
 using UnityEngine.Events;
 
 namespace UnityEngine.UI
 {
     public class Slider : Selectable
     {
-        [Serializable]
-        public class SliderEvent : UnityEvent<float> { }
-
         [SerializeField] private float m_MinValue = 0;
         [SerializeField] private float m_MaxValue = 1;
-        [SerializeField] private bool m_WholeNumbers = false;
-        [SerializeField] protected float m_Value;
-        [SerializeField] private SliderEvent m_OnValueChanged = new SliderEvent();
+        [SerializeField] private float m_Value;
+        [SerializeField] private UnityEvent<float> m_OnValueChanged = new UnityEvent<float>();
 
-        public SliderEvent onValueChanged { get { return m_OnValueChanged; } set { m_OnValueChanged = value; } }
+        public UnityEvent<float> onValueChanged { get { return m_OnValueChanged; } }
 
         // Changing a bound re-clamps the value, which fires onValueChanged if it moves.
         public float minValue { get { return m_MinValue; } set { if (m_MinValue == value) return; m_MinValue = value; Set(m_Value); } }
         public float maxValue { get { return m_MaxValue; } set { if (m_MaxValue == value) return; m_MaxValue = value; Set(m_Value); } }
-        public bool wholeNumbers { get { return m_WholeNumbers; } set { if (m_WholeNumbers == value) return; m_WholeNumbers = value; Set(m_Value); } }
 
-        public virtual float value
-        {
-            get { return wholeNumbers ? Mathf.Round(m_Value) : m_Value; }
-            set { Set(value); }
-        }
+        public float value { get { return m_Value; } set { Set(value); } }
 
-        public virtual void SetValueWithoutNotify(float input) { Set(input, false); }
-
-        protected override void OnEnable()
-        {
-            base.OnEnable();
-            Set(m_Value, false);
-        }
-
-        private float ClampValue(float input)
+        private void Set(float input)
         {
             float newValue = Mathf.Clamp(input, minValue, maxValue);
-            return wholeNumbers ? Mathf.Round(newValue) : newValue;
-        }
-
-        protected virtual void Set(float input, bool sendCallback = true)
-        {
-            float newValue = ClampValue(input);
             if (m_Value == newValue) return;
             m_Value = newValue;
-            if (sendCallback) m_OnValueChanged.Invoke(newValue);
+            m_OnValueChanged.Invoke(newValue);
         }
     }
 }

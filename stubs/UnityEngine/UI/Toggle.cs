@@ -1,7 +1,5 @@
 // Stand-in for Unity's UnityEngine.UI.Toggle and ToggleGroup: on/off state that reports changes; in a group, turning one on turns the others off.
-using System;
 using System.Collections.Generic;
-using System.Linq;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 
@@ -9,19 +7,14 @@ namespace UnityEngine.UI
 {
     public class Toggle : Selectable, IPointerClickHandler
     {
-        [Serializable]
-        public class ToggleEvent : UnityEvent<bool> { }
-
         [SerializeField] private ToggleGroup m_Group;
         [SerializeField] private bool m_IsOn;
 
-        public ToggleEvent onValueChanged = new ToggleEvent();
+        public UnityEvent<bool> onValueChanged = new UnityEvent<bool>();
 
         public ToggleGroup group { get { return m_Group; } set { SetToggleGroup(value, true); } }
 
         public bool isOn { get { return m_IsOn; } set { Set(value); } }
-
-        public void SetIsOnWithoutNotify(bool value) { Set(value, false); }
 
         protected override void OnEnable()
         {
@@ -45,75 +38,60 @@ namespace UnityEngine.UI
             if (newGroup != null && isOn && IsActive()) newGroup.NotifyToggleOn(this);
         }
 
-        private void Set(bool value, bool sendCallback = true)
+        private void Set(bool value)
         {
             if (m_IsOn == value) return;
             m_IsOn = value;
             if (m_Group != null && m_Group.isActiveAndEnabled && IsActive())
             {
-                // The last toggle on in a group without allowSwitchOff stays on.
-                if (m_IsOn || (!m_Group.AnyTogglesOn() && !m_Group.allowSwitchOff))
+                // The last toggle on in a group stays on.
+                if (m_IsOn || !m_Group.AnyTogglesOn())
                 {
                     m_IsOn = true;
-                    m_Group.NotifyToggleOn(this, sendCallback);
+                    m_Group.NotifyToggleOn(this);
                 }
             }
-            if (sendCallback) onValueChanged.Invoke(m_IsOn);
-        }
-
-        private void InternalToggle()
-        {
-            if (!IsActive() || !IsInteractable()) return;
-            isOn = !isOn;
+            onValueChanged.Invoke(m_IsOn);
         }
 
         public virtual void OnPointerClick(PointerEventData eventData)
         {
-            if (eventData.button != PointerEventData.InputButton.Left) return;
-            InternalToggle();
+            if (!IsActive() || !IsInteractable()) return;
+            isOn = !isOn;
         }
     }
 
     public class ToggleGroup : UIBehaviour
     {
-        [SerializeField] private bool m_AllowSwitchOff = false;
-
         private readonly List<Toggle> m_Toggles = new List<Toggle>();
-
-        public bool allowSwitchOff { get { return m_AllowSwitchOff; } set { m_AllowSwitchOff = value; } }
 
         protected override void Start() { EnsureValidState(); base.Start(); }
 
         protected override void OnEnable() { EnsureValidState(); base.OnEnable(); }
 
-        // Turns every other toggle of the group off, each reporting its change unless told not to.
-        public void NotifyToggleOn(Toggle toggle, bool sendCallback = true)
+        // Turns every other toggle of the group off, each reporting its change.
+        public void NotifyToggleOn(Toggle toggle)
         {
             foreach (var t in m_Toggles.ToArray())
-            {
-                if (t == toggle) continue;
-                if (sendCallback) t.isOn = false; else t.SetIsOnWithoutNotify(false);
-            }
+                if (t != toggle) t.isOn = false;
         }
 
         public void UnregisterToggle(Toggle toggle) { m_Toggles.Remove(toggle); }
 
         public void RegisterToggle(Toggle toggle) { if (!m_Toggles.Contains(toggle)) m_Toggles.Add(toggle); }
 
-        // Without allowSwitchOff one toggle must be on; and never more than one.
+        // One toggle must be on, and never more than one.
         public void EnsureValidState()
         {
-            if (!allowSwitchOff && !AnyTogglesOn() && m_Toggles.Count != 0)
+            if (!AnyTogglesOn() && m_Toggles.Count != 0)
             {
                 m_Toggles[0].isOn = true;
                 NotifyToggleOn(m_Toggles[0]);
             }
-            var on = ActiveToggles().ToList();
+            var on = m_Toggles.FindAll(x => x.isOn);
             for (int i = 1; i < on.Count; i++) on[i].isOn = false;
         }
 
         public bool AnyTogglesOn() { return m_Toggles.Find(x => x.isOn) != null; }
-
-        public IEnumerable<Toggle> ActiveToggles() { return m_Toggles.Where(x => x.isOn); }
     }
 }

@@ -33,7 +33,7 @@ namespace GooglePlayGames.BasicApi.Multiplayer
             this.playerName = playerName;
         }
 
-        public static int Port
+        private static int Port
         {
             get
             {

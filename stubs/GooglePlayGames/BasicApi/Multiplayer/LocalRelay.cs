@@ -18,7 +18,7 @@ namespace GooglePlayGames.BasicApi.Multiplayer
     {
         public const byte Join = 1, SendTo = 2, Hello = 10, Progress = 11, Connected = 12, Failed = 13, Left = 14, Message = 15;
 
-        public static bool Send(Stream s, object writeLock, Action<BinaryWriter> body)
+        public static void Send(Stream s, object writeLock, Action<BinaryWriter> body)
         {
             var ms = new MemoryStream();
             var w = new BinaryWriter(ms);
@@ -31,9 +31,8 @@ namespace GooglePlayGames.BasicApi.Multiplayer
                     s.Write(BitConverter.GetBytes((int)ms.Length), 0, 4);
                     s.Write(ms.GetBuffer(), 0, (int)ms.Length);
                 }
-                return true;
             }
-            catch (Exception) { return false; }
+            catch (Exception) { }
         }
 
         public static BinaryReader Read(Stream s)
@@ -65,11 +64,11 @@ namespace GooglePlayGames.BasicApi.Multiplayer
         private int nextId;
 
         /// <summary>Starts the relay on the port unless another process (or this one) already listens there.</summary>
-        public static bool TryStart(int port)
+        public static void TryStart(int port)
         {
             var server = new TcpListener(IPAddress.Loopback, port);
             try { server.Start(); }
-            catch (SocketException) { return false; }
+            catch (SocketException) { return; }
             var relay = new LocalRelay();
             new Thread(() =>
             {
@@ -81,7 +80,6 @@ namespace GooglePlayGames.BasicApi.Multiplayer
                 }
             }) { IsBackground = true, Name = "PlayGamesRelay" }.Start();
             UnityEngine.Debug.Log("[PlayGames] room service started on 127.0.0.1:" + port);
-            return true;
         }
 
         private void Serve(TcpClient c)

@@ -12,8 +12,6 @@ namespace GooglePlayGames.BasicApi.Multiplayer
 
         public string DisplayName { get; private set; }
         public string ParticipantId { get; private set; }
-
-        public override string ToString() { return DisplayName + "(" + ParticipantId + ")"; }
     }
 
     public class Invitation

@@ -28,6 +28,18 @@ namespace Assets.Project.Script.Fight
 
         private ClientInfo Own { get { return _ClientInfoList.FirstOrDefault(c => c.IsOwn); } }
         private ClientInfo HomeownerClient { get { return _ClientInfoList.FirstOrDefault(c => c.IsHomeowner); } }
+
+        /// <summary>
+        /// 大厅 (隐藏时 ViewManager.GetView 取不到, 所以记住它)
+        /// </summary>
+        private RoomView roomView;
+
+        /// <summary>
+        /// 正在应用收到的房间设置: 大厅下拉框随之改变时不再发回去
+        /// </summary>
+        private bool applyingRoomInfo;
+
+        private ConstModeModel RoomMode { get { return DataManager.Instance.constModeModel.DataList.First(m => m.EnumName == CurrRoomInfoNetModel.ModeEnum); } }
         #endregion
 
         public FightManager()
@@ -51,8 +63,10 @@ namespace Assets.Project.Script.Fight
         public void OnNetMessage(bool isReliable, string senderId, NetCodeEnum netCode, byte[] bytes)
         {
             Action<bool, string, NetCodeEnum, byte[]> handler;
-            if (netEvents.TryGetValue(netCode, out handler) && handler != null)
-                handler(isReliable, senderId, netCode, bytes);
+            if (!netEvents.TryGetValue(netCode, out handler) || handler == null) return;
+            applyingRoomInfo = netCode == NetCodeEnum.UpdateRoomInfo;
+            try { handler(isReliable, senderId, netCode, bytes); }
+            finally { applyingRoomInfo = false; }
         }
 
         private void SendToAll(Assets.Project.Script.NetModel.NetModel msg)
@@ -102,12 +116,11 @@ namespace Assets.Project.Script.Fight
         {
             if (UnityEngine.Object.FindObjectOfType<GameSceneStart>() != null) return;
             UseFightMode = FightMode.Network;
-            var roomView = ViewManager.Instance.GetView<RoomView>();
+            roomView = ViewManager.Instance.GetView<RoomView>();
             if (roomView == null)
             {
                 ViewManager.Instance.OpenView<TopBarView, TopBarViewModel>();
-                ViewManager.Instance.OnlyShowOneViewByLayer<RoomView, RoomViewModel>();
-                roomView = ViewManager.Instance.GetView<RoomView>();
+                roomView = ViewManager.Instance.OnlyShowOneViewByLayer<RoomView, RoomViewModel>();
             }
             roomView.BindingContext.InvitationName.Value = inviterName;
             roomView.BindingContext.PopupInvitation.Value = true;
@@ -167,7 +180,16 @@ namespace Assets.Project.Script.Fight
         {
             _ClientInfoList = new List<ClientInfo>();
             Homeowner = false;
+            ResetOwnReady();
+        }
+
+        /// <summary>
+        /// 准备状态清除, 大厅 (显示或隐藏) 的按钮也回到 Ready
+        /// </summary>
+        private void ResetOwnReady()
+        {
             OwnReadyState = false;
+            if (roomView) roomView.BindingContext.ReadyStateInfo.Value = "Ready";
         }
 
         /// <summary>
@@ -177,7 +199,7 @@ namespace Assets.Project.Script.Fight
         {
             if (UnityEngine.Object.FindObjectOfType<GameSceneStart>() != null) return;
             ViewManager.Instance.HideView<RoomView>();
-            ViewManager.Instance.OnlyShowOneViewByLayer<RoomView, RoomViewModel>();
+            roomView = ViewManager.Instance.OnlyShowOneViewByLayer<RoomView, RoomViewModel>();
         }
         #endregion
 
@@ -190,11 +212,11 @@ namespace Assets.Project.Script.Fight
         }
 
         /// <summary>
-        /// Only the homeowner's settings travel; the others get them.
+        /// Any member's change of the settings travels to all; settings just received are not sent back.
         /// </summary>
         public void SyncRoomInfo()
         {
-            if (Homeowner) SendToAll(CurrRoomInfoNetModel);
+            if (!applyingRoomInfo) SendToAll(CurrRoomInfoNetModel);
         }
 
         public void SyncSelCarInfoToHomeowner()
@@ -217,7 +239,39 @@ namespace Assets.Project.Script.Fight
         #endregion
 
         #region 准备
-        public void Ready() { SetOwnReady(true); }
+        /// <summary>
+        /// 和单人一样只能玩拥有的模式和场景: 没有的免费模式像模式界面那样送给玩家, 其余不准备
+        /// </summary>
+        public void Ready()
+        {
+            var mode = RoomMode;
+            var haveMode = mode.GetSelHaveModeModel();
+            if (haveMode == null && mode.Price == 0)
+            {
+                haveMode = new HaveModeModel(mode);
+                DataManager.Instance.haveModeModel.Insert(haveMode);
+                DataManager.Instance.haveModeModel.SaveData();
+                foreach (var s in DataManager.Instance.constSceneModel.DataList.Where(m => m.Free))
+                    DataManager.Instance.haveSceneModel.Insert(new HaveSceneModel(s, haveMode));
+                DataManager.Instance.haveSceneModel.SaveData();
+            }
+            if (GetRoomHaveScene(haveMode) == null)
+            {
+                ViewManager.Instance.ShowTipMessage("You don't own this mode/scene, buy it first!");
+                ResetOwnReady();
+                return;
+            }
+            SetOwnReady(true);
+        }
+
+        /// <summary>
+        /// 房间场景在这个拥有的模式下的拥有记录, 没有时为 null
+        /// </summary>
+        private HaveSceneModel GetRoomHaveScene(HaveModeModel haveMode)
+        {
+            return haveMode == null ? null : DataManager.Instance.haveSceneModel.DataList.SingleOrDefault(m =>
+                m.HaveModeModelId == haveMode.Id && m.GetConstSceneModel().EnumName == CurrRoomInfoNetModel.SceneEnum);
+        }
 
         public void CancelReady() { SetOwnReady(false); }
 
@@ -246,15 +300,26 @@ namespace Assets.Project.Script.Fight
         }
 
         /// <summary>
-        /// Everyone races the room's mode on the room's scene.
+        /// Everyone races the room's mode on the room's scene, selected as the mode and scene screens do,
+        /// so the end of the race keeps its scores on those records.
         /// </summary>
         public void LoadGameFightScene()
         {
             foreach (var c in _ClientInfoList) c.IsReady = false;
-            OwnReadyState = false;
-            var mode = DataManager.Instance.constModeModel.DataList.First(m => m.EnumName == CurrRoomInfoNetModel.ModeEnum);
-            DataManager.Instance.userModel.Data.SelConstModeId = mode.Id;
-            DataManager.Instance.userModel.SaveData();
+            ResetOwnReady();
+            var haveMode = RoomMode.GetSelHaveModeModel();
+            var haveScene = GetRoomHaveScene(haveMode);
+            if (haveScene != null)
+            {
+                DataManager.Instance.userModel.Data.SelConstModeId = RoomMode.Id;
+                DataManager.Instance.userModel.SaveData();
+                haveMode.SelectHaveSceneModelId = haveScene.Id;
+                DataManager.Instance.haveModeModel.SaveData();
+            }
+            else
+            {
+                UnityEngine.Debug.LogError("The room's mode/scene is not owned, the own selection stays");
+            }
             SingletonGetMono<GlobalStart>.Instance.LoadScene(CurrRoomInfoNetModel.SceneEnum.ToString());
         }
         #endregion

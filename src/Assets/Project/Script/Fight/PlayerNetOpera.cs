@@ -13,7 +13,7 @@ namespace Assets.Project.Script.Fight
     {
         private const float SendInterval = 0.1f;
 
-        public ClientInfo UseClientInfo { get; private set; }
+        private ClientInfo UseClientInfo;
         private float sendTimer;
 
         /// <summary>

@@ -33,9 +33,9 @@ namespace Assets.Sources.Core.Infrastructure
     /// <summary>
     /// 存档文件的读写, 文件放在 Application.persistentDataPath 下, 每次读写都取当前路径
     /// </summary>
-    public static class DataFile
+    internal static class DataFile
     {
-        public static string GetPath(string name)
+        private static string GetPath(string name)
         {
             return Path.Combine(Application.persistentDataPath, name + ".json");
         }
