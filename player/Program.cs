@@ -41,13 +41,18 @@ static class Program
         return 0;
     }
 
-    /// <summary>Runs frames of 0.02 s; like the Unity player, an exception escaping a frame is printed and the game goes on.</summary>
+    /// <summary>Runs frames of 0.02 s in real time, as the Unity player does (so two players on one machine
+    /// keep pace); like the Unity player, an exception escaping a frame is printed and the game goes on.</summary>
     static void Run(float seconds)
     {
-        for (int i = Math.Max(1, (int)Math.Round(seconds / 0.02f)); i > 0 && !Application.quitRequested; i--)
+        var clock = System.Diagnostics.Stopwatch.StartNew();
+        int frames = Math.Max(1, (int)Math.Round(seconds / 0.02f));
+        for (int i = 1; i <= frames && !Application.quitRequested; i++)
         {
             try { EngineLoop.Step(0.02f); }
             catch (Exception e) { Print(e); }
+            int ahead = i * 20 - (int)clock.ElapsedMilliseconds;
+            if (ahead > 0) System.Threading.Thread.Sleep(ahead);
         }
     }
 

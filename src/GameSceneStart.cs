@@ -5,7 +5,6 @@ using Assets.Sources.Core.Infrastructure;
 using Assets.uMVVM.Sources.Core.Manager;
 using Assets.uMVVM.Sources.Core.View;
 using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 

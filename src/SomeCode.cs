@@ -1,9 +1,7 @@
-using Assets.Project.Script.Fight;
 using Assets.Project.Script.MVVM.View;
 using Assets.Project.Script.MVVM.ViewModels;
 using Assets.Sources.Core.Infrastructure;
 using UnityEngine;
-using UnityEngine.UI;
 
 public static class SomeCode
 {

@@ -239,7 +239,14 @@ namespace Game.Tests
         public void Exit_ShowsAnInterstitialBeforeThePrompt()
         {
             Menu();
-            GameFixture.Click("btn_Exit");
+            var log = new List<string>();
+            Application.LogCallback keep = (t, s, k) => log.Add(t);
+            Application.logMessageReceived += keep;
+            UnityEngine.EventSystems.PointerInput.Click(GameFixture.Find("btn_Exit"));
+            Application.logMessageReceived -= keep;
+            Assert.Contains(log, t => t.Contains("[Ads] showing"));
+            Assert.Null(ViewManager.Instance.GetView<ExitView>());
+            EngineLoop.Run(0.5f);
             Assert.NotNull(ViewManager.Instance.GetView<ExitView>());
         }
 

@@ -1,4 +1,3 @@
-using UnityEngine;
 using uMVVM.Sources.Infrastructure;
 using Assets.Project.Script.MVVM.ViewModels;
 namespace Assets.Project.Script.MVVM.View

@@ -1,7 +1,6 @@
 using UnityEngine;
 using Assets.Project.Script.MVVM.ViewModels;
 using uMVVM.Sources.Infrastructure;
-using UnityEngine.UI;
 namespace Assets.Project.Script.MVVM.View
 {
     public class ColorItemView : UnityGuiView<ColorItemViewModel>

@@ -4,7 +4,6 @@ using Assets.Sources.Core.Infrastructure;
 using DG.Tweening;
 using uMVVM.Sources.Infrastructure;
 using UnityEngine;
-using Assets.Sources.Core.DataBinding;
 using Assets.uMVVM.Sources.Core.View;
 
 namespace Assets.Project.Script.MVVM.View

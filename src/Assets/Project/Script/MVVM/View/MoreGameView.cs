@@ -1,7 +1,6 @@
 using Assets.Project.Script.MVVM.ViewModels;
 using Assets.Sources.Core.Infrastructure;
 using uMVVM.Sources.Infrastructure;
-using UnityEngine;
 using Assets.uMVVM.Sources.Core.View;
 
 namespace Assets.Project.Script.MVVM.View

@@ -1,7 +1,5 @@
 using Assets.Project.Script.MVVM.ViewModels;
-using DG.Tweening;
 using uMVVM.Sources.Infrastructure;
-using UnityEngine;
 using UnityEngine.Advertisements;
 using Assets.Sources.Core.Infrastructure;
 using Assets.uMVVM.Sources.Core.View;

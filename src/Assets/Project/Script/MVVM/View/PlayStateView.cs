@@ -1,6 +1,5 @@
 using System;
 using Assets.Project.Script.MVVM.ViewModels;
-using Assets.Sources.Core.Infrastructure;
 using Assets.uMVVM.Sources.Core.View;
 using DG.Tweening;
 using uMVVM.Sources.Infrastructure;

@@ -1,5 +1,4 @@
 using Assets.Project.Script.MVVM.ViewModels;
-using Assets.Sources.Core.Infrastructure;
 using Assets.uMVVM.Sources.Core.View;
 using uMVVM.Sources.Infrastructure;
 

@@ -5,7 +5,6 @@ using Assets.Sources.Core.Infrastructure;
 using Assets.uMVVM.Sources.Core.View;
 using uMVVM.Sources.Infrastructure;
 using UnityEngine;
-using UnityEngine.UI;
 using Debug = UnityEngine.Debug;
 
 #region using

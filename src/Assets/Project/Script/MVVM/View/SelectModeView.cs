@@ -1,6 +1,5 @@
 using Assets.Project.Script.MVVM.ViewModels;
 using Assets.Sources.Core.Infrastructure;
-using System;
 using System.Collections.Generic;
 using UnityEngine;
 using uMVVM.Sources.Infrastructure;

@@ -1,6 +1,5 @@
 using Assets.Project.Script.MVVM.ViewModels;
 using Assets.Sources.Core.Infrastructure;
-using UnityEngine;
 using uMVVM.Sources.Infrastructure;
 
 namespace Assets.Project.Script.MVVM.View

@@ -1,7 +1,6 @@
 using Assets.Project.Script.MVVM.ViewModels;
 using Assets.Sources.Core.Infrastructure;
 using DG.Tweening;
-using UnityEngine;
 using UnityEngine.UI;
 using uMVVM.Sources.Infrastructure;
 

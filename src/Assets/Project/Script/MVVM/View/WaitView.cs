@@ -1,5 +1,4 @@
 using Assets.Project.Script.MVVM.ViewModels;
-using UnityEngine;
 using uMVVM.Sources.Infrastructure;
 
 namespace Assets.Project.Script.MVVM.View

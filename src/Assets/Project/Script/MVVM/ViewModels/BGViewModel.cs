@@ -1,4 +1,3 @@
-using Assets.Sources.Core.Infrastructure;
 using uMVVM.Sources.Infrastructure;
 
 namespace Assets.Project.Script.MVVM.ViewModels

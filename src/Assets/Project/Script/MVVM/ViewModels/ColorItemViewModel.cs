@@ -1,4 +1,3 @@
-using Assets.Project.Script.MVVM.View;
 using Assets.Sources.Core.DataBinding;
 using Assets.Sources.Core.Infrastructure;
 using System.Linq;

@@ -1,4 +1,3 @@
-using Assets.Sources.Core.DataBinding;
 using Assets.Sources.Core.Infrastructure;
 using uMVVM.Sources.Infrastructure;
 using UnityEngine;

@@ -1,8 +1,5 @@
-using UnityEngine;
 using uMVVM.Sources.Infrastructure;
-using Assets.uMVVM.Sources.Core.View;
 using Assets.Sources.Core.Infrastructure;
-using Assets.Project.Script.MVVM.View;
 
 namespace Assets.Project.Script.MVVM.ViewModels
 {

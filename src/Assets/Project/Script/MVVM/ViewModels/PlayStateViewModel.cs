@@ -1,7 +1,5 @@
-using System.Collections.Generic;
 using UnityEngine;
 using uMVVM.Sources.Infrastructure;
-using Assets.Sources.Core.Infrastructure;
 using Assets.Project.Script.MVVM.View;
 
 namespace Assets.Project.Script.MVVM.ViewModels

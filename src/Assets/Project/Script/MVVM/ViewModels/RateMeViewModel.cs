@@ -1,6 +1,4 @@
-using UnityEngine;
 using uMVVM.Sources.Infrastructure;
-using Assets.Sources.Core.Infrastructure;
 using Assets.Project.Script.MVVM.View;
 using Assets.uMVVM.Sources.Core.View;
 using Assets.Project.Script.Fight;

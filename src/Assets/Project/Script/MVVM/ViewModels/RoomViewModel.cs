@@ -1,7 +1,5 @@
-using System;
 using System.Collections.Generic;
 using System.Linq;
-using UnityEngine;
 using uMVVM.Sources.Infrastructure;
 using Assets.Sources.Core.Infrastructure;
 using Assets.Project.Script.MVVM.View;

@@ -3,7 +3,6 @@ using Assets.Project.Script.UtilScript;
 using Assets.Sources.Core.DataBinding;
 using Assets.Sources.Core.Infrastructure;
 using Assets.uMVVM.Sources.Core.View;
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using uMVVM.Sources.Infrastructure;

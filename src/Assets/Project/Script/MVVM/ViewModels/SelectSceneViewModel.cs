@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Assets.Sources.Core.DataBinding;
 using Assets.Sources.Core.Infrastructure;
-using Assets.uMVVM.Sources.Core.View;
 using UnityEngine;
 using uMVVM.Sources.Infrastructure;
 

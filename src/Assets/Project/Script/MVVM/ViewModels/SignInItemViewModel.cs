@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Linq;
-using Assets.Sources.Core.DataBinding;
 using uMVVM.Sources.Infrastructure;
 using UnityEngine;
 

@@ -1,4 +1,3 @@
-using Assets.Sources.Core.DataBinding;
 using Assets.Sources.Core.Infrastructure;
 using Assets.uMVVM.Sources.Core.View;
 using uMVVM.Sources.Infrastructure;

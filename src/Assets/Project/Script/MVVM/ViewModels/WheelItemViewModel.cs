@@ -1,5 +1,4 @@
 using System.Linq;
-using Assets.Sources.Core.DataBinding;
 using uMVVM.Sources.Infrastructure;
 
 
