@@ -15,31 +15,18 @@ using UnityEngine.Advertisements;
 /// real-time room of a network fight (its listener hands every packet to FightManager).
 /// Made on first use and kept across scenes.
 /// </summary>
-public class ManagerAds : MonoBehaviour
+public class ManagerAds : SingletonGetMono<ManagerAds>
 {
     private const string InterstitialPlacementId = "video";
     private const string RewardedPlacementId = "rewardedVideo";
 
-    private static ManagerAds _instance;
-    public static ManagerAds Instance
-    {
-        get
-        {
-            if (_instance == null)
-            {
-                var go = new GameObject("ManagerAds");
-                DontDestroyOnLoad(go);
-                _instance = go.AddComponent<ManagerAds>();
-            }
-            return _instance;
-        }
-    }
-
     public RealTimeMultiplayerCallBack CallBack { get; private set; }
     private bool destroyed;
 
-    private void Awake()
+    protected override void Awake()
     {
+        base.Awake();
+        DontDestroyOnLoad(gameObject);
         // 房间的回调都交给 FightManager, 在游戏线程上到达
         CallBack = new RealTimeMultiplayerCallBack
         {

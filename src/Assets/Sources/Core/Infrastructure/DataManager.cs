@@ -1,5 +1,4 @@
 using System;
-using System.Reflection;
 using Assets.Project.Script.UtilScript;
 
 namespace Assets.Sources.Core.Infrastructure
@@ -69,9 +68,7 @@ namespace Assets.Sources.Core.Infrastructure
             if (gameModel.Data.FirstInstallTime != default(DateTime))
                 return;
 
-            //首次运行: GeneralLogic 通过 DataManager.Instance 找到自己, 所以先登记实例
-            typeof(Singleton<DataManager>).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, this);
-
+            //首次运行: GeneralLogic 通过 DataManager.Instance 找到自己 (Singleton 构造时已登记)
             gameModel.Data.FirstInstallTime = DateTime.Now;
             gameModel.SaveData();
 

@@ -7,6 +7,14 @@ namespace Assets.Sources.Core.Infrastructure
     {
         private static T _instance;
 
+        /// <summary>
+        /// 构造时就登记, 构造函数里再取 Instance (比如首次运行的数据初始化) 得到的也是自己
+        /// </summary>
+        protected Singleton()
+        {
+            _instance = this as T;
+        }
+
         public static T Instance
         {
             get
