@@ -44,7 +44,6 @@ namespace UnityEngine
 
         static Object Make(string path, Type type)
         {
-            string name = path;
             if (type == typeof(TextAsset))
             {
                 string text = ReadText(path, ".json", ".txt", ".bytes", ".csv", ".xml");
@@ -78,10 +77,10 @@ namespace UnityEngine
                 so.name = Path.GetFileName(path);
                 return so;
             }
-            // art (textures, sprites, sounds, materials, meshes ...): a blank placeholder named after its path
+            // art (textures, sprites, sounds, materials, meshes ...): a blank placeholder named after its file, as Unity names an asset
             if (type.IsAbstract) return null;
             var art = (Object)Activator.CreateInstance(type, true);
-            art.name = name;
+            art.name = Path.GetFileName(path);
             return art;
         }
     }

@@ -91,7 +91,7 @@ namespace Game.Tests
 
             var sources = Object.FindObjectOfType<SoundManager>().GetComponents<AudioSource>();
             var music = sources.Single(s => s.loop);
-            Assert.Equal("Sound/MenuBackgroundSound", music.clip.name);
+            Assert.Equal("MenuBackgroundSound", music.clip.name);
             Assert.True(music.isPlaying);
             Assert.Equal(0.25f, music.volume);
             Assert.False(music.mute);

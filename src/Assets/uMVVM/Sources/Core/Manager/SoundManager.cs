@@ -37,10 +37,9 @@ namespace Assets.uMVVM.Sources.Core.Manager
         /// </summary>
         public void PlayBackgroundSound(string soundName)
         {
-            string path = "Sound/" + soundName;
-            if (_backgroundSound.isPlaying && _backgroundSound.clip != null && _backgroundSound.clip.name == path)
+            if (_backgroundSound.isPlaying && _backgroundSound.clip != null && _backgroundSound.clip.name == soundName)
                 return;
-            _backgroundSound.clip = Resources.Load<AudioClip>(path);
+            _backgroundSound.clip = Resources.Load<AudioClip>("Sound/" + soundName);
             _backgroundSound.Play();
         }
 
