@@ -1,10 +1,9 @@
-// Stand-in for Unity's engine: sound (AudioClip placeholder, AudioSource, AudioListener). Nothing is heard; play state and time are kept.
+// Stand-in for Unity's engine: sound (AudioClip placeholder, AudioSource, AudioListener). Nothing is heard; play state is kept.
 
 namespace UnityEngine
 {
     public sealed class AudioClip : Object
     {
-        public float length => 1f;
     }
 
     public sealed class AudioSource : Behaviour
@@ -20,12 +19,9 @@ namespace UnityEngine
         {
             get
             {
-                if (m_StartedAt < 0 || m_Clip == null || !isActiveAndEnabled) return false;
-                if (loop) return true;
-                return time < m_Clip.length;
+                return m_StartedAt >= 0 && m_Clip != null && isActiveAndEnabled;
             }
         }
-        public float time => m_StartedAt < 0 ? 0f : Time.unscaledTime - m_StartedAt;
 
         public void Play() { if (isActiveAndEnabled) m_StartedAt = Time.unscaledTime; }
         public void Stop() => m_StartedAt = -1f;

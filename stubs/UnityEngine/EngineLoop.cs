@@ -9,7 +9,7 @@ namespace UnityEngine
 {
     public static class EngineLoop
     {
-        internal enum Phase { None, Fixed, Update, EndOfFrame }
+        internal enum Phase { None, Update, EndOfFrame }
 
         static readonly List<GameObject> s_Objects = new List<GameObject>();
         static readonly List<MonoBehaviour> s_Behaviours = new List<MonoBehaviour>();
@@ -83,9 +83,7 @@ namespace UnityEngine
             {
                 s_FixedAccumulator -= fdt;
                 Time.BeginFixed();
-                s_Phase = Phase.Fixed;
                 Broadcast("FixedUpdate");
-                RunCoroutines(Phase.Fixed);
                 Time.EndFixed();
             }
 

@@ -20,7 +20,6 @@ namespace UnityEngine
                 var copy = (Object)s_MemberwiseClone.Invoke(original, null);
                 copy.NewInstanceID();
                 copy.name = original.name + "(Clone)";
-                if (copy is ScriptableObject so) ScriptableObject.s_Live.Add(so);
                 return copy;
             }
 

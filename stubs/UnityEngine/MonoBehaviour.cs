@@ -1,4 +1,4 @@
-// Stand-in for Unity's engine: Component, Behaviour, MonoBehaviour (messages found by reflection, coroutines) and ScriptableObject.
+// Stand-in for Unity's engine: Component, Behaviour, MonoBehaviour (messages found by reflection, coroutines).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -112,21 +112,5 @@ namespace UnityEngine
         public void StopCoroutine(IEnumerator routine) { foreach (var c in m_Coroutines.ToArray()) if (c.m_Routine == routine) c.Stop(); }
         public void StopAllCoroutines() { foreach (var c in m_Coroutines.ToArray()) c.Stop(); }
         #endregion
-    }
-
-    public class ScriptableObject : Object
-    {
-        internal static readonly List<ScriptableObject> s_Live = new List<ScriptableObject>();
-        public static ScriptableObject CreateInstance(Type type)
-        {
-            var so = (ScriptableObject)Activator.CreateInstance(type, true);
-            s_Live.Add(so);
-            var m = type.GetMethod("Awake", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-            m?.Invoke(so, null);
-            m = type.GetMethod("OnEnable", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-            m?.Invoke(so, null);
-            return so;
-        }
-        internal override void DestroyNow() { base.DestroyNow(); s_Live.Remove(this); }
     }
 }

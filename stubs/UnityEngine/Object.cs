@@ -71,8 +71,6 @@ namespace UnityEngine
                 foreach (var c in go.m_Components.ToArray())
                     if (type.IsInstanceOfType(c) && c) yield return c;
             }
-            foreach (var so in ScriptableObject.s_Live)
-                if (type.IsInstanceOfType(so) && so) yield return so;
         }
         #endregion
     }

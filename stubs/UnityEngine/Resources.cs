@@ -71,12 +71,6 @@ namespace UnityEngine
                 }
                 return null;
             }
-            if (typeof(ScriptableObject).IsAssignableFrom(type))
-            {
-                var so = ScriptableObject.CreateInstance(type);
-                so.name = Path.GetFileName(path);
-                return so;
-            }
             // art (textures, sprites, sounds, materials, meshes ...): a blank placeholder named after its file, as Unity names an asset
             if (type.IsAbstract) return null;
             var art = (Object)Activator.CreateInstance(type, true);

@@ -62,7 +62,6 @@ namespace UnityEngine
         public static bool quitRequested { get; private set; }
         /// <summary>Stand-in only: every URL passed to OpenURL, in order.</summary>
         public static readonly List<string> openedUrls = new List<string>();
-        public static event Action quitting;
 
         internal static void Emit(string text, string stack, LogType type)
         {
@@ -88,10 +87,6 @@ namespace UnityEngine
             if (quitRequested) return;
             quitRequested = true;
             Debug.Log("Application.Quit");
-            foreach (var go in EngineLoop.LiveObjects())
-                foreach (var c in go.m_Components.ToArray())
-                    if (c is MonoBehaviour mb && !mb.m_Destroyed) mb.Send("OnApplicationQuit");
-            quitting?.Invoke();
         }
     }
 

@@ -16,7 +16,6 @@ namespace UnityEngine.SceneManagement
         internal Scene(string name, int buildIndex) { m_Name = name; m_BuildIndex = buildIndex; }
         public string name => m_Name;
         public int buildIndex => m_BuildIndex;
-        public bool IsValid() => m_Name != null;
         public bool Equals(Scene o) => m_Name == o.m_Name && m_BuildIndex == o.m_BuildIndex;
         public override bool Equals(object o) => o is Scene s && Equals(s);
         public override int GetHashCode() => (m_Name ?? "").GetHashCode() ^ m_BuildIndex;
@@ -30,8 +29,6 @@ namespace UnityEngine.SceneManagement
         static int s_AsyncFrames;
 
         public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
-        public static event UnityAction<Scene> sceneUnloaded;
-        public static event UnityAction<Scene, Scene> activeSceneChanged;
         public static Scene GetActiveScene() => s_Active;
 
         /// <summary>Scene names in build order, from BuildSettings.txt.</summary>
@@ -89,12 +86,9 @@ namespace UnityEngine.SceneManagement
         static void LoadNow(int index)
         {
             string name = BuildList()[index];
-            var old = s_Active;
             foreach (var root in EngineLoop.Roots().ToArray())
                 if (!root.m_DontDestroyOnLoad) root.DestroyNow();
-            if (old.IsValid()) sceneUnloaded?.Invoke(old);
             s_Active = new Scene(name, index);
-            activeSceneChanged?.Invoke(old, s_Active);
             string file = Path.Combine(EngineLoop.ScenesFolder, name + ".txt");
             if (!File.Exists(file)) throw new FileNotFoundException("Scene layout missing", file);
             LayoutReader.Parse(File.ReadAllText(file), false);
