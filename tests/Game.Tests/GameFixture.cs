@@ -44,21 +44,21 @@ namespace Game.Tests
             EngineLoop.Run(1f);
         }
 
-        /// <summary>Clicks the active button of that name, then lets half a second pass.</summary>
-        public static void Click(string name)
+        /// <summary>Clicks the n-th (from 1) active button of that name, then lets half a second pass.</summary>
+        public static void Click(string name, int n = 1)
         {
-            var go = Find(name);
+            var go = Find(name, n);
             Assert(go != null, "no active object " + name);
             UnityEngine.EventSystems.PointerInput.Click(go);
             EngineLoop.Run(0.5f);
         }
 
-        public static GameObject Find(string name)
+        /// <summary>The n-th (from 1) active object of that name, leaving out the item templates in CacheUIItem.</summary>
+        public static GameObject Find(string name, int n = 1)
         {
             return UnityEngine.Object.FindObjectsOfType<Transform>().Select(t => t.gameObject)
-                .Where(g => g.name == name && g.activeInHierarchy)
-                .OrderBy(g => IsUnder(g.transform, "CacheUIItem") ? 1 : 0)
-                .FirstOrDefault();
+                .Where(g => g.name == name && g.activeInHierarchy && !IsUnder(g.transform, "CacheUIItem"))
+                .Skip(n - 1).FirstOrDefault();
         }
 
         static bool IsUnder(Transform t, string name)

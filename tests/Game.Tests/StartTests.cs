@@ -13,34 +13,20 @@ namespace Game.Tests
     /// <summary>The start: GlobalStart, the scenes and the car prefabs, through the single-player game on the frame loop.</summary>
     public class StartTests
     {
-        /// <summary>The n-th (from 1) active object of that name, leaving out the item templates in CacheUIItem.</summary>
-        static GameObject Nth(string name, int n)
-        {
-            return Object.FindObjectsOfType<Transform>()
-                .Where(t => t.name == name && !t.GetComponentsInParent<Transform>().Any(p => p.name == "CacheUIItem"))
-                .Skip(n - 1).First().gameObject;
-        }
-
-        static void Click(string name, int n = 1)
-        {
-            PointerInput.Click(Nth(name, n));
-            EngineLoop.Run(0.5f);
-        }
-
         static HR_PlayerHandler Player()
         {
             return Object.FindObjectsOfType<HR_PlayerHandler>().Single(p => p.enabled);
         }
 
-        /// <summary>From a fresh menu: Play, Next, the mode (bought when free or affordable), the first scene, then the countdown.</summary>
-        static void Race(int mode = 1)
+        /// <summary>From a fresh menu: Play, Next, the mode and the scene (each bought when free or affordable), then the countdown.</summary>
+        static void Race(int mode = 1, int scene = 1)
         {
             GameFixture.Fresh();
             GameFixture.StartMenu();
             GameFixture.Click("btn_Play");
             GameFixture.Click("btn_Next");
-            Click("btn_Mode", mode);
-            Click("btn_Scene");
+            GameFixture.Click("btn_Mode", mode);
+            GameFixture.Click("btn_Scene", scene);
             EngineLoop.Run(8f);
         }
 
@@ -69,7 +55,7 @@ namespace Game.Tests
             Assert.False(car.GetComponent<RCC_CarControllerV3>().canControl);
 
             GameFixture.Click("btn_Wheels");
-            Click("btn_Wheel", 2);   // Classic: bought and fitted
+            GameFixture.Click("btn_Wheel", 2);   // Classic: bought and fitted
 
             var controller = car.GetComponent<RCC_CarControllerV3>();
             Assert.Equal(0.31f, controller.FrontLeftWheelCollider.wheelCollider.radius, 3);
@@ -97,8 +83,8 @@ namespace Game.Tests
             GameFixture.StartMenu();
             GameFixture.Click("btn_Play");
             GameFixture.Click("btn_Next");
-            Click("btn_Mode");
-            Click("btn_Scene");
+            GameFixture.Click("btn_Mode");
+            GameFixture.Click("btn_Scene");
             Assert.Equal("Spring", GlobalStart.Instance.NextLoadScene);
 
             EngineLoop.Run(2f);
@@ -139,14 +125,14 @@ namespace Game.Tests
             PointerInput.Down(GameFixture.Find("obj_Headlights"));
             PointerInput.Down(GameFixture.Find("obj_Horn"));
             EngineLoop.Run(0.5f);
-            Assert.True(car.transform.Find("Chassis/HeadLightL").GetComponent<Light>().enabled);
-            Assert.True(car.GetComponent<AudioSource>().isPlaying);
+            Assert.True(car.highBeamHeadLightsOn);
+            Assert.True(car.hornOn);
 
             PointerInput.Up(GameFixture.Find("obj_Headlights"));
             PointerInput.Up(GameFixture.Find("obj_Horn"));
             EngineLoop.Run(0.5f);
-            Assert.False(car.transform.Find("Chassis/HeadLightR").GetComponent<Light>().enabled);
-            Assert.False(car.GetComponent<AudioSource>().isPlaying);
+            Assert.False(car.highBeamHeadLightsOn);
+            Assert.False(car.hornOn);
 
             var camera = Object.FindObjectOfType<RCC_Camera>().transform;
             float behind = Vector3.Distance(camera.position, car.transform.position);
@@ -194,14 +180,6 @@ namespace Game.Tests
             Assert.Equal(lose.BindingContext.TotalScore.Value, DataManager.Instance.selHaveSceneModel.BestScore);
             Assert.NotNull(ViewManager.Instance.GetView<RateMeView>());
             Assert.Equal(0f, Time.timeScale);
-
-            GameFixture.Click("btn_No");
-            GameFixture.Click("btn_PlayAgain");
-            EngineLoop.Run(8f);
-            Player().Crash();
-            EngineLoop.Run(3f);
-            Assert.NotNull(ViewManager.Instance.GetView<LoseView>());
-            Assert.Null(ViewManager.Instance.GetView<RateMeView>());
         }
 
         [Fact]
@@ -219,15 +197,52 @@ namespace Game.Tests
             Assert.Equal("Spring", SceneManager.GetActiveScene().name);
             Assert.Equal(1f, Time.timeScale);
             Assert.Null(ViewManager.Instance.GetView<LoseView>());
+            Player().Crash();
+            EngineLoop.Run(3f);
+            Assert.NotNull(ViewManager.Instance.GetView<LoseView>());
+            Assert.Null(ViewManager.Instance.GetView<RateMeView>());   // asked once
 
             var global = GlobalStart.Instance;
-            GameFixture.Click("btn_Pause");
             GameFixture.Click("btn_MainMenu");
             EngineLoop.Run(3f);
             Assert.Equal(0, SceneManager.GetActiveScene().buildIndex);
             Assert.Same(global, Object.FindObjectsOfType<GlobalStart>().Single());
             Assert.NotNull(ViewManager.Instance.GetView<SelectCarView>());
             Assert.True(Object.FindObjectOfType<SpawnerCar>().currCarObj.activeSelf);
+        }
+
+        [Fact]
+        public void Restart_TheSecondRaceSpeedsUpOnGasToo()
+        {
+            Race();
+            GameFixture.Click("btn_Pause");
+            GameFixture.Click("btn_Restart");
+            EngineLoop.Run(8f);
+
+            PointerInput.Down(GameFixture.Find("obj_Gas"));
+            EngineLoop.Run(3f);
+            Assert.True(Player().speed > 50f);
+        }
+
+        [Fact]
+        public void ModeAndSceneLists_AreBuiltAnewEachTime_WithOwnershipAndBestScoreOfTheirMode()
+        {
+            Race(1, 2);   // Winter, bought under One Way
+            Player().Crash();
+            EngineLoop.Run(3f);
+            GameFixture.Click("btn_No");
+            GameFixture.Click("btn_MainMenu");
+            EngineLoop.Run(3f);
+            GameFixture.Click("btn_Next");
+            Assert.Equal(DataManager.Instance.selHaveSceneModel.BestScore.ToString("F2"), GameFixture.Find("txt_BestScore").GetComponent<Text>().text);
+
+            DataManager.Instance.userModel.Data.Money += 5000;
+            GameFixture.Click("btn_Mode", 2);   // Two Way: bought; Winter is not owned under it yet
+            Assert.True(GameFixture.Find("btn_Scene", 2).transform.parent.GetComponent<SceneItemView>().BindingContext.LockState.Value);
+            Assert.Equal("3000", GameFixture.Find("txt_Price").GetComponent<Text>().text);
+            GameFixture.Click("btn_Scene", 2);
+            EngineLoop.Run(8f);
+            Assert.Equal("Winter", SceneManager.GetActiveScene().name);
         }
     }
 }

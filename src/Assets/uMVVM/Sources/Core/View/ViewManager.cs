@@ -11,8 +11,8 @@ using Object = UnityEngine.Object;
 namespace Assets.uMVVM.Sources.Core.View
 {
     /// <summary>
-    /// 界面管理: 每种界面第一次打开时从 Resources/UI/界面名 实例化到 GlobalStart/UI/层 下面,
-    /// 配一个新的视图模型, 之后一直复用 (GlobalStart 跨场景常驻, 界面也就跨场景保留).
+    /// 界面管理: 界面打开时从 Resources/UI/界面名 实例化到 GlobalStart/UI/层 下面, 配一个新的视图模型;
+    /// 显示着时一直复用 (GlobalStart 跨场景常驻, 界面也就跨场景保留), 隐藏后再打开时换成新的一份.
     /// </summary>
     public class ViewManager : Singleton<ViewManager>
     {
@@ -27,11 +27,7 @@ namespace Assets.uMVVM.Sources.Core.View
         /// </summary>
         public V OpenView<V, VM>() where V : UnityGuiView<VM> where VM : ViewModelBase, new()
         {
-            var view = GetOrCreateView<V, VM>();
-            if (view == null) return null;
-            view.transform.SetAsLastSibling();
-            view.Reveal();
-            return view;
+            return Show(GetOrCreateView<V, VM>());
         }
 
         /// <summary>
@@ -45,7 +41,15 @@ namespace Assets.uMVVM.Sources.Core.View
             {
                 other.Hide();
             }
-            return OpenView<V, VM>();
+            return Show(view);
+        }
+
+        private static V Show<V>(V view) where V : MonoBehaviour, IView
+        {
+            if (view == null) return null;
+            view.transform.SetAsLastSibling();
+            view.Reveal();
+            return view;
         }
 
         /// <summary>
@@ -109,7 +113,12 @@ namespace Assets.uMVVM.Sources.Core.View
         {
             MonoBehaviour existing;
             if (_views.TryGetValue(typeof(V), out existing) && existing)
-                return (V)existing;
+            {
+                if (((IView)existing).IsShown) return (V)existing;
+                // 隐藏了的界面不再复用: 解绑旧的视图模型后销毁, 下面重新实例化
+                ((V)existing).BindingContext = null;
+                Object.Destroy(existing.gameObject);
+            }
 
             string viewName = typeof(V).Name;
             var prefab = Resources.Load<GameObject>("UI/" + viewName);
