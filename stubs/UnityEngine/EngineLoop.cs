@@ -41,7 +41,7 @@ namespace UnityEngine
         internal static void QueueDestroy(Object obj, float delay) => s_Destroys.Add((obj, delay <= 0 ? float.NegativeInfinity : Time.time + delay));
         #endregion
 
-        /// <summary>Destroys every live object (OnDisable/OnDestroy run) and resets time, audio pause, scenes and the asset cache.</summary>
+        /// <summary>Destroys every live object (OnDisable/OnDestroy run) and resets time, audio pause, scenes, the asset cache and the Tick subscribers.</summary>
         public static void Reset()
         {
             foreach (var go in Roots().ToArray()) go.DestroyNow();
@@ -53,6 +53,7 @@ namespace UnityEngine
             Application.ResetState();
             Resources.ClearCache();
             SceneManager.ResetState();
+            Tick = null;
         }
 
         /// <summary>Loads scene 0 and runs one frame so that Awake/OnEnable/Start happen.</summary>

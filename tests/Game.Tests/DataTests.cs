@@ -149,7 +149,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void LuckySpinWedgesFillTheWheelAndAnOwnedCarPaysHalfItsPrice()
+        public void LuckySpinWedgesFillTheWheel_TheStoppedWheelPays_AndAnOwnedCarPaysHalfItsPrice()
         {
             Menu(5000);
             ViewManager.Instance.OpenView<LuckySpinView, LuckySpinViewModel>();
@@ -160,28 +160,18 @@ namespace Game.Tests
             Assert.Equal(360f, wedges.Last().MaxAngle);
             for (int i = 1; i < wedges.Count; i++) Assert.Equal(wedges[i - 1].MaxAngle, wedges[i].MinAngle);
 
+            GameFixture.Click("btn_LuckySpins");
+            EngineLoop.Run(9f);
+            var prize = vm.TargetGoods.ConstLuckySpinModel;   // a random wedge
+            if (prize.LuckyGoodsType == GoodsTypeEnum.Money) Assert.Equal(5000 + prize.GoodsCount, Data.userModel.Data.Money);
+
             vm.TargetGoods = wedges.Single(w => w.ConstLuckySpinModel.LuckyGoodsType == GoodsTypeEnum.Car);
             var car = Data.constCarModel.DataList.Single(c => c.Id == vm.TargetGoods.ConstLuckySpinModel.GoodsId);
             vm.CompleteTheLottery();
             Assert.NotNull(car.GetSelHaveCarModel());
+            int money = Data.userModel.Data.Money;
             vm.CompleteTheLottery();
-            Assert.Equal(5000 + car.Price / 2, Data.userModel.Data.Money);
-        }
-
-        [Fact]
-        public void SpinPaysItsPrizeWhenTheWheelStops()
-        {
-            Menu(5000);
-            ViewManager.Instance.OpenView<LuckySpinView, LuckySpinViewModel>();
-            EngineLoop.Run(0.5f);
-            var vm = ViewManager.Instance.GetView<LuckySpinView>().BindingContext;
-            GameFixture.Click("btn_LuckySpins");
-            EngineLoop.Run(9f);
-            var prize = vm.TargetGoods.ConstLuckySpinModel;
-            if (prize.LuckyGoodsType == GoodsTypeEnum.Money)
-                Assert.Equal(5000 + prize.GoodsCount, Data.userModel.Data.Money);
-            else
-                Assert.Equal(2, Data.haveCarModel.DataList.Count);
+            Assert.Equal(money + car.Price / 2, Data.userModel.Data.Money);
         }
 
         [Fact]

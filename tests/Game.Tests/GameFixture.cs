@@ -13,6 +13,9 @@ namespace Game.Tests
     {
         public static string Fresh()
         {
+            // ManagerAds lives across scenes and stays in its room: like a new process, leave it and take a new play service
+            GooglePlayGames.PlayGamesPlatform.Instance.RealTime.LeaveRoom();
+            typeof(GooglePlayGames.PlayGamesPlatform).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             EngineLoop.Reset();
             var dir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);

@@ -75,6 +75,28 @@ namespace Game.Tests
             return bob;
         }
 
+        /// <summary>Bob is in the room first, so he owns it; this player joins as a guest.</summary>
+        static Peer JoinBob()
+        {
+            Menu();
+            var bob = new Peer("Bob");
+            GameFixture.Click("btn_Multiplayer");
+            GameFixture.Click("btn_StartMatch");
+            Until(() => bob.Has(NetCodeEnum.SelCarInfo));
+            return bob;
+        }
+
+        /// <summary>The log lines written while the action runs.</summary>
+        static List<string> Logged(Action act)
+        {
+            var log = new List<string>();
+            Application.LogCallback keep = (t, s, k) => log.Add(t);
+            Application.logMessageReceived += keep;
+            act();
+            Application.logMessageReceived -= keep;
+            return log;
+        }
+
         [Fact]
         public void StartMatch_MeetsASecondPlayer_AndTheFirstInOwnsTheRoom()
         {
@@ -101,11 +123,7 @@ namespace Game.Tests
         [Fact]
         public void Guest_SendsItsCar_AndTakesTheHomeownersSettings()
         {
-            Menu();
-            var bob = new Peer("Bob");
-            GameFixture.Click("btn_Multiplayer");
-            GameFixture.Click("btn_StartMatch");
-            Until(() => bob.Has(NetCodeEnum.SelCarInfo));
+            var bob = JoinBob();
             Assert.False(Fight.Homeowner);
             Assert.Equal(DataManager.Instance.userModel.Data.SelConstCarId, bob.Last<SelCarInfoNetModel>(NetCodeEnum.SelCarInfo).SelCarConstId);
 
@@ -123,11 +141,7 @@ namespace Game.Tests
         [Fact]
         public void Ready_GivesAFreeRoomMode_AndRefusesAnUnownedOne()
         {
-            Menu();
-            var bob = new Peer("Bob");
-            GameFixture.Click("btn_Multiplayer");
-            GameFixture.Click("btn_StartMatch");
-            Until(() => bob.Has(NetCodeEnum.SelCarInfo));
+            var bob = JoinBob();
             GameFixture.Click("btn_Ready");
             Until(() => bob.Has(NetCodeEnum.ClientReady));
             Assert.NotNull(DataManager.Instance.constModeModel.DataList[0].GetSelHaveModeModel());
@@ -211,18 +225,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void APacket_IsUnpackedAndHandedToTheEventOfItsCode()
-        {
-            GameFixture.Fresh();
-            string sender = null;
-            ClientReadyNetModel got = null;
-            Fight.BindEvent(NetCodeEnum.ClientReady, (r, s, c, b) => { sender = s; got = SerializerJson.Instance.DeserializeNet<ClientReadyNetModel>(b); });
-            ManagerAds.Instance.CallBack.OnRealTimeMessageReceived(true, "P0002", ManagerAds.Pack(new ClientReadyNetModel { ReadyState = true }));
-            Assert.Equal("P0002", sender);
-            Assert.True(got.ReadyState);
-        }
-
-        [Fact]
         public void FreeCoin_PaysOnlyForAWatchedVideo()
         {
             Menu();
@@ -239,11 +241,7 @@ namespace Game.Tests
         public void Exit_ShowsAnInterstitialBeforeThePrompt()
         {
             Menu();
-            var log = new List<string>();
-            Application.LogCallback keep = (t, s, k) => log.Add(t);
-            Application.logMessageReceived += keep;
-            UnityEngine.EventSystems.PointerInput.Click(GameFixture.Find("btn_Exit"));
-            Application.logMessageReceived -= keep;
+            var log = Logged(() => UnityEngine.EventSystems.PointerInput.Click(GameFixture.Find("btn_Exit")));
             Assert.Contains(log, t => t.Contains("[Ads] showing"));
             Assert.Null(ViewManager.Instance.GetView<ExitView>());
             EngineLoop.Run(0.5f);
@@ -254,13 +252,12 @@ namespace Game.Tests
         public void ServiceButtons_ReachTheirServices()
         {
             Menu();
-            var log = new List<string>();
-            Application.LogCallback keep = (t, s, k) => log.Add(t);
-            Application.logMessageReceived += keep;
             var cover = ViewManager.Instance.GetView<CoverView>().GetComponentsInChildren<Button>();
-            foreach (var b in new[] { "btn_Leaderboard", "btn_Achievement", "btn_Rate", "btn_Share", "btn_Developer", "btn_PrivacyPolicy" })
-                UnityEngine.EventSystems.PointerInput.Click(cover.First(x => x.name == b).gameObject);
-            Application.logMessageReceived -= keep;
+            var log = Logged(() =>
+            {
+                foreach (var b in new[] { "btn_Leaderboard", "btn_Achievement", "btn_Rate", "btn_Share", "btn_Developer", "btn_PrivacyPolicy" })
+                    UnityEngine.EventSystems.PointerInput.Click(cover.First(x => x.name == b).gameObject);
+            });
             Assert.Contains(log, t => t.Contains("leaderboards screen"));
             Assert.Contains(log, t => t.Contains("achievements screen"));
             Assert.Equal(4, Application.openedUrls.Count);

@@ -21,7 +21,6 @@ public class ManagerAds : SingletonGetMono<ManagerAds>
     private const string RewardedPlacementId = "rewardedVideo";
 
     public RealTimeMultiplayerCallBack CallBack { get; private set; }
-    private bool destroyed;
 
     protected override void Awake()
     {
@@ -33,7 +32,7 @@ public class ManagerAds : SingletonGetMono<ManagerAds>
             OnRoomSetupProgressAction = p => Debug.Log("房间准备: " + p + "%"),
             OnRoomConnectedSuccessAction = () => FightManager.Instance.OnRoomConnected(true),
             OnRoomConnectedFailAction = () => FightManager.Instance.OnRoomConnected(false),
-            OnLeftRoomAction = () => { if (!destroyed) FightManager.Instance.OnLeftRoom(); },
+            OnLeftRoomAction = () => FightManager.Instance.OnLeftRoom(),
             OnPeersDisconnectedAction = ids => FightManager.Instance.OnPeersDisconnected(ids),
             OnPopupInvitationAction = name => FightManager.Instance.OnPopupInvitation(name),
             OnConfirmConsentToInvitation = name => FightManager.Instance.OnAcceptInvitation(name),
@@ -41,16 +40,6 @@ public class ManagerAds : SingletonGetMono<ManagerAds>
         };
         PlayGamesPlatform.Instance.RegisterInvitationDelegate(CallBack.OnInvitationReceived);
         Advertisement.Initialize(AllAdsId.UnityAdsGameId);
-    }
-
-    /// <summary>
-    /// Going away leaves the room and drops the invitation delegate; the left-room callback then no longer reaches the game.
-    /// </summary>
-    private void OnDestroy()
-    {
-        destroyed = true;
-        PlayGamesPlatform.Instance.RegisterInvitationDelegate(null);
-        PlayGamesPlatform.Instance.RealTime.LeaveRoom();
     }
 
     #region 广告
@@ -90,7 +79,7 @@ public class ManagerAds : SingletonGetMono<ManagerAds>
     #region 推广
     private PromotionGame Promotion { get { return this.GetOrCreateComponent<PromotionGame>(); } }
     public void Rate() { Promotion.OpenGameDetails(); }
-    public void Share() { Application.OpenURL(string.Format("https://play.google.com/store/apps/details?id={0}&share=1", AllAdsId.DetailsId)); }
+    public void Share() { Promotion.OpenGameDetails(); }
     public void OpenGameDev() { Promotion.OpenGameDev(); }
     public void OpenPrivacyPolicy() { Promotion.OpenPrivacyPolicy(); }
     public void PromotionGame(int index) { Promotion.OpenOtherGameDetails(false, index); }
