@@ -33,7 +33,7 @@ public class SirenModeHand : MonoBehaviour
 
 	private void InitSiren()
 	{
-		RCC_Light[] allRccLights =  GetComponentsInChildren<RCC_Light>();
+		RCC_Light[] allRccLights =  GetComponentsInChildren<RCC_Light>(true);
 		var headLights = allRccLights.Where(m => m.lightType == RCC_Light.LightType.HeadLight).ToList();
 		var brakeLights = allRccLights.Where(m => m.lightType == RCC_Light.LightType.BrakeLight).ToList();
 

@@ -5,7 +5,7 @@
 // - highSpeedCurrent counts while speed > 100 and drops to 0 below it; highSpeedTotal keeps the sum.
 // - opposideDirectionCurrent counts in TwoWay mode while the car is on the left half of the road
 //   (world x < 0) above 50, and drops to 0 otherwise; opposideDirectionTotal keeps the sum.
-// - near miss: another RCC car that passes from ahead of the car to behind it within
+// - near miss: a traffic car (HR_TrafficCar) that passes from ahead of the car to behind it within
 //   nearMissDistance sideways while speed > 80: nearMisses + 1, combo + 1, score 100 * combo,
 //   side = the side the other car passed on; OnNearMiss is raised. combo falls to 0 after
 //   comboTime without a near miss.
@@ -52,7 +52,7 @@ public class HR_PlayerHandler : MonoBehaviour
     private bool crashed;
     private bool bombArmed;
     private float comboTimer;
-    private readonly Dictionary<RCC_CarControllerV3, float> aheadOfUs = new Dictionary<RCC_CarControllerV3, float>();
+    private readonly Dictionary<HR_TrafficCar, float> aheadOfUs = new Dictionary<HR_TrafficCar, float>();
 
     private void Awake()
     {
@@ -100,9 +100,8 @@ public class HR_PlayerHandler : MonoBehaviour
 
     private void CheckNearMisses()
     {
-        foreach (RCC_CarControllerV3 other in FindObjectsOfType<RCC_CarControllerV3>())
+        foreach (HR_TrafficCar other in FindObjectsOfType<HR_TrafficCar>())
         {
-            if (other == carController) continue;
             Vector3 local = transform.InverseTransformPoint(other.transform.position);
             float lastZ;
             bool passed = aheadOfUs.TryGetValue(other, out lastZ) && lastZ > 0f && local.z <= 0f;

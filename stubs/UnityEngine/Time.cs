@@ -81,8 +81,7 @@ namespace UnityEngine
         }
 
         public static void OpenURL(string url) { openedUrls.Add(url); Debug.Log("OpenURL: " + url); }
-        public static void Quit() => Quit(0);
-        public static void Quit(int exitCode)
+        public static void Quit()
         {
             if (quitRequested) return;
             quitRequested = true;

@@ -13,8 +13,10 @@ namespace Game.Tests
     {
         public static string Fresh()
         {
-            // ManagerAds lives across scenes and stays in its room: like a new process, leave it and take a new play service
+            // ManagerAds lives across scenes and stays in its room: leave it while the old game is there to hear it
+            // (a frame delivers that and any ad still showing), then, like a new process, take a new play service
             GooglePlayGames.PlayGamesPlatform.Instance.RealTime.LeaveRoom();
+            EngineLoop.Step(0.02f);
             typeof(GooglePlayGames.PlayGamesPlatform).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             EngineLoop.Reset();
             var dir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));

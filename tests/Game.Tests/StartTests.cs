@@ -63,7 +63,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void Siren_BoughtOnTheCarScreen_LightsUpThePreviewCar()
+        public void Siren_BoughtOnTheCarScreen_LightsUpThePreviewCar_AndTheRaceCar()
         {
             GameFixture.Fresh();
             GameFixture.StartMenu();
@@ -74,6 +74,12 @@ namespace Game.Tests
             var car = Object.FindObjectOfType<SpawnerCar>().currCarObj;
             Assert.NotNull(car.transform.Find("Chassis/Front Siren Lights"));
             Assert.True(car.transform.Find("Chassis/Rear Siren Lights").gameObject.activeSelf);
+
+            GameFixture.Click("btn_Next");
+            GameFixture.Click("btn_Mode");
+            GameFixture.Click("btn_Scene");
+            EngineLoop.Run(8f);
+            Assert.True(Player().transform.Find("Chassis/Front Siren Lights").gameObject.activeInHierarchy);
         }
 
         [Fact]
@@ -106,13 +112,16 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void Gas_SpeedsTheCarUp_AndTheHudFollows()
+        public void Gas_SpeedsTheCarUp_PastTrafficForNearMisses_AndTheHudFollows()
         {
             Race();
+            var traffic = GameObject.Find("Traffic/Car1").transform.position;
             PointerInput.Down(GameFixture.Find("obj_Gas"));
             EngineLoop.Run(6f);
 
             Assert.True(Player().speed > 100f);
+            Assert.Equal(2, Player().nearMisses);   // the two close cars, not the one in the other lane
+            Assert.Equal(traffic, GameObject.Find("Traffic/Car1").transform.position);
             Assert.True(int.Parse(GameFixture.Find("txt_Speed").GetComponent<Text>().text.Split(' ')[0]) > 100);
             Assert.NotNull(GameFixture.Find("txt_HightSpeed"));
         }

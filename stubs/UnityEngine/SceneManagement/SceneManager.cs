@@ -55,7 +55,7 @@ namespace UnityEngine.SceneManagement
         public static void LoadScene(int sceneBuildIndex) { Check(sceneBuildIndex); s_PendingIndex = sceneBuildIndex; s_PendingOp = null; }
 
         /// <summary>Loads over a few frames: progress climbs to 0.9 and holds there while allowSceneActivation is false, then the scene swaps and isDone turns true.</summary>
-        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex)
+        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex, LoadSceneMode mode)
         {
             Check(sceneBuildIndex);
             s_PendingIndex = sceneBuildIndex;
@@ -63,9 +63,7 @@ namespace UnityEngine.SceneManagement
             s_AsyncFrames = 0;
             return s_PendingOp;
         }
-        public static AsyncOperation LoadSceneAsync(string sceneName) => LoadSceneAsync(IndexOf(sceneName));
-        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex, LoadSceneMode mode) => LoadSceneAsync(sceneBuildIndex);
-        public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode) => LoadSceneAsync(sceneName);
+        public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode) => LoadSceneAsync(IndexOf(sceneName), mode);
 
         internal static void ProcessPending()
         {
