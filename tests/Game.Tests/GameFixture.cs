@@ -49,6 +49,14 @@ namespace Game.Tests
             EngineLoop.Run(1f);
         }
 
+        /// <summary>A fresh game past the cover: the car screen.</summary>
+        public static void CarScreen()
+        {
+            Fresh();
+            StartMenu();
+            Click("btn_Play");
+        }
+
         /// <summary>Clicks the n-th (from 1) active button of that name, then lets half a second pass.</summary>
         public static void Click(string name, int n = 1)
         {

@@ -110,17 +110,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void Homeowner_PushesChangedSettings_AndKeepsTheGuestsCar()
-        {
-            var bob = MeetBob();
-            GameFixture.Find("ddn_Scene").GetComponent<Dropdown>().value = 1;
-            Until(() => bob.Last<RoomInfoNetModel>(NetCodeEnum.UpdateRoomInfo).SceneEnum == SceneEnum.Winter);
-
-            bob.Send(new SelCarInfoNetModel { SelCarConstId = 7 });
-            Until(() => Fight._ClientInfoList.Single(c => !c.IsOwn).SelConstCarId == 7);
-        }
-
-        [Fact]
         public void Guest_SendsItsCar_AndTakesTheHomeownersSettings()
         {
             var bob = JoinBob();
@@ -139,7 +128,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void Ready_GivesAFreeRoomMode_AndRefusesAnUnownedOne()
+        public void Ready_GivesAFreeRoomMode_IsClearedByASettingsChange_AndRefusesAnUnownedMode()
         {
             var bob = JoinBob();
             GameFixture.Click("btn_Ready");
@@ -147,19 +136,24 @@ namespace Game.Tests
             Assert.NotNull(DataManager.Instance.constModeModel.DataList[0].GetSelHaveModeModel());
             Assert.Single(DataManager.Instance.haveSceneModel.DataList);
 
-            GameFixture.Click("btn_Ready");
             bob.Send(new RoomInfoNetModel { ModeEnum = ModeEnum.TwoWay });
-            Until(() => Fight.CurrRoomInfoNetModel.ModeEnum == ModeEnum.TwoWay);
+            Until(() => !bob.Last<ClientReadyNetModel>(NetCodeEnum.ClientReady).ReadyState);
+            Assert.Equal("Ready", GameFixture.Find("txt_Ready").GetComponent<Text>().text);
             GameFixture.Click("btn_Ready");
             Assert.False(Fight.OwnReadyState);
             Assert.NotNull(ViewManager.Instance.GetView<TipMessageView>());
-            Assert.Equal("Ready", GameFixture.Find("txt_Ready").GetComponent<Text>().text);
         }
 
         [Fact]
-        public void Race_StartsOnlyWhenEveryPlayerIsReady()
+        public void Homeowner_KeepsTheGuestsCar_PushesChangedSettings_AndStartsTheRaceWhenAllAreReadyUnderThem()
         {
             var bob = MeetBob();
+            bob.Send(new SelCarInfoNetModel { SelCarConstId = 7 });
+            bob.Send(new ClientReadyNetModel { ReadyState = true });
+            Until(() => Fight._ClientInfoList.Any(c => c.IsReady && c.SelConstCarId == 7));
+            GameFixture.Find("ddn_Scene").GetComponent<Dropdown>().value = 1;
+            Until(() => bob.Last<RoomInfoNetModel>(NetCodeEnum.UpdateRoomInfo).SceneEnum == SceneEnum.Winter);
+            GameFixture.Find("ddn_Scene").GetComponent<Dropdown>().value = 0;
             GameFixture.Click("btn_Ready");
             Assert.True(Fight.OwnReadyState);
             Assert.False(bob.Has(NetCodeEnum.ReadyComplete));
@@ -185,23 +179,17 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void Invitation_PopsUpOnTheLobby_AndDeclineClosesIt()
+        public void Invitation_PopsUpOnTheLobby_DeclineClosesIt_AndAcceptingJoinsTheInvitersRoom()
         {
             Menu();
+            var alice = new Peer("Alice");
             PlayGamesPlatform.DeliverInvitation("Alice");
             EngineLoop.Run(0.5f);
             Assert.True(Lobby().PopupInvitation.Value);
             Assert.Equal("Alice", Lobby().InvitationName.Value);
-
             GameFixture.Click("btn_NoAcceptInvitation");
             Assert.Null(GameFixture.Find("obj_PopupInvitation"));
-        }
 
-        [Fact]
-        public void AcceptingAnInvitation_JoinsTheInvitersRoom()
-        {
-            Menu();
-            var alice = new Peer("Alice");
             PlayGamesPlatform.DeliverInvitation("Alice");
             EngineLoop.Run(0.5f);
             GameFixture.Click("btn_AcceptInvitation");

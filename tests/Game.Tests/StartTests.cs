@@ -21,9 +21,7 @@ namespace Game.Tests
         /// <summary>From a fresh menu: Play, Next, the mode and the scene (each bought when free or affordable), then the countdown.</summary>
         static void Race(int mode = 1, int scene = 1)
         {
-            GameFixture.Fresh();
-            GameFixture.StartMenu();
-            GameFixture.Click("btn_Play");
+            GameFixture.CarScreen();
             GameFixture.Click("btn_Next");
             GameFixture.Click("btn_Mode", mode);
             GameFixture.Click("btn_Scene", scene);
@@ -47,9 +45,7 @@ namespace Game.Tests
         [Fact]
         public void CarScreen_ShowsThePreviewCar_AndAWheelSwapResizesItsWheels()
         {
-            GameFixture.Fresh();
-            GameFixture.StartMenu();
-            GameFixture.Click("btn_Play");
+            GameFixture.CarScreen();
             var car = Object.FindObjectOfType<SpawnerCar>().currCarObj;
             Assert.True(car.activeSelf);
             Assert.False(car.GetComponent<RCC_CarControllerV3>().canControl);
@@ -65,9 +61,7 @@ namespace Game.Tests
         [Fact]
         public void Siren_BoughtOnTheCarScreen_LightsUpThePreviewCar_AndTheRaceCar()
         {
-            GameFixture.Fresh();
-            GameFixture.StartMenu();
-            GameFixture.Click("btn_Play");
+            GameFixture.CarScreen();
 
             GameFixture.Click("btn_UseSiren");
 
@@ -83,30 +77,14 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void SceneChoice_LoadsTheMapThroughTheLoadingScreen()
+        public void SceneChoice_LoadsTheMapThroughTheLoadingScreen_AndTheCountdownHandsTheCarToThePlayer()
         {
-            GameFixture.Fresh();
-            GameFixture.StartMenu();
-            GameFixture.Click("btn_Play");
-            GameFixture.Click("btn_Next");
-            GameFixture.Click("btn_Mode");
-            GameFixture.Click("btn_Scene");
-            Assert.Equal("Spring", GlobalStart.Instance.NextLoadScene);
-
-            EngineLoop.Run(2f);
-
+            Race();
             Assert.Equal("Spring", SceneManager.GetActiveScene().name);
             Assert.Null(ViewManager.Instance.GetView<LoadingProgressView>());
             Assert.NotNull(ViewManager.Instance.GetView<PlayStateView>());
-            Assert.NotNull(ViewManager.Instance.GetView<OperaView>());
-            Assert.Equal(Player().GetComponent<RCC_CarControllerV3>(), Object.FindObjectOfType<RCC_Camera>().playerCar);
-        }
-
-        [Fact]
-        public void Countdown_HandsTheCarToThePlayerAfterGo()
-        {
-            Race();
             var car = Player().GetComponent<RCC_CarControllerV3>();
+            Assert.Equal(car, Object.FindObjectOfType<RCC_Camera>().playerCar);
             Assert.Null(GameFixture.Find("img_OperaMask"));
             Assert.True(car.canControl);
         }
@@ -192,9 +170,9 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void PlayAgain_RestartsTheMap_AndMainMenuReturnsToTheCarScreen()
+        public void PlayAgain_RestartsTheMap_MainMenuReturnsToTheCarScreen_AndModeAndSceneListsAreBuiltAnew()
         {
-            Race();
+            Race(1, 2);   // Winter, bought under One Way
             var firstRun = Player();
             firstRun.Crash();
             EngineLoop.Run(3f);
@@ -203,7 +181,7 @@ namespace Game.Tests
             GameFixture.Click("btn_PlayAgain");
             EngineLoop.Run(8f);
             Assert.False(firstRun);
-            Assert.Equal("Spring", SceneManager.GetActiveScene().name);
+            Assert.Equal("Winter", SceneManager.GetActiveScene().name);
             Assert.Equal(1f, Time.timeScale);
             Assert.Null(ViewManager.Instance.GetView<LoseView>());
             Player().Crash();
@@ -218,6 +196,16 @@ namespace Game.Tests
             Assert.Same(global, Object.FindObjectsOfType<GlobalStart>().Single());
             Assert.NotNull(ViewManager.Instance.GetView<SelectCarView>());
             Assert.True(Object.FindObjectOfType<SpawnerCar>().currCarObj.activeSelf);
+
+            GameFixture.Click("btn_Next");
+            Assert.Equal(DataManager.Instance.selHaveSceneModel.BestScore.ToString("F2"), GameFixture.Find("txt_BestScore").GetComponent<Text>().text);
+            DataManager.Instance.userModel.Data.Money += 5000;
+            GameFixture.Click("btn_Mode", 2);   // Two Way: bought; Winter is not owned under it yet
+            Assert.True(GameFixture.Find("btn_Scene", 2).transform.parent.GetComponent<SceneItemView>().BindingContext.LockState.Value);
+            Assert.Equal("3000", GameFixture.Find("txt_Price").GetComponent<Text>().text);
+            GameFixture.Click("btn_Scene", 2);
+            EngineLoop.Run(8f);
+            Assert.Equal("Winter", SceneManager.GetActiveScene().name);
         }
 
         [Fact]
@@ -231,27 +219,6 @@ namespace Game.Tests
             PointerInput.Down(GameFixture.Find("obj_Gas"));
             EngineLoop.Run(3f);
             Assert.True(Player().speed > 50f);
-        }
-
-        [Fact]
-        public void ModeAndSceneLists_AreBuiltAnewEachTime_WithOwnershipAndBestScoreOfTheirMode()
-        {
-            Race(1, 2);   // Winter, bought under One Way
-            Player().Crash();
-            EngineLoop.Run(3f);
-            GameFixture.Click("btn_No");
-            GameFixture.Click("btn_MainMenu");
-            EngineLoop.Run(3f);
-            GameFixture.Click("btn_Next");
-            Assert.Equal(DataManager.Instance.selHaveSceneModel.BestScore.ToString("F2"), GameFixture.Find("txt_BestScore").GetComponent<Text>().text);
-
-            DataManager.Instance.userModel.Data.Money += 5000;
-            GameFixture.Click("btn_Mode", 2);   // Two Way: bought; Winter is not owned under it yet
-            Assert.True(GameFixture.Find("btn_Scene", 2).transform.parent.GetComponent<SceneItemView>().BindingContext.LockState.Value);
-            Assert.Equal("3000", GameFixture.Find("txt_Price").GetComponent<Text>().text);
-            GameFixture.Click("btn_Scene", 2);
-            EngineLoop.Run(8f);
-            Assert.Equal("Winter", SceneManager.GetActiveScene().name);
         }
     }
 }

@@ -27,29 +27,17 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TopBarSoundButton_TogglesTheSoundView()
+        public void TopBarSoundButton_TogglesTheSoundView_AndItsCloseButtonHidesIt()
         {
-            GameFixture.Fresh();
-            GameFixture.StartMenu();
-            GameFixture.Click("btn_Play");
-
+            GameFixture.CarScreen();
             GameFixture.Click("btn_Sound");
             Assert.NotNull(ViewManager.Instance.GetView<SoundView>());
             GameFixture.Click("btn_Sound");
             Assert.Null(ViewManager.Instance.GetView<SoundView>());
-        }
 
-        [Fact]
-        public void CloseButton_HidesTheView()
-        {
-            GameFixture.Fresh();
-            GameFixture.StartMenu();
-            GameFixture.Click("btn_Play");
             GameFixture.Click("btn_Sound");
             var view = ViewManager.Instance.GetView<SoundView>();
-
             GameFixture.Click("btn_Close");
-
             Assert.Null(ViewManager.Instance.GetView<SoundView>());
             Assert.False(view.gameObject.activeSelf);
         }

@@ -18,7 +18,15 @@ namespace Assets.Project.Script.Fight
     {
         #region 属性
         public FightMode UseFightMode { get; set; }
-        public RoomInfoNetModel CurrRoomInfoNetModel { get; set; }
+        /// <summary>
+        /// 房间设置; 换成收到的设置时若有变化, 准备状态都清掉
+        /// </summary>
+        public RoomInfoNetModel CurrRoomInfoNetModel
+        {
+            get { return currRoomInfoNetModel; }
+            set { currRoomInfoNetModel = value; ClearReadyOnChange(); }
+        }
+        private RoomInfoNetModel currRoomInfoNetModel;
         public List<ClientInfo> _ClientInfoList = new List<ClientInfo>();
         public bool IsRoomConnected { get { return ManagerAds.Instance.IsRoomConnected; } }
         public bool Homeowner { get; private set; }
@@ -38,6 +46,11 @@ namespace Assets.Project.Script.Fight
         /// 正在应用收到的房间设置: 大厅下拉框随之改变时不再发回去
         /// </summary>
         private bool applyingRoomInfo;
+
+        /// <summary>
+        /// 上次见到的房间设置 (人数/场景/模式)
+        /// </summary>
+        private string roomSettings;
 
         private ConstModeModel RoomMode { get { return DataManager.Instance.constModeModel.DataList.First(m => m.EnumName == CurrRoomInfoNetModel.ModeEnum); } }
         #endregion
@@ -143,12 +156,12 @@ namespace Assets.Project.Script.Fight
                     _ClientInfoList.Add(new ClientInfo { UseParticipant = p, IsOwn = p.ParticipantId == self.ParticipantId });
                 Own.SelConstCarId = DataManager.Instance.userModel.Data.SelConstCarId;
                 PickHomeowner();
+                ShowRoom();
             }
             else
             {
                 ViewManager.Instance.ShowTipMessage("Match failed!");
             }
-            ShowRoom();
         }
 
         public void OnLeftRoom()
@@ -159,6 +172,8 @@ namespace Assets.Project.Script.Fight
 
         public void OnPeersDisconnected(string[] participantIds)
         {
+            foreach (var c in _ClientInfoList.Where(c => !c.IsOwn && c.PlayerNetOpera && participantIds.Contains(c.ParticipantId)))
+                UnityEngine.Object.Destroy(c.PlayerNetOpera.gameObject);
             _ClientInfoList.RemoveAll(c => participantIds.Contains(c.ParticipantId));
             if (_ClientInfoList.Count <= 1)
             {
@@ -219,7 +234,23 @@ namespace Assets.Project.Script.Fight
         /// </summary>
         public void SyncRoomInfo()
         {
+            ClearReadyOnChange();
             if (!applyingRoomInfo) SendToAll(CurrRoomInfoNetModel);
+        }
+
+        /// <summary>
+        /// 房间设置 (本地改的或收到的) 变了: 每个人都要在新设置下重新准备 (重新检查是否拥有),
+        /// 房主记的准备状态清掉, 自己已准备的向房主取消, 以免在途的准备算到新设置上
+        /// </summary>
+        private void ClearReadyOnChange()
+        {
+            var info = CurrRoomInfoNetModel;
+            string now = info.RoomPeopleNum + "/" + info.SceneEnum + "/" + info.ModeEnum;
+            if (now == roomSettings) return;
+            roomSettings = now;
+            foreach (var c in _ClientInfoList) c.IsReady = false;
+            if (OwnReadyState) SetOwnReady(false);
+            ResetOwnReady();
         }
 
         public void SyncSelCarInfoToHomeowner()
