@@ -98,13 +98,17 @@ namespace UnityEngine
                 return m_Parent is null ? local : m_Parent.localToWorldMatrix * local;
             }
         }
-        public Matrix4x4 worldToLocalMatrix => localToWorldMatrix.inverse;
         #endregion
 
         #region Conversions and moves
         public Vector3 TransformPoint(Vector3 p) => localToWorldMatrix.MultiplyPoint3x4(p);
         public Vector3 TransformPoint(float x, float y, float z) => TransformPoint(new Vector3(x, y, z));
-        public Vector3 InverseTransformPoint(Vector3 p) => worldToLocalMatrix.MultiplyPoint3x4(p);
+        public Vector3 InverseTransformPoint(Vector3 p)
+        {
+            if (m_Parent is not null) p = m_Parent.InverseTransformPoint(p);
+            p = Quaternion.Inverse(m_LocalRotation) * (p - m_LocalPosition);
+            return new Vector3(p.x / m_LocalScale.x, p.y / m_LocalScale.y, p.z / m_LocalScale.z);
+        }
         #endregion
 
         /// <summary>Replaces this plain Transform by a RectTransform in place (AddComponent&lt;RectTransform&gt;).</summary>
