@@ -54,7 +54,7 @@ namespace UnityEngine.SceneManagement
         // Unity loads the scene at the start of the next frame.
         public static void LoadScene(int sceneBuildIndex) { Check(sceneBuildIndex); s_PendingIndex = sceneBuildIndex; s_PendingOp = null; }
 
-        /// <summary>Loads over a few frames: progress climbs to 0.9 and holds there while allowSceneActivation is false, then the scene swaps and isDone turns true.</summary>
+        /// <summary>Loads over a few frames: progress climbs to 0.9 and holds there while allowSceneActivation is false, then the scene swaps and progress is 1.</summary>
         public static AsyncOperation LoadSceneAsync(int sceneBuildIndex, LoadSceneMode mode)
         {
             Check(sceneBuildIndex);

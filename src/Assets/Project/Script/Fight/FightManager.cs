@@ -68,8 +68,9 @@ namespace Assets.Project.Script.Fight
             Action<bool, string, NetCodeEnum, byte[]> old;
             netEvents.TryGetValue(netCode, out old);
             // 再次打开的大厅带着新的视图模型: 它的处理顶替旧视图模型的同一个方法, 不会叠加
-            foreach (var same in old == null ? new Delegate[0] : old.GetInvocationList().Where(d => d.Method == handler.Method).ToArray())
-                old -= (Action<bool, string, NetCodeEnum, byte[]>)same;
+            if (old != null)
+                foreach (var same in old.GetInvocationList().Where(d => d.Method == handler.Method))
+                    old -= (Action<bool, string, NetCodeEnum, byte[]>)same;
             netEvents[netCode] = old + handler;
         }
 
