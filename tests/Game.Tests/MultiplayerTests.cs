@@ -116,15 +116,19 @@ namespace Game.Tests
             Assert.False(Fight.Homeowner);
             Assert.Equal(DataManager.Instance.userModel.Data.SelConstCarId, bob.Last<SelCarInfoNetModel>(NetCodeEnum.SelCarInfo).SelCarConstId);
 
-            bob.Send(new RoomInfoNetModel { SceneEnum = SceneEnum.Winter, ModeEnum = ModeEnum.TwoWay });
-            Until(() => Lobby().SelSceneDropDown.Value == SceneEnum.Winter);
-            Assert.Equal(ModeEnum.TwoWay, Fight.CurrRoomInfoNetModel.ModeEnum);
+            bob.Send(new RoomInfoNetModel { ModeEnum = ModeEnum.TwoWay });
+            Until(() => Lobby().SelModeDropDown.Value == ModeEnum.TwoWay);
 
             // the guest's own change reaches the homeowner, and what it received was not echoed
-            GameFixture.Find("ddn_Mode").GetComponent<Dropdown>().value = (int)ModeEnum.Bomb;
-            Until(() => bob.Has(NetCodeEnum.UpdateRoomInfo) && bob.Last<RoomInfoNetModel>(NetCodeEnum.UpdateRoomInfo).ModeEnum == ModeEnum.Bomb);
-            Assert.Equal(SceneEnum.Winter, bob.Last<RoomInfoNetModel>(NetCodeEnum.UpdateRoomInfo).SceneEnum);
+            var scene = GameFixture.Find("ddn_Scene").GetComponent<Dropdown>();
+            scene.value = (int)SceneEnum.Winter;
+            Until(() => bob.Has(NetCodeEnum.UpdateRoomInfo) && bob.Last<RoomInfoNetModel>(NetCodeEnum.UpdateRoomInfo).SceneEnum == SceneEnum.Winter);
+            Assert.Equal(ModeEnum.TwoWay, bob.Last<RoomInfoNetModel>(NetCodeEnum.UpdateRoomInfo).ModeEnum);
             Assert.Single(bob.Got, p => p.UseNetCodeEnum == NetCodeEnum.UpdateRoomInfo);
+
+            // the homeowner's Spring moves the guest's dropdown back
+            bob.Send(new RoomInfoNetModel { ModeEnum = ModeEnum.TwoWay });
+            Until(() => scene.value == (int)SceneEnum.Spring);
         }
 
         [Fact]

@@ -136,6 +136,7 @@ namespace Assets.Project.Script.MVVM.ViewModels
         {
             // Each dropdown change edits the shared room info and sends it out again right away.
             FightManager.Instance.CurrRoomInfoNetModel.RoomPeopleNum = roomPeopleNum;
+            SelPeopNumDropDown.Value = roomPeopleNum;
             FightManager.Instance.SyncRoomInfo();
         }
 
@@ -150,12 +151,14 @@ namespace Assets.Project.Script.MVVM.ViewModels
         public void OnDropDownScene(SceneEnum sceneEnum)
         {
             FightManager.Instance.CurrRoomInfoNetModel.SceneEnum = sceneEnum;
+            SelSceneDropDown.Value = sceneEnum;
             FightManager.Instance.SyncRoomInfo();
         }
 
         public void OnDropDownMode(ModeEnum modeEnum)
         {
             FightManager.Instance.CurrRoomInfoNetModel.ModeEnum = modeEnum;
+            SelModeDropDown.Value = modeEnum;
             FightManager.Instance.SyncRoomInfo();
         }
 
