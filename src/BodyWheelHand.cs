@@ -16,12 +16,13 @@ public class BodyWheelHand : MonoBehaviour
             return;
         GameObject wheel = Resources.Load<GameObject>(wheelModelPath);
         ChangeWheels(carController , wheel);
-        // Each collider radius becomes the largest bounds extent of the loaded prefab, measured
-        // once per wheel, so all four wheels share one radius.
-        carController.FrontLeftWheelCollider.wheelCollider.radius = RCC_GetBounds.MaxBoundsExtent(wheel.transform);
-        carController.FrontRightWheelCollider.wheelCollider.radius = RCC_GetBounds.MaxBoundsExtent(wheel.transform);
-        carController.RearLeftWheelCollider.wheelCollider.radius = RCC_GetBounds.MaxBoundsExtent(wheel.transform);
-        carController.RearRightWheelCollider.wheelCollider.radius = RCC_GetBounds.MaxBoundsExtent(wheel.transform);
+        // Each collider radius becomes the largest bounds extent of the loaded prefab at the zoom
+        // the fitted model got, measured once per wheel, so all four wheels share one radius.
+        float zoom = useWheelList[0].transform.localScale.y;
+        carController.FrontLeftWheelCollider.wheelCollider.radius = RCC_GetBounds.MaxBoundsExtent(wheel.transform) * zoom;
+        carController.FrontRightWheelCollider.wheelCollider.radius = RCC_GetBounds.MaxBoundsExtent(wheel.transform) * zoom;
+        carController.RearLeftWheelCollider.wheelCollider.radius = RCC_GetBounds.MaxBoundsExtent(wheel.transform) * zoom;
+        carController.RearRightWheelCollider.wheelCollider.radius = RCC_GetBounds.MaxBoundsExtent(wheel.transform) * zoom;
 
     }
 
@@ -33,15 +34,16 @@ public class BodyWheelHand : MonoBehaviour
         {
             Destroy(useWheelList[i]);
         }
+        useWheelList.Clear();
         for (int i = 0; i < car.allWheelColliders.Length; i++)
         {
             car.allWheelColliders[i].InitPivot();
             Transform wheelSizeModel = car.allWheelColliders[i].wheelModel.GetChild(0);
-            // The stock model is hidden but kept, because its size is the target that every new
-            // model is scaled to.
+            // The stock model is measured, then hidden but kept, because its size is the target
+            // that every new model is scaled to.
+            float tireDefMaxSize = GetWheelMaxSize(wheelSizeModel);
             wheelSizeModel.gameObject.SetActive(false);
            GameObject wheelGameObject = Instantiate(wheel, car.allWheelColliders[i].wheelModel.position, car.allWheelColliders[i].wheelModel.rotation,car.allWheelColliders[i].wheelModel);
-            float tireDefMaxSize = GetWheelMaxSize(wheelSizeModel);
             float custonTireMaxSize = GetWheelMaxSize(wheelGameObject.transform);
             // Scale makes the new tire as long on z as the stock one, e.g. stock 0.7 and new 1.4
             // give zoom 0.5.

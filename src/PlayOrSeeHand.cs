@@ -8,14 +8,14 @@ public class PlayOrSeeHand : MonoBehaviour {
 
     public void SetPlayMode()
     {
-        // Both modes turn these lights off; nothing here turns them on.
+        // The glow lights are off while driving and on in the display mode.
         SetGuangYunState(false);
         GetComponent<RCC_CarControllerV3>().canControl = true;
     }
 
     public void SetSeeMode()
     {
-        SetGuangYunState(false);
+        SetGuangYunState(true);
         GetComponent<RCC_CarControllerV3>().canControl = false;
     }
 

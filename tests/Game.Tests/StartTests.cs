@@ -51,11 +51,11 @@ namespace Game.Tests
             Assert.False(car.GetComponent<RCC_CarControllerV3>().canControl);
 
             GameFixture.Click("btn_Wheels");
-            GameFixture.Click("btn_Wheel", 2);   // Classic: bought and fitted
+            GameFixture.Click("btn_Wheel", 2);   // Classic (0.62 m): bought, fitted and scaled to the stock 0.66 m
 
             var controller = car.GetComponent<RCC_CarControllerV3>();
-            Assert.Equal(0.31f, controller.FrontLeftWheelCollider.wheelCollider.radius, 3);
-            Assert.Equal(0.31f, controller.RearRightWheelCollider.wheelCollider.radius, 3);
+            Assert.Equal(0.33f, controller.FrontLeftWheelCollider.wheelCollider.radius, 3);
+            Assert.Equal(0.33f, controller.RearRightWheelCollider.wheelCollider.radius, 3);
         }
 
         [Fact]
@@ -99,6 +99,8 @@ namespace Game.Tests
 
             Assert.True(Player().speed > 100f);
             Assert.Equal(2, Player().nearMisses);   // the two close cars, not the one in the other lane
+            // Right, then Left: the second pop rises from the same height as the first.
+            Assert.Equal(10f, ViewManager.Instance.GetView<PlayStateView>().transform.Find("obj_SideScore").localPosition.y, 3);
             Assert.Equal(traffic, GameObject.Find("Traffic/Car1").transform.position);
             Assert.True(int.Parse(GameFixture.Find("txt_Speed").GetComponent<Text>().text.Split(' ')[0]) > 100);
             Assert.NotNull(GameFixture.Find("txt_HightSpeed"));

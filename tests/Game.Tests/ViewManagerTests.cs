@@ -61,6 +61,7 @@ namespace Game.Tests
             ViewManager.Instance.ShowTipMessage("First");
             EngineLoop.Run(0.3f);
             ViewManager.Instance.ShowTipMessage("Second");
+            Assert.Equal("", text.text);   // the old one is not left to be typed over
             EngineLoop.Run(1f);
             Assert.Equal("Second", text.text);
         }

@@ -159,13 +159,14 @@ namespace Assets.AdsManager.Server
         public void OnGetAllInvitations(Invitation[] invitations)
         {
             // Only the first pending invitation is taken, and only when none is already held, so a
-            // live invitation is never replaced.
+            // live invitation is never replaced. OnInvitationReceived stores it; storing it here
+            // first would make it look like a repeat there, and the popup would never show.
             if ((invitations.Length > 0) && (mIncomingInvitation == null))
             {
-                mIncomingInvitation = invitations[0];
+                Invitation invitation = invitations[0];
                 // The inviter is shown on the game thread because the UI callbacks are not safe to
                 // run on the thread that delivered the list.
-                SingletonGetMono<ThreadHelperObject>.Instance.RunOnGameThread(() => OnInvitationReceived(invitations[0], false));
+                SingletonGetMono<ThreadHelperObject>.Instance.RunOnGameThread(() => OnInvitationReceived(invitation, false));
             }
         }
     }

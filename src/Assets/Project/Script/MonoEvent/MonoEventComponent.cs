@@ -43,9 +43,14 @@ namespace Assets.Project.Script.MonoEvent
             {
                 return null;
             }
-            // Reuses an existing EventTrigger so repeated calls stack entries on one component
-            // instead of adding components.
-            EventTrigger evenTrigger = obj.GetComponent<EventTrigger>() ?? obj.AddComponent<EventTrigger>();
+            // Reuses an existing EventTrigger so repeated calls put their entries on one component
+            // instead of adding components. Unity's missing component only compares equal to
+            // null, so ?? would not add one.
+            EventTrigger evenTrigger = obj.GetComponent<EventTrigger>();
+            if (evenTrigger == null)
+            {
+                evenTrigger = obj.AddComponent<EventTrigger>();
+            }
 
 
             EventTrigger.Entry entry = new EventTrigger.Entry()
@@ -56,10 +61,14 @@ namespace Assets.Project.Script.MonoEvent
             entry.callback.AddListener(call);
 
             // Clearing after the new entry is built but before adding it leaves only this entry;
-            // IsRemoveAllListeners is not used in this overload.
+            // IsRemoveAllListeners drops the earlier entries of this event type only.
             if (IsClearTriggers)
             {
                 evenTrigger.triggers.Clear();
+            }
+            if (IsRemoveAllListeners)
+            {
+                evenTrigger.triggers.RemoveAll(m => m.eventID == eventTriggerType);
             }
             evenTrigger.triggers.Add(entry);
             return evenTrigger;

@@ -19,6 +19,7 @@ namespace Assets.Project.Script.MVVM.View
         /// </summary>
         Tweener pointTween;
         readonly List<LuckySpinItemView> LuckySpinItemViewList = new List<LuckySpinItemView>();
+        readonly List<GameObject> LuckySpinLineList = new List<GameObject>();
 
         public LuckySpinView()
         {
@@ -131,13 +132,18 @@ namespace Assets.Project.Script.MVVM.View
 
         private void OnLuckySpinItemListPropertyValueChanged(List<LuckySpinViewModel.LuckySpinItem> oldvalue, List<LuckySpinViewModel.LuckySpinItem> newvalue)
         {
-            // A new list replaces every item; the old items are destroyed before the new ones are
-            // built.
+            // A new list replaces every item; the old items and divider lines are destroyed before
+            // the new ones are built.
             for (int i = 0; i < LuckySpinItemViewList.Count; i++)
             {
                 Destroy(LuckySpinItemViewList[i].gameObject);
             }
             LuckySpinItemViewList.Clear();
+            for (int i = 0; i < LuckySpinLineList.Count; i++)
+            {
+                Destroy(LuckySpinLineList[i]);
+            }
+            LuckySpinLineList.Clear();
             Transform obj_CenterPoint = monoObjEventComponent.GetObjString("obj_CenterPoint");
             Transform obj_Lottery = monoButtonEventComponent.GetButtonTransform("btn_LuckySpins");
 
@@ -169,6 +175,7 @@ namespace Assets.Project.Script.MVVM.View
                 // a segment ending at 60 gets z = -60, which puts the line on that boundary.
                 line.transform.localEulerAngles = new Vector3(0,0, -newvalue[i].MaxAngle);
                 line.SetActive(true);
+                LuckySpinLineList.Add(line);
                 // Keeps the pointer drawn above the items and lines added in this pass.
                 img_Point.SetAsLastSibling();
 

@@ -23,6 +23,11 @@ namespace Assets.Project.Script.MVVM.View
         /// </summary>
         private Transform _sideObj;
 
+        /// <summary>
+        /// The pop-up's resting height, from which every pop rises.
+        /// </summary>
+        private float _sideStartY;
+
         #region FeilxSetter
 
         private ViewAnim BombSliderAnim;
@@ -84,8 +89,8 @@ namespace Assets.Project.Script.MVVM.View
 
         /// <summary>
         /// Moves the pop-up to x = -75, 75 or 0 for left, right or any other side, and rises 10
-        /// units from the current y over 0.3 s. For example, with y = 20 the pop-up goes from (-75,
-        /// 20) to (-75, 30).
+        /// units from its resting y over 0.3 s. For example, with y = 20 the pop-up goes from (-75,
+        /// 20) to (-75, 30), however high the last pop left it.
         /// </summary>
         private void OnCurrSidePropertyValueChanged(Side oldvalue, Side newvalue)
         {
@@ -94,18 +99,18 @@ namespace Assets.Project.Script.MVVM.View
                 case Side.Left:
                     // ChangeValues rewrites the end values of the paused, non-auto-killed tween,
                     // so the next Restart plays from the new side.
-                    _sideAnim.ChangeValues(new Vector3(-75f, _sideObj.localPosition.y, 0),
-                        new Vector3(-75, _sideObj.localPosition.y+10, 0), 0.3f);
+                    _sideAnim.ChangeValues(new Vector3(-75f, _sideStartY, 0),
+                        new Vector3(-75, _sideStartY+10, 0), 0.3f);
 
                     break;
                 case Side.Right:
-                    _sideAnim.ChangeValues(new Vector3(75f, _sideObj.localPosition.y, 0),
-                        new Vector3(75, _sideObj.localPosition.y + 10, 0), 0.3f);
+                    _sideAnim.ChangeValues(new Vector3(75f, _sideStartY, 0),
+                        new Vector3(75, _sideStartY + 10, 0), 0.3f);
 
                     break;
                 default:
-                    _sideAnim.ChangeValues(new Vector3(0f, _sideObj.localPosition.y, 0),
-                        new Vector3(0, _sideObj.localPosition.y + 10, 0), 0.3f);
+                    _sideAnim.ChangeValues(new Vector3(0f, _sideStartY, 0),
+                        new Vector3(0, _sideStartY + 10, 0), 0.3f);
 
 
                     break;
@@ -201,6 +206,7 @@ namespace Assets.Project.Script.MVVM.View
             this.BombSliderAnim.InitAnim(new Vector3(-800, 0f, 0), 0.5f,0.1f);
 
             _sideObj = monoObjEventComponent.GetObjString("obj_SideScore");
+            _sideStartY = _sideObj.localPosition.y;
             // The tween is paused, kept alive for reuse, relative to the current position and on
             // unscaled time via SetUpdate(true), so it still runs while Time.timeScale is 0.
             _sideAnim = _sideObj.DOLocalMove(Vector3.zero, 0.3f)

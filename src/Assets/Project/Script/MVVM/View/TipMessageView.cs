@@ -50,13 +50,13 @@ namespace Assets.Project.Script.MVVM.View
         /// <param name="message"></param>
         public void ShowTipInfo(string message)
         {
-            // Clears the text and finishes any running tween first, so a new message never
-            // overlaps the old one being typed.
-            txtInfo.text = string.Empty;
+            // Finishes any running tween first, then clears the text it filled in, so a new
+            // message never overlaps the old one being typed.
             if (txtAnim != null)
             {
                 txtAnim.Complete();
             }
+            txtInfo.text = string.Empty;
             _info = message;
             if (!string.IsNullOrEmpty(_info))
             {

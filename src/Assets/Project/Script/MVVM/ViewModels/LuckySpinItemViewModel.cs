@@ -32,8 +32,8 @@ namespace Assets.Project.Script.MVVM.ViewModels
             constLuckySpinModelId = constLuckySpinModel.Id;
             Count.Value = constLuckySpinModel.GoodsCount;
 
-            // LerpAngle takes the shorter arc, so 0 and 90 give 45.
-            float middleAngle = Mathf.LerpAngle(minAngle, maxAngle, 0.5f);
+            // Halfway along the wedge itself, so 0 and 270 give 135 even past 180 degrees.
+            float middleAngle = Mathf.Lerp(minAngle, maxAngle, 0.5f);
             RectTransform pRectTransform = parent.GetComponent<RectTransform>();
             // E.g. a 400x300 parent gives 200, then 120 after the 0.6 scale.
             float length =(pRectTransform.rect.width>pRectTransform.rect.height? pRectTransform.rect.width: pRectTransform.rect.height)/2 ;

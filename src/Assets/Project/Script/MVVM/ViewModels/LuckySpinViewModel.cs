@@ -51,7 +51,8 @@ namespace Assets.Project.Script.MVVM.ViewModels
                 luckySpinItem.MaxAngle = currentII;
                 luckySpinItemList.Add(luckySpinItem);
                 // Entries after the one that reaches 360 get no wedge. If the probabilities sum
-                // under 100, a roll past the last wedge matches nothing and TargetGoods is null.
+                // under 100 (or fall just short of it in float), a roll past the last wedge goes
+                // to the last wedge.
                 if (luckySpinItem.MaxAngle >= 360)
                 {
                     luckySpinItem.MaxAngle = 360;
@@ -73,7 +74,7 @@ namespace Assets.Project.Script.MVVM.ViewModels
             }
             isBusying = true;
             var targetAngle = UnityEngine.Random.value * 360;
-            TargetGoods = LuckySpinItemList.Value.SingleOrDefault(m => targetAngle >= m.MinAngle && targetAngle < m.MaxAngle);
+            TargetGoods = LuckySpinItemList.Value.SingleOrDefault(m => targetAngle >= m.MinAngle && targetAngle < m.MaxAngle) ?? LuckySpinItemList.Value.Last();
 
             // Adds 10 to 20 whole turns for the animation. These do not change where the wheel
             // stops: 100 + 12 * 360 = 4420, and 4420 mod 360 = 100.
