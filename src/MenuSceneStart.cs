@@ -3,7 +3,6 @@ using Assets.Project.Script.MVVM.ViewModels;
 using Assets.Sources.Core.Infrastructure;
 using Assets.uMVVM.Sources.Core.Manager;
 using Assets.uMVVM.Sources.Core.View;
-using UnityEngine.SceneManagement;
 
 /// <summary>
 /// Menu start-up. It shows the selected car in view-only mode with its siren, paint, wheels and

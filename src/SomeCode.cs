@@ -1,6 +1,3 @@
-using Assets.Project.Script.MVVM.View;
-using Assets.Project.Script.MVVM.ViewModels;
-using Assets.Sources.Core.Infrastructure;
 using UnityEngine;
 
 public static class SomeCode

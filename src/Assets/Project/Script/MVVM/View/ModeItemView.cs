@@ -1,7 +1,6 @@
 using Assets.Project.Script.MVVM.ViewModels;
 using uMVVM.Sources.Infrastructure;
 using UnityEngine;
-using UnityEngine.UI;
 
 namespace Assets.Project.Script.MVVM.View
 {

@@ -3,7 +3,6 @@ using uMVVM.Sources.Infrastructure;
 using UnityEngine;
 using Assets.uMVVM.Sources.Core.View;
 using Assets.Sources.Core.Infrastructure;
-using Assets.Sources.Core.DataBinding;
 using UnityStandardAssets.ImageEffects;
 
 namespace Assets.Project.Script.MVVM.View

@@ -1,6 +1,5 @@
 using Assets.Project.Script.MVVM.ViewModels;
 using uMVVM.Sources.Infrastructure;
-using UnityEngine.Advertisements;
 using Assets.Sources.Core.Infrastructure;
 using Assets.uMVVM.Sources.Core.View;
 

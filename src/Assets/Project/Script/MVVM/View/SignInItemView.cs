@@ -1,6 +1,5 @@
 using Assets.Project.Script.MVVM.ViewModels;
 using uMVVM.Sources.Infrastructure;
-using UnityEngine.UI;
 namespace Assets.Project.Script.MVVM.View
 {
     public class SignInItemView : UnityGuiView<SignInItemViewModel>

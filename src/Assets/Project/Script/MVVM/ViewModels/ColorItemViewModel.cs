@@ -1,5 +1,3 @@
-using Assets.Sources.Core.DataBinding;
-using Assets.Sources.Core.Infrastructure;
 using System.Linq;
 using uMVVM.Sources.Infrastructure;
 

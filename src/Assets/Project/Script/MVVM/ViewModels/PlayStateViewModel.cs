@@ -1,6 +1,5 @@
 using UnityEngine;
 using uMVVM.Sources.Infrastructure;
-using Assets.Project.Script.MVVM.View;
 
 namespace Assets.Project.Script.MVVM.ViewModels
 {

@@ -1,7 +1,4 @@
 using uMVVM.Sources.Infrastructure;
-using Assets.Project.Script.MVVM.View;
-using Assets.uMVVM.Sources.Core.View;
-using Assets.Project.Script.Fight;
 
 namespace Assets.Project.Script.MVVM.ViewModels
 {
