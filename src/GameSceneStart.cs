@@ -59,7 +59,6 @@ public class GameSceneStart : AbsSceneStart<GameSceneStart>
     /// </summary>
     void InitFightNet()
     {
-        var spawnerCar = FindObjectOfType<SpawnerCar>();
         var clientInfoList = FightManager.Instance._ClientInfoList;
         for (int i = 0; i < clientInfoList.Count; i++)
         {

@@ -67,19 +67,16 @@ public class HaveCarModel : BaseModel
     {
         // SingleOrDefault returns null when no owned colour matches the id, and throws if two
         // share it.
-        HaveColorModel result = Singleton<DataManager>.Instance.haveColorModel.DataList.SingleOrDefault(m => m.Id == SelectHaveColorModelId);
-        return result;
+        return Singleton<DataManager>.Instance.haveColorModel.DataList.SingleOrDefault(m => m.Id == SelectHaveColorModelId);
     }
 
     public HaveWheelModel GetSelectHaveWheelModel()
     {
-        HaveWheelModel result = Singleton<DataManager>.Instance.haveWheelModel.DataList.SingleOrDefault(m => m.Id == SelectHaveWheelModelId);
-        return result;
+        return Singleton<DataManager>.Instance.haveWheelModel.DataList.SingleOrDefault(m => m.Id == SelectHaveWheelModelId);
     }
     public HaveAppliqueModel GetSelectHaveAppliqueModel()
     {
-        HaveAppliqueModel result = Singleton<DataManager>.Instance.haveAppliqueModel.DataList.SingleOrDefault(m => m.Id == SelectHaveAppliqueModelId);
-        return result;
+        return Singleton<DataManager>.Instance.haveAppliqueModel.DataList.SingleOrDefault(m => m.Id == SelectHaveAppliqueModelId);
     }
 
     /// <summary>
@@ -87,7 +84,6 @@ public class HaveCarModel : BaseModel
     /// </summary>
     public ConstCarModel GetConstCarModel()
     {
-        ConstCarModel result = Singleton<DataManager>.Instance.constCarModel.DataList.SingleOrDefault(m => m.Id == ConstCarModelId);
-        return result;
+        return Singleton<DataManager>.Instance.constCarModel.DataList.SingleOrDefault(m => m.Id == ConstCarModelId);
     }
 }

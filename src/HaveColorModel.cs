@@ -24,7 +24,6 @@ public class HaveColorModel : BaseModel
     public ConstColorModel GetConstColorModel()
     {
         // Null when the colour id is not in the catalogue; duplicate ids throw.
-        ConstColorModel result = Singleton<DataManager>.Instance.constColorModel.DataList.SingleOrDefault(m => m.Id == ConstColorModelId);
-        return result;
+        return Singleton<DataManager>.Instance.constColorModel.DataList.SingleOrDefault(m => m.Id == ConstColorModelId);
     }
 }

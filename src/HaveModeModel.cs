@@ -26,12 +26,10 @@ public class HaveModeModel : BaseModel
     public HaveSceneModel GetSelectHaveSceneModel()
     {
         // Null until a scene id that exists among owned scenes has been stored.
-        HaveSceneModel result = Singleton<DataManager>.Instance.haveSceneModel.DataList.SingleOrDefault(m => m.Id == SelectHaveSceneModelId);
-        return result;
+        return Singleton<DataManager>.Instance.haveSceneModel.DataList.SingleOrDefault(m => m.Id == SelectHaveSceneModelId);
     }
     public ConstModeModel GetConstModeModel()
     {
-        ConstModeModel result = Singleton<DataManager>.Instance.constModeModel.DataList.SingleOrDefault(m => m.Id == ConstModeModelId);
-        return result;
+        return Singleton<DataManager>.Instance.constModeModel.DataList.SingleOrDefault(m => m.Id == ConstModeModelId);
     }
 }

@@ -27,7 +27,6 @@ public class HaveSceneModel: BaseModel
     public ConstSceneModel GetConstSceneModel()
     {
         // Null when the scene id is not in the catalogue.
-        ConstSceneModel result = Singleton<DataManager>.Instance.constSceneModel.DataList.SingleOrDefault(m => m.Id == ConstSceneModelId);
-        return result;
+        return Singleton<DataManager>.Instance.constSceneModel.DataList.SingleOrDefault(m => m.Id == ConstSceneModelId);
     }
 }

@@ -18,7 +18,6 @@ public class HaveSignInModel : BaseModel
     public ConstSignInModel GetConstSignInModel()
     {
         // Null when the reward id is not in the catalogue.
-        ConstSignInModel result = Singleton<DataManager>.Instance.constSignInModel.DataList.SingleOrDefault(m => m.Id == ConstSignInModelId);
-        return result;
+        return Singleton<DataManager>.Instance.constSignInModel.DataList.SingleOrDefault(m => m.Id == ConstSignInModelId);
     }
 }

@@ -26,7 +26,6 @@ public class HaveWheelModel : BaseModel
     public ConstWheelModel GetConstWheelModel()
     {
         // Null when the wheel id is not in the catalogue.
-        ConstWheelModel result = Singleton<DataManager>.Instance.constWheelModel.DataList.SingleOrDefault(m => m.Id == ConstWheelModelId);
-        return result;
+        return Singleton<DataManager>.Instance.constWheelModel.DataList.SingleOrDefault(m => m.Id == ConstWheelModelId);
     }
 }

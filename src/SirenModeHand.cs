@@ -53,9 +53,9 @@ public class SirenModeHand : MonoBehaviour
         attachedRearSiren.transform.SetParent(car.chassis.transform, false);
 
 		//Instantiating sirens.
-		GameObject frontSiren = Instantiate (HR_HighwayRacerProperties.Instance.attachableSiren, car.transform.position , transform.rotation) as GameObject;
+		GameObject frontSiren = Instantiate (HR_HighwayRacerProperties.Instance.attachableSiren, car.transform.position , transform.rotation);
 		// The rear copy is turned 180 degrees so its local z faces backward.
-		GameObject rearSiren = Instantiate (HR_HighwayRacerProperties.Instance.attachableSiren, car.transform.position, transform.rotation * Quaternion.Euler(0f, 180f, 0f)) as GameObject;
+		GameObject rearSiren = Instantiate (HR_HighwayRacerProperties.Instance.attachableSiren, car.transform.position, transform.rotation * Quaternion.Euler(0f, 180f, 0f));
 
 		//Getting all mesh filters from the siren meshes.
 		MeshFilter[] frontSirenMeshFilters = frontSiren.GetComponentsInChildren<MeshFilter> ();

@@ -32,13 +32,11 @@ public class UserModel
     public ConstModeModel GetSelConstModeModel()
     {
         // Null when the mode id is not in the catalogue; SelConstModeId starts at 0.
-        ConstModeModel result = Singleton<DataManager>.Instance.constModeModel.DataList.SingleOrDefault(m => m.Id == SelConstModeId);
-        return result;
+        return Singleton<DataManager>.Instance.constModeModel.DataList.SingleOrDefault(m => m.Id == SelConstModeId);
     }
 
     public ConstCarModel GetSelConstCarModel()
     {
-        ConstCarModel result = Singleton<DataManager>.Instance.constCarModel.DataList.SingleOrDefault(m => m.Id == SelConstCarId);
-        return result;
+        return Singleton<DataManager>.Instance.constCarModel.DataList.SingleOrDefault(m => m.Id == SelConstCarId);
     }
 }

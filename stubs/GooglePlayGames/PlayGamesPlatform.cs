@@ -36,8 +36,7 @@ namespace GooglePlayGames
             if (invitationDelegate == null) return;
             foreach (var inv in undelivered)
             {
-                var i = inv;
-                RealTime.Post(() => invitationDelegate(i, false));
+                RealTime.Post(() => invitationDelegate(inv, false));
             }
             undelivered.Clear();
         }

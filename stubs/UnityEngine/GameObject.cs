@@ -90,9 +90,6 @@ namespace UnityEngine
         public T[] GetComponentsInParent<T>() => ComponentsInParent(typeof(T), false).Cast<T>().ToArray();
         #endregion
 
-        #region Messages
-        #endregion
-
         #region Activation and destruction
         /// <summary>Called when this (live) object has just become active in the hierarchy: Awake/OnEnable down the tree.</summary>
         internal void ActivateTree()

@@ -86,7 +86,6 @@ namespace UnityEngine
                 {
                     ex = sx > 0 ? Mathf.PI / 2 : -Mathf.PI / 2;
                     float m01 = 2 * (x * y - w * z), m00 = 1 - 2 * (y * y + z * z);
-                    float m20 = 2 * (x * z - w * y);
                     ey = Mathf.Atan2(sx > 0 ? m01 : -m01, m00);
                     ez = 0;
                 }

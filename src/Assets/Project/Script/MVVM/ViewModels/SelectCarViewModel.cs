@@ -660,7 +660,7 @@ namespace Assets.Project.Script.MVVM.ViewModels
             if (ColorWidgetState.Value)
             {
                 HaveCarModel selectHaveCarModel = Singleton<DataManager>.Instance.userModel.Data.GetSelConstCarModel().GetSelHaveCarModel();
-                TmpColorItem = new List<ColorItem>(); ;
+                TmpColorItem = new List<ColorItem>();
                 for (int i = 0; i < Singleton<DataManager>.Instance.constColorModel.DataList.Count; i++)
                 {
                     ColorItem colorItem = new ColorItem();
@@ -733,7 +733,7 @@ namespace Assets.Project.Script.MVVM.ViewModels
             if (WheelWidgetState.Value)
             {
                 HaveCarModel selectHaveCarModel = Singleton<DataManager>.Instance.userModel.Data.GetSelConstCarModel().GetSelHaveCarModel();
-                TmpWheelItem = new List<WheelItem>(); ;
+                TmpWheelItem = new List<WheelItem>();
                 for (int i = 0; i < Singleton<DataManager>.Instance.constWheelModel.DataList.Count; i++)
                 {
                     WheelItem colorItem = new WheelItem();

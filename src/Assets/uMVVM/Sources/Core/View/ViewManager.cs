@@ -37,7 +37,7 @@ namespace Assets.uMVVM.Sources.Core.View
         {
             var view = GetOrCreateView<V, VM>();
             if (view == null) return null;
-            foreach (var other in LiveViews().Where(v => v != (IView)view && v.IsShown && v.Layer == view.layer))
+            foreach (var other in LiveViews().Where(v => v != view && v.IsShown && v.Layer == view.layer))
             {
                 other.Hide();
             }
