@@ -10,12 +10,12 @@ public class BodyAppliqueHand : MonoBehaviour
 
     public void ChangeApplique(string textureFullPath)
     {
-        Texture2D textureString = Resources.Load<Texture2D>(textureFullPath);
-        if (appliqueRenderer && textureString)
+        Texture2D texture = Resources.Load<Texture2D>(textureFullPath);
+        if (appliqueRenderer && texture)
         {
             // This changes the shared material, so every renderer using it changes too. An
             // out-of-range index throws.
-            appliqueRenderer.sharedMaterials[materialIndex].SetTexture("_MainTex", textureString);
+            appliqueRenderer.sharedMaterials[materialIndex].SetTexture("_MainTex", texture);
         }
     }
 }

@@ -79,8 +79,8 @@ public class RCC_PlayerAICarController : MonoBehaviour
         float distToCurrentPoint = Vector3.Distance(transform.position, waypointsContainer.waypoints[下一个目标点].position);
 
         // 计算方位向量
-        Vector3 pp = waypointsContainer.waypoints[下一个目标点].position - transform.position;
-        float a = Vector3.Angle(transform.forward, pp);
+        Vector3 targetDirection = waypointsContainer.waypoints[下一个目标点].position - transform.position;
+        float angle = Vector3.Angle(transform.forward, targetDirection);
 
 
         if (distToCurrentPoint < 检测下一个目标的半径距离)
@@ -107,7 +107,7 @@ public class RCC_PlayerAICarController : MonoBehaviour
 
             临时偏移时间计数 = 0;
         }
-        else if (a > 正面角度范围)  //偏离下一个目标点方向超过可视范围  主要用于变道
+        else if (angle > 正面角度范围)  //偏离下一个目标点方向超过可视范围  主要用于变道
         {
             // Vector3.Angle gives 0–180 degrees; the timer only builds while the car keeps
             // pointing away beyond that limit.

@@ -44,7 +44,7 @@ namespace UnityEngine
             {
                 position = pos; rotation = rot;
                 Vector3 ps = p is not null ? p.lossyScale : Vector3.one;
-                m_LocalScale = new Vector3(D(scale.x, ps.x), D(scale.y, ps.y), D(scale.z, ps.z));
+                m_LocalScale = new Vector3(DivideUnlessZero(scale.x, ps.x), DivideUnlessZero(scale.y, ps.y), DivideUnlessZero(scale.z, ps.z));
             }
             var go = gameObject;
             if (go.m_Live && !go.m_Destroyed && wasActive != go.activeInHierarchy)
@@ -52,7 +52,7 @@ namespace UnityEngine
                 if (wasActive) go.DeactivateTree(); else go.ActivateTree();
             }
         }
-        static float D(float a, float b) => b == 0 ? a : a / b;
+        static float DivideUnlessZero(float a, float b) => b == 0 ? a : a / b;
 
         public Transform Find(string path)
         {

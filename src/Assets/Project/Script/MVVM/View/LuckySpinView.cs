@@ -152,15 +152,15 @@ namespace Assets.Project.Script.MVVM.View
 
             // The item template is looked up by scene path and type name, so renaming the type or
             // moving the cache object breaks this lookup.
-            GameObject loadPath = UnityEngine.GameObject.Find($"GlobalStart/UI/CacheUIItem/{typeof(LuckySpinItemView).Name}");
-            if (loadPath == null)
+            GameObject itemTemplate = UnityEngine.GameObject.Find($"GlobalStart/UI/CacheUIItem/{typeof(LuckySpinItemView).Name}");
+            if (itemTemplate == null)
             {
                 Debug.LogError("没有找到场景预制体！");
                 return;
             }
             for (int i = 0; i < newvalue.Count; i++)
             {
-                var instance = Instantiate(loadPath, obj_Lottery, false);
+                var instance = Instantiate(itemTemplate, obj_Lottery, false);
                 var itemView = instance.GetComponent<LuckySpinItemView>();
                 
                

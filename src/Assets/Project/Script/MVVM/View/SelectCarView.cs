@@ -115,7 +115,7 @@ namespace Assets.Project.Script.MVVM.View
             Binder.Add<bool>("ColorWidgetState", OnColorWidgetStatePropertyValueChanged);
             Binder.Add<bool>("WheelWidgetState", OnWheelWidgetStatePropertyValueChanged);
             Binder.Add<bool>("AppliqueWidgetState", OnAppliqueWidgetStatePropertyValueChanged);
-            Binder.Add<bool>("UpgradeWidgetState", OnUpgradeWidgetStatePricePropertyValueChanged);
+            Binder.Add<bool>("UpgradeWidgetState", OnUpgradeWidgetStatePropertyValueChanged);
             Binder.Add<string>("BodyColor", OnBodyColorPropertyValueChanged);
             Binder.Add<string>("BodyWheel", OnBodyWheelPropertyValueChanged);
             Binder.Add<string>("BodyApplique", OnBodyAppliquePropertyValueChanged);
@@ -260,7 +260,7 @@ namespace Assets.Project.Script.MVVM.View
                 body.ChangeColor(newvalue);
         }
 
-        void OnUpgradeWidgetStatePricePropertyValueChanged(bool oldvalue, bool newvalue)
+        void OnUpgradeWidgetStatePropertyValueChanged(bool oldvalue, bool newvalue)
         {
             monoObjEventComponent.SetObjState("obj_Upgrade", newvalue);
         }
@@ -412,11 +412,11 @@ namespace Assets.Project.Script.MVVM.View
         {
             monoTextEventComponent.SetTextString("txt_UseSiren", newvalue ? "ON" : "Off");
             var spawnercar = GameObject.FindObjectOfType<SpawnerCar>();
-            var car = spawnercar.currCarObj.GetComponent<SirenModeHand>();
+            var sirenModeHand = spawnercar.currCarObj.GetComponent<SirenModeHand>();
             if (newvalue)
-                car.OpenSiren();
+                sirenModeHand.OpenSiren();
             else
-                car.CloseSiren();
+                sirenModeHand.CloseSiren();
         }
 
         void OnUseNosPropertyValueChanged(bool oldvalue, bool newvalue)
@@ -593,11 +593,11 @@ namespace Assets.Project.Script.MVVM.View
                 // SetParent with false keeps the template's local layout instead of its world
                 // position.
                 var item = Instantiate(itemincache);
-                var colorItemView = item.GetComponent<AppliqueItemView>();
-                AppliqueItemViewList.Add(colorItemView);
-                colorItemView.BindingContext = new AppliqueItemViewModel { ParentViewModel = BindingContext };
-                colorItemView.BindingContext.InitializationFromData(newvalue[i].ConstAppliqueModel, newvalue[i].LockState, newvalue[i].SelectState);
-                colorItemView.Reveal();
+                var appliqueItemView = item.GetComponent<AppliqueItemView>();
+                AppliqueItemViewList.Add(appliqueItemView);
+                appliqueItemView.BindingContext = new AppliqueItemViewModel { ParentViewModel = BindingContext };
+                appliqueItemView.BindingContext.InitializationFromData(newvalue[i].ConstAppliqueModel, newvalue[i].LockState, newvalue[i].SelectState);
+                appliqueItemView.Reveal();
                 item.transform.SetParent(appliquesContent, false);
 
             }

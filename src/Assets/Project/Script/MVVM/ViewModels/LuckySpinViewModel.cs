@@ -38,17 +38,17 @@ namespace Assets.Project.Script.MVVM.ViewModels
             var luckySpinItemList = new System.Collections.Generic.List<LuckySpinItem>();
             // Wedges are laid end to end in Index order, each spanning Probability% of 360
             // degrees. For example, 10, 25 and 65 give [0,36), [36,126) and [126,360).
-            float currentII = 0;
+            float currentAngle = 0;
             for (int i = 0; i < sortedLuckySpinModels.Count; i++)
             {
                 LuckySpinItem luckySpinItem = new LuckySpinItem()
                 {
                     ConstLuckySpinModel = sortedLuckySpinModels[i],
                     Index = sortedLuckySpinModels[i].Index,
-                    MinAngle = currentII,
+                    MinAngle = currentAngle,
                 };
-                currentII += sortedLuckySpinModels[i].Probability * 0.01f * 360f;
-                luckySpinItem.MaxAngle = currentII;
+                currentAngle += sortedLuckySpinModels[i].Probability * 0.01f * 360f;
+                luckySpinItem.MaxAngle = currentAngle;
                 luckySpinItemList.Add(luckySpinItem);
                 // Entries after the one that reaches 360 get no wedge. If the probabilities sum
                 // under 100 (or fall just short of it in float), a roll past the last wedge goes

@@ -51,33 +51,33 @@ namespace Assets.Project.Script.MVVM.ViewModels
         /// <summary>
         /// In these handlers the string argument is passed on as the sending client's identifier.
         /// </summary>
-        private void OnSelCarInfo(bool arg1, string arg2, NetCodeEnum arg3, byte[] arg4)
+        private void OnSelCarInfo(bool isReliable, string senderId, NetCodeEnum netCode, byte[] bytes)
         {
-            var msgModel = SerializerJson.Instance.DeserializeNet<SelCarInfoNetModel>(arg4);
-            FightManager.Instance.SetSelCarInfo(arg2, msgModel);
+            var msgModel = SerializerJson.Instance.DeserializeNet<SelCarInfoNetModel>(bytes);
+            FightManager.Instance.SetSelCarInfo(senderId, msgModel);
         }
 
 
-        private void OnReadyComplete(bool arg1, string arg2, NetCodeEnum arg3, byte[] arg4)
+        private void OnReadyComplete(bool isReliable, string senderId, NetCodeEnum netCode, byte[] bytes)
         {
             FightManager.Instance.LoadGameFightScene();
         }
 
-        private void OnUpdateHomeowner(bool arg1, string arg2, NetCodeEnum arg3, byte[] arg4)
+        private void OnUpdateHomeowner(bool isReliable, string senderId, NetCodeEnum netCode, byte[] bytes)
         {
-            FightManager.Instance.SetHomeownerClient(arg2);
+            FightManager.Instance.SetHomeownerClient(senderId);
         }
 
 
-        private void OnClientReady(bool arg1, string arg2, NetCodeEnum arg3, byte[] arg4)
+        private void OnClientReady(bool isReliable, string senderId, NetCodeEnum netCode, byte[] bytes)
         {
-            var msgModel = SerializerJson.Instance.DeserializeNet<ClientReadyNetModel>(arg4);
-            FightManager.Instance.ClientReady(arg2, msgModel);
+            var msgModel = SerializerJson.Instance.DeserializeNet<ClientReadyNetModel>(bytes);
+            FightManager.Instance.ClientReady(senderId, msgModel);
         }
 
-        private void OnUpdateRoomInfo(bool arg1, string arg2, NetCodeEnum arg3, byte[] arg4)
+        private void OnUpdateRoomInfo(bool isReliable, string senderId, NetCodeEnum netCode, byte[] bytes)
         {
-            var roomInfoNetModel = SerializerJson.Instance.DeserializeNet<RoomInfoNetModel>(arg4);
+            var roomInfoNetModel = SerializerJson.Instance.DeserializeNet<RoomInfoNetModel>(bytes);
             // The received room info replaces the local copy completely before the lobby readouts
             // are refreshed.
             FightManager.Instance.CurrRoomInfoNetModel = roomInfoNetModel;

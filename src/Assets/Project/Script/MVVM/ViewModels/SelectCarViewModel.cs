@@ -702,24 +702,24 @@ namespace Assets.Project.Script.MVVM.ViewModels
                 TmpAppliqueItem = new List<AppliqueItem>();
                 for (int i = 0; i < Singleton<DataManager>.Instance.constAppliqueModel.DataList.Count; i++)
                 {
-                    AppliqueItem colorItem = new AppliqueItem();
-                    colorItem.ConstAppliqueModel = Singleton<DataManager>.Instance.constAppliqueModel.DataList[i];
-                    HaveAppliqueModel tmpHaveAppliqueModel = Singleton<DataManager>.Instance.haveAppliqueModel.DataList.SingleOrDefault(m => m.ConstAppliqueModelId == colorItem.ConstAppliqueModel.Id &&
+                    AppliqueItem appliqueItem = new AppliqueItem();
+                    appliqueItem.ConstAppliqueModel = Singleton<DataManager>.Instance.constAppliqueModel.DataList[i];
+                    HaveAppliqueModel tmpHaveAppliqueModel = Singleton<DataManager>.Instance.haveAppliqueModel.DataList.SingleOrDefault(m => m.ConstAppliqueModelId == appliqueItem.ConstAppliqueModel.Id &&
                                                                                                                                   m.HaveCarModelId == selectHaveCarModel.Id);
                     if (tmpHaveAppliqueModel != null)
                     {
-                        colorItem.LockState = false;
+                        appliqueItem.LockState = false;
                         if (tmpHaveAppliqueModel.Id == selectHaveCarModel.SelectHaveAppliqueModelId)
-                            colorItem.SelectState = true;
+                            appliqueItem.SelectState = true;
                         else
-                            colorItem.SelectState = false;
+                            appliqueItem.SelectState = false;
                     }
                     else
                     {
-                        colorItem.LockState = true;
-                        colorItem.SelectState = false;
+                        appliqueItem.LockState = true;
+                        appliqueItem.SelectState = false;
                     }
-                    TmpAppliqueItem.Add(colorItem);
+                    TmpAppliqueItem.Add(appliqueItem);
                 }
                 AppliqueItemList.Value = TmpAppliqueItem;
             }
@@ -736,24 +736,24 @@ namespace Assets.Project.Script.MVVM.ViewModels
                 TmpWheelItem = new List<WheelItem>();
                 for (int i = 0; i < Singleton<DataManager>.Instance.constWheelModel.DataList.Count; i++)
                 {
-                    WheelItem colorItem = new WheelItem();
-                    colorItem.ConstWheelModel = Singleton<DataManager>.Instance.constWheelModel.DataList[i];
-                    HaveWheelModel tmpHaveWheelModel = Singleton<DataManager>.Instance.haveWheelModel.DataList.SingleOrDefault(m => m.ConstWheelModelId == colorItem.ConstWheelModel.Id &&
+                    WheelItem wheelItem = new WheelItem();
+                    wheelItem.ConstWheelModel = Singleton<DataManager>.Instance.constWheelModel.DataList[i];
+                    HaveWheelModel tmpHaveWheelModel = Singleton<DataManager>.Instance.haveWheelModel.DataList.SingleOrDefault(m => m.ConstWheelModelId == wheelItem.ConstWheelModel.Id &&
                                                                                                                                   m.HaveCarModelId == selectHaveCarModel.Id);
                     if (tmpHaveWheelModel != null)
                     {
-                        colorItem.LockState = false;
+                        wheelItem.LockState = false;
                         if (tmpHaveWheelModel.Id == selectHaveCarModel.SelectHaveWheelModelId)
-                            colorItem.SelectState = true;
+                            wheelItem.SelectState = true;
                         else
-                            colorItem.SelectState = false;
+                            wheelItem.SelectState = false;
                     }
                     else
                     {
-                        colorItem.LockState = true;
-                        colorItem.SelectState = false;
+                        wheelItem.LockState = true;
+                        wheelItem.SelectState = false;
                     }
-                    TmpWheelItem.Add(colorItem);
+                    TmpWheelItem.Add(wheelItem);
                 }
                 WheelItemList.Value = TmpWheelItem;
             }
@@ -851,11 +851,11 @@ namespace Assets.Project.Script.MVVM.ViewModels
                 selectHaveCarModel.SelectHaveWheelModelId = tmpHaveWheelModel.Id;
                 Singleton<DataManager>.Instance.haveCarModel.SaveData();
 
-                WheelItem tmpColorItem = WheelItemList.SingleOrDefault(m => m.ConstWheelModel.Id == tmpHaveWheelModel.ConstWheelModelId);
-                if (tmpColorItem != null)
+                WheelItem tmpWheelItem = WheelItemList.SingleOrDefault(m => m.ConstWheelModel.Id == tmpHaveWheelModel.ConstWheelModelId);
+                if (tmpWheelItem != null)
                 {
-                    tmpColorItem.SelectState = true;
-                    WheelItemList.Update(tmpColorItem);
+                    tmpWheelItem.SelectState = true;
+                    WheelItemList.Update(tmpWheelItem);
                 }
             }
             else
@@ -877,11 +877,11 @@ namespace Assets.Project.Script.MVVM.ViewModels
                 selectHaveCarModel.SelectHaveAppliqueModelId = tmpHaveAppliqueModel.Id;
                 Singleton<DataManager>.Instance.haveCarModel.SaveData();
 
-                AppliqueItem tmpColorItem = AppliqueItemList.SingleOrDefault(m => m.ConstAppliqueModel.Id == tmpHaveAppliqueModel.ConstAppliqueModelId);
-                if (tmpColorItem != null)
+                AppliqueItem tmpAppliqueItem = AppliqueItemList.SingleOrDefault(m => m.ConstAppliqueModel.Id == tmpHaveAppliqueModel.ConstAppliqueModelId);
+                if (tmpAppliqueItem != null)
                 {
-                    tmpColorItem.SelectState = true;
-                    AppliqueItemList.Update(tmpColorItem);
+                    tmpAppliqueItem.SelectState = true;
+                    AppliqueItemList.Update(tmpAppliqueItem);
                 }
             }
             else
@@ -915,9 +915,9 @@ namespace Assets.Project.Script.MVVM.ViewModels
 
                     // Requires the decal panel to have been opened, because TmpAppliqueItem is
                     // filled only then.
-                    AppliqueItem tmpColorItem = TmpAppliqueItem.SingleOrDefault(m => m.ConstAppliqueModel.Id == tmpConstAppliqueModel.Id);
-                    tmpColorItem.LockState = false;
-                    AppliqueItemList.Update(tmpColorItem);
+                    AppliqueItem tmpAppliqueItem = TmpAppliqueItem.SingleOrDefault(m => m.ConstAppliqueModel.Id == tmpConstAppliqueModel.Id);
+                    tmpAppliqueItem.LockState = false;
+                    AppliqueItemList.Update(tmpAppliqueItem);
 
                     EnableApplique(constAppliqueModelId);
                 }
@@ -954,9 +954,9 @@ namespace Assets.Project.Script.MVVM.ViewModels
 
                     // Requires the wheel panel to have been opened, because TmpWheelItem is filled
                     // only then.
-                    WheelItem tmpColorItem = TmpWheelItem.SingleOrDefault(m => m.ConstWheelModel.Id == tmpConstWheelModel.Id);
-                    tmpColorItem.LockState = false;
-                    WheelItemList.Update(tmpColorItem);
+                    WheelItem tmpWheelItem = TmpWheelItem.SingleOrDefault(m => m.ConstWheelModel.Id == tmpConstWheelModel.Id);
+                    tmpWheelItem.LockState = false;
+                    WheelItemList.Update(tmpWheelItem);
 
                     EnableWheel(constWheelModelId);
                 }

@@ -68,10 +68,10 @@ namespace Assets.Project.Script.MVVM.ViewModels
         public void ClickConstSignIn(int id)
         {
             //先找到这个签到配置选项
-            SignInItem selConstSignInModel = SignInItemList.Value.SingleOrDefault(m => m.ConstSignInModel.Id == id);
+            SignInItem selSignInItem = SignInItemList.Value.SingleOrDefault(m => m.ConstSignInModel.Id == id);
 
             // Ids that are not in the list are only logged and rewarded nothing.
-            if (selConstSignInModel == null)
+            if (selSignInItem == null)
             {
                 Debug.LogError("单击签到数据读取失败");
                 return;
@@ -88,14 +88,14 @@ namespace Assets.Project.Script.MVVM.ViewModels
             DataManager.Instance.haveSignInModel.SaveData();
 
             //增加金币
-            DataManager.Instance.userModel.Data.Money += selConstSignInModel.ConstSignInModel.RewardCount;
+            DataManager.Instance.userModel.Data.Money += selSignInItem.ConstSignInModel.RewardCount;
             DataManager.Instance.userModel.SaveData();
 
-            selConstSignInModel.IsSignIn = true;
-            selConstSignInModel.CanClick = false;
-            SignInItemList.OnUpdate(selConstSignInModel);
+            selSignInItem.IsSignIn = true;
+            selSignInItem.CanClick = false;
+            SignInItemList.OnUpdate(selSignInItem);
 
-            Singleton<ViewManager>.Instance.ShowTipMessage($"SigIn Success , Reward Money : {selConstSignInModel.ConstSignInModel.RewardCount} .");
+            Singleton<ViewManager>.Instance.ShowTipMessage($"SigIn Success , Reward Money : {selSignInItem.ConstSignInModel.RewardCount} .");
         }
 
         public class SignInItem
