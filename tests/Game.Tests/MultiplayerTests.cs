@@ -155,9 +155,9 @@ namespace Game.Tests
             bob.Send(new SelCarInfoNetModel { SelCarConstId = 7 });
             bob.Send(new ClientReadyNetModel { ReadyState = true });
             Until(() => Fight._ClientInfoList.Any(c => c.IsReady && c.SelConstCarId == 7));
-            GameFixture.Find("ddn_Scene").GetComponent<Dropdown>().value = 1;
+            GameFixture.Find("ddn_Scene").GetComponent<Dropdown>().value = (int)SceneEnum.Winter;
             Until(() => bob.Last<RoomInfoNetModel>(NetCodeEnum.UpdateRoomInfo).SceneEnum == SceneEnum.Winter);
-            GameFixture.Find("ddn_Scene").GetComponent<Dropdown>().value = 0;
+            GameFixture.Find("ddn_Scene").GetComponent<Dropdown>().value = (int)SceneEnum.Spring;
             GameFixture.Click("btn_Ready");
             Assert.True(Fight.OwnReadyState);
             Assert.False(bob.Has(NetCodeEnum.ReadyComplete));
