@@ -16,8 +16,13 @@ namespace UnityEngine.Advertisements
     {
         private struct Pending { public int frame; public ShowResult result; public ShowOptions options; }
         private static readonly List<Pending> pending = new List<Pending>();
-        private static int lastFrame;
         private static bool isInitialized, isShowing;
+
+        // A reset of the engine drops the ads of the old run.
+        static Advertisement()
+        {
+            EngineLoop.Resetting += () => { pending.Clear(); isShowing = false; };
+        }
 
         /// <summary>Stand-in only: the result the next ad shown ends with (used once); null means Finished.</summary>
         public static ShowResult? NextResult;
@@ -32,7 +37,6 @@ namespace UnityEngine.Advertisements
         // Every placement is ready once initialized, while no other ad is showing.
         public static void Show(string placementId, ShowOptions showOptions)
         {
-            CheckReset();
             ShowResult result = ShowResult.Failed;
             if (!isInitialized || isShowing)
                 Debug.LogWarning("[Ads] placement " + (placementId ?? "default") + " is not ready");
@@ -48,17 +52,9 @@ namespace UnityEngine.Advertisements
             EngineLoop.Tick += Update;
         }
 
-        // The frame count going back means the engine was reset: ads of the old run are dropped.
-        private static void CheckReset()
-        {
-            if (EngineLoop.FrameCount < lastFrame) { pending.Clear(); isShowing = false; }
-            lastFrame = EngineLoop.FrameCount;
-        }
-
         // Ends the ads shown on an earlier frame and reports their results.
         private static void Update()
         {
-            CheckReset();
             var due = pending.FindAll(p => p.frame < EngineLoop.FrameCount);
             if (due.Count == 0) return;
             pending.RemoveAll(p => p.frame < EngineLoop.FrameCount);

@@ -167,18 +167,15 @@ namespace DG.Tweening
     public static class DOTween
     {
         internal static readonly List<Tween> tweens = new List<Tween>();
-        private static int lastFrame;
 
-        // The frame count going back means the engine was reset: tweens of the old run are killed.
-        private static void CheckReset()
+        // A reset of the engine kills the tweens of the old run.
+        static DOTween()
         {
-            if (EngineLoop.FrameCount < lastFrame) foreach (var t in tweens.ToArray()) t.Kill();
-            lastFrame = EngineLoop.FrameCount;
+            EngineLoop.Resetting += () => { foreach (var t in tweens.ToArray()) t.Kill(); };
         }
 
         internal static void Add(Tween t)
         {
-            CheckReset();
             tweens.Add(t);
             // Re-hooked on every new tween, so the handler is there exactly once even after the loop was reset.
             EngineLoop.Tick -= Update;
@@ -187,7 +184,6 @@ namespace DG.Tweening
 
         private static void Update()
         {
-            CheckReset();
             float scaled = Time.deltaTime, unscaled = Time.unscaledDeltaTime;
             foreach (var t in tweens.ToArray())
             {

@@ -23,6 +23,8 @@ namespace UnityEngine
         public static string ScenesFolder { get; set; } = Path.Combine(AppContext.BaseDirectory, "Scenes");
         /// <summary>Raised once a frame after the coroutines; per-frame work of stand-ins (tweens, ads, play service).</summary>
         public static event Action Tick;
+        /// <summary>Raised by Reset: stand-ins that keep state across frames (tweens, ads) drop what the old run left.</summary>
+        internal static event Action Resetting;
         public static int FrameCount { get; private set; }
 
         #region Registry
@@ -53,6 +55,7 @@ namespace UnityEngine
             Application.ResetState();
             Resources.ClearCache();
             SceneManager.ResetState();
+            Resetting?.Invoke();
             Tick = null;
         }
 
