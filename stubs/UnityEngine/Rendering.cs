@@ -63,9 +63,7 @@ namespace UnityEngine
 
     public static class QualitySettings
     {
-        static int s_Level = 2;
-        public static string[] names { get; } = { "Low", "Medium", "High" };
         public static int pixelLightCount { get; set; } = 2;
-        public static void SetQualityLevel(int index, bool applyExpensiveChanges) => s_Level = Mathf.Clamp(index, 0, names.Length - 1);
+        public static void SetQualityLevel(int index, bool applyExpensiveChanges) { } // nothing is drawn
     }
 }

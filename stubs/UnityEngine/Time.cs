@@ -14,7 +14,7 @@ namespace UnityEngine
         public static float unscaledDeltaTime { get; private set; }
         public static float fixedDeltaTime { get; set; } = 0.02f;
         // kept in double so that many short frames add up without drift
-        static double s_Time, s_FixedTime, s_UnscaledTime;
+        static double s_Time, s_UnscaledTime;
         public static float time => (float)s_Time;
         public static float unscaledTime => (float)s_UnscaledTime;
         public static int frameCount => EngineLoop.FrameCount;
@@ -31,11 +31,11 @@ namespace UnityEngine
             s_Time += (double)seconds * s_TimeScale;
             s_UnscaledTime += seconds;
         }
-        internal static void BeginFixed() { s_InFixed = true; s_FixedTime += fixedDeltaTime; }
+        internal static void BeginFixed() { s_InFixed = true; }
         internal static void EndFixed() { s_InFixed = false; }
         internal static void ResetClock()
         {
-            s_DeltaTime = 0; unscaledDeltaTime = 0; s_Time = 0; s_FixedTime = 0; s_UnscaledTime = 0;
+            s_DeltaTime = 0; unscaledDeltaTime = 0; s_Time = 0; s_UnscaledTime = 0;
             s_TimeScale = 1f; fixedDeltaTime = 0.02f; s_InFixed = false;
         }
     }
