@@ -41,7 +41,7 @@ public class GlobalStart : SingletonGetMono<GlobalStart>
     /// </summary>
     public void LoadMap()
     {
-        ConstSceneModel constSceneModel = DataManager.Instance.userModel.Data.GetSelConstModeModel().GetSelHaveModeModel().GetSelectHaveSceneModel().GetConstSceneModel();
+        ConstSceneModel constSceneModel = DataManager.Instance.selHaveSceneModel.GetConstSceneModel();
         LoadScene(constSceneModel.EnumName.ToString());
     }
 

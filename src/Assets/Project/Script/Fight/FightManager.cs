@@ -34,7 +34,7 @@ namespace Assets.Project.Script.Fight
 
         private readonly Dictionary<NetCodeEnum, Action<bool, string, NetCodeEnum, byte[]>> netEvents = new Dictionary<NetCodeEnum, Action<bool, string, NetCodeEnum, byte[]>>();
 
-        private ClientInfo Own { get { return _ClientInfoList.FirstOrDefault(c => c.IsOwn); } }
+        public ClientInfo Own { get { return _ClientInfoList.FirstOrDefault(c => c.IsOwn); } }
         private ClientInfo HomeownerClient { get { return _ClientInfoList.FirstOrDefault(c => c.IsHomeowner); } }
 
         /// <summary>

@@ -21,7 +21,7 @@ namespace Assets.Project.Script.Fight
         /// </summary>
         public void InitClientInfo()
         {
-            InitClientInfo(FightManager.Instance._ClientInfoList.FirstOrDefault(c => c.IsOwn));
+            InitClientInfo(FightManager.Instance.Own);
         }
 
         private void InitClientInfo(ClientInfo clientInfo)
@@ -46,7 +46,7 @@ namespace Assets.Project.Script.Fight
         /// </summary>
         public static void OnTransform(ClientInfo sender, TransformNetModel msg)
         {
-            var own = FightManager.Instance._ClientInfoList.FirstOrDefault(c => c.IsOwn);
+            var own = FightManager.Instance.Own;
             if (sender == null || sender.IsOwn || own == null || own.PlayerNetOpera == null) return;
             if (sender.PlayerNetOpera == null)
                 new GameObject("NetPlayer_" + sender.UseParticipant.DisplayName).AddComponent<PlayerNetOpera>().InitClientInfo(sender);
