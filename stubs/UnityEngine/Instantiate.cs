@@ -39,7 +39,7 @@ namespace UnityEngine
             if (parent is not null && worldPositionStays)
             {
                 Vector3 ls = st.lossyScale, ps = parent.lossyScale;
-                rt.m_LocalScale = new Vector3(ps.x == 0 ? ls.x : ls.x / ps.x, ps.y == 0 ? ls.y : ls.y / ps.y, ps.z == 0 ? ls.z : ls.z / ps.z);
+                rt.m_LocalScale = new Vector3(Transform.DivideUnlessZero(ls.x, ps.x), Transform.DivideUnlessZero(ls.y, ps.y), Transform.DivideUnlessZero(ls.z, ps.z));
             }
             if (parent is null || parent.gameObject.m_Live) root.MakeLive();
             return original is GameObject ? root : map[original];

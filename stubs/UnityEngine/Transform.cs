@@ -52,7 +52,7 @@ namespace UnityEngine
                 if (wasActive) go.DeactivateTree(); else go.ActivateTree();
             }
         }
-        static float DivideUnlessZero(float a, float b) => b == 0 ? a : a / b;
+        internal static float DivideUnlessZero(float a, float b) => b == 0 ? a : a / b;
 
         public Transform Find(string path)
         {
